@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ActionMLPMapInteractableElementGeneric : MonoBehaviour {
+	
+    public virtual void ExecuteAction(TapGesture gesture) {
+    }
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyStoryObjectThrowObject : DestroyStoryObject
+{
+
+    public override void DestroyMe()
+    {
+        MLPMapInteractableElementGenericThrowTrigger myScript = this.GetComponentInChildren<MLPMapInteractableElementGenericThrowTrigger>();
+        myScript.ExecuteAction(null);
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class InstantiateAndThrowInteractuable : InstantiateAndThrow
+{
+
+	/// <summary>
+	/// 
+	/// The mouse movements have to update the new position of the colliding object
+	/// 
+	/// </summary>
+	public BoxCollider2D collider2d; 
+	
+	public void FixedUpdate()
+	{
+		Vector3 positionToMove =  Input.mousePosition;
+		positionToMove = this.transform.InverseTransformPoint(positionToMove);		
+		positionToMove = Camera.main.ScreenToWorldPoint(positionToMove);
+		collider2d.transform.position = new Vector3(positionToMove.x, positionToMove.y, collider2d.transform.localPosition.z);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MLPUIEndGamePopUp : MLPUIManager
+{
+	protected override void OnEnable ()
+	{
+		Init ();
+	}
+}

@@ -1,0 +1,7 @@
+public class MLPUINoConnection : MLPUIManager {
+    // METHODS
+    protected override void OnEnable() {
+        base.OnEnable();
+        this.Init();
+    }
+}

@@ -1,0 +1,6 @@
+public class MLPUIParentalControl : MLPUIManager {
+    protected override void OnEnable() {
+        base.OnEnable();
+        this.Init();
+    }
+}

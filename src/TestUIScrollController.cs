@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TestUIScrollController : MLPUIScrollController<MLPUIScrollElementData, MLPUIScrollElementController<MLPUIScrollElementData>>
+{
+
+}
