@@ -54,12 +54,14 @@ using System.Runtime.InteropServices;
         {
             public enum StoreSource
             {
+                None,
                 Unknown,
                 Profile,
 				Rescue,
                 MoreMoney,
                 MoreMovements,
                 MoreLife,
+                Live,
                 PowerUp,
                 Boost,
                 Continue

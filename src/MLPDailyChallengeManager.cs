@@ -1,12 +1,13 @@
 using UnityEngine;
 using System;
-using MLPAnalyticsData;
+using static MLPAnalyticsData;
 
 public class MLPDailyChallengeManager : Singleton<MLPDailyChallengeManager> 
 {
 	//Enum
 	public enum ChallengeStatus
 	{
+		Idle,
 		Earned,
 		Active,
 		Lost

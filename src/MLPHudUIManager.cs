@@ -297,7 +297,7 @@ public class MLPHudUIManager : MLPUIManager
 
 		if (uiManager != null && uiManager.PopUpType != MLPPopUpType.None && uiManager.PopUpType != MLPPopUpType.BoardTexts)
 		{
-			GM3.MiniGame.AbstractTileInput.Instance.DisableInput();
+			AbstractTileInput.Instance.DisableInput();
 		}
 
 		if(uiManager.PopUpType == MLPPopUpType.Goals || uiManager.PopUpType == MLPPopUpType.GoalsLandscape)
@@ -321,7 +321,7 @@ public class MLPHudUIManager : MLPUIManager
 
 		if (uiManager != null && uiManager.PopUpType != MLPPopUpType.BoardTexts)
 		{
-			GM3.MiniGame.AbstractTileInput.Instance.EnableInput();
+			AbstractTileInput.Instance.EnableInput();
 		}
 
 		if (PauseButton != null)

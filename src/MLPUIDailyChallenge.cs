@@ -271,7 +271,7 @@ public class MLPUIDailyChallenge : MLPUIManager
 		{
 			Dismiss (true);
 			
-			MLPLoadingManager.Instance.SwitchScene(MLPSceneEnum.MapMenu);
+			MLPLoadingManager.Instance.SwitchScene((int)MLPSceneEnum.MapMenu);
 		};
 	}
 	

@@ -16,7 +16,7 @@ public class MLPUIGoalsPopUp : MLPUIManager
 	public override void Init()
 	{
 		base.Init();
-		MLPGameManager.Instance.PauseGame();
+		MLPGameManager.Instance.PauseGame(null);
 		AbstractTileInput.Instance.DisableInput();
 
 		int levelId = 0;
@@ -67,7 +67,7 @@ public class MLPUIGoalsPopUp : MLPUIManager
 		
 		AnimationFinishedCallback = (uimanager) =>
 		{
-			MLPGameManager.Instance.ResumeGame();
+			MLPGameManager.Instance.ResumeGame(null);
 			AbstractTileInput.Instance.EnableInput();
 			Dismiss(true);
 

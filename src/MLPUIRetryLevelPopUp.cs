@@ -82,7 +82,7 @@ public class MLPUIRetryLevelPopUp : MLPUIManager {
         if (MLPGameConfig.Instance.IsAdventureMode()) {
             Singleton<MLPAnalyticsManager>.Instance.SetLevelCompleteStatus(levelStatus);
         } else {
-            MLPInfiniteGameManager.Instance.ResetInfiniteMode();
+            ((MLPInfiniteGameManager)MLPInfiniteGameManager.Instance).ResetInfiniteMode();
         }
         if(sendAnalytics){
             Singleton<MLPAnalyticsManager>.Instance.TrackCompleteLevel(MLPLevelManager.Instance.CurrentLevel);

@@ -1,14 +1,14 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
+public class MLPFacebookAnalyticsController : MLPAnalyticsController
 {	
 	
 	protected const string USER_DATE = "user_date";
 	protected const string USER_AGE = "user_age";
 	#region Init
 
-	public ZALVEVELFacebookAnalyticsController() { }
+	public MLPFacebookAnalyticsController() { }
 	
 	public override void Init()
 	{
@@ -19,13 +19,13 @@ public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
 	protected override void Awake()
 	{
 		base.Awake();
-		ZALVEVELSocialManager.OnNetworkInitialized += HandleOnNetworkInitialized;
+		MLPSocialManager.OnNetworkInitialized += HandleOnNetworkInitialized;
 	}
 
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
-		ZALVEVELSocialManager.OnNetworkInitialized -= HandleOnNetworkInitialized;
+		MLPSocialManager.OnNetworkInitialized -= HandleOnNetworkInitialized;
 	}
 
 	protected override void LoadData()
@@ -68,7 +68,7 @@ public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
 
 	public void TrackEvent (string eventName, Dictionary<string,object> eventParameters)
 	{
-		if (Singleton<ZALVEVELAgeGateManager>.Instance.GetIsAdult())
+		if (Singleton<MLPAgeGateManager>.Instance.GetIsAdult())
 		{
 			if (eventParameters == null) 
 			{
@@ -77,7 +77,7 @@ public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
 			
 			AddDefaultParameters(eventParameters);
 			
-			Debug.Log("[ZALVEVELFacebookAnalyticsManager] Tracking: " + eventName);
+			Debug.Log("[MLPFacebookAnalyticsManager] Tracking: " + eventName);
 			Facebook.Unity.FB.LogAppEvent(eventName, 1f, eventParameters);
 
 		}
@@ -88,9 +88,9 @@ public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
 	{
 		string eventString = "IAP_SUCCESS";
 		Dictionary<string, object> param = new Dictionary<string, object>();
-		ZALVEVELStoreItemData storeItem = null;
+		MLPStoreItemData storeItem = null;
 		if (!string.IsNullOrEmpty(itemID)) {
-			storeItem = Singleton<ZALVEVELStoreManager>.Instance.GetItem(itemID);
+			storeItem = Singleton<MLPStoreManager>.Instance.GetItem(itemID);
 		}
 		if (storeItem != null) {
 			string price = storeItem.Price.Replace(".", string.Empty);
@@ -98,11 +98,11 @@ public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
 			Debug.Log("[FACEBOOK BUY ITEM] price " + price);
 			param.Add("sum", storeItem.Price);
 
-			if (Singleton<ZALVEVELAgeGateManager>.Instance.GetIsAdult())
+			if (Singleton<MLPAgeGateManager>.Instance.GetIsAdult())
 			{
 				AddDefaultParameters(param);
 
-				Debug.Log("[ZALVEVELFacebookAnalyticsManager] Tracking: " + eventString);
+				Debug.Log("[MLPFacebookAnalyticsManager] Tracking: " + eventString);
 				Facebook.Unity.FB.LogPurchase(float.Parse(storeItem.Price), string.Empty, param);
 			}
 		}
@@ -146,9 +146,9 @@ public class ZALVEVELFacebookAnalyticsController : ZALVEVELAnalyticsController
 		eventParemeters[USER_AGE] = GetUserAge();
 	}
 	
-	protected void HandleOnNetworkInitialized (ZALVEVELSocialNetwork network)
+	protected void HandleOnNetworkInitialized (MLPSocialNetwork network)
 	{
-		if (network == ZALVEVELSocialNetwork.FACEBOOK)
+		if (network == MLPSocialNetwork.Facebook)
 		{
 			TrackInstall();
 		}

@@ -1,0 +1,290 @@
+// The start: plays the Unity player's part for the game's scripts.
+// It builds each scene's root objects (the scene table), runs the frames and reads
+// typed commands, one a line, from standard input:
+//   wait SECONDS            advance the game's time
+//   click NAME              press a button or toggle by its object's name (the EventSystem's part)
+//   tap NAME                tap an object of the map (the touch screen's part)
+//   swipe ROW COL DIRECTION move a tile of the board onto its neighbour (up, down, left, right)
+//   screen                  print the scene, the open popup, the active texts and the board
+//   quit
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	/// <summary>
+	/// Seconds the player runs after each command, so that what it started shows.
+	/// </summary>
+	public const float SETTLE_TIME = 0.5f;
+
+	public static int Main(string[] args)
+	{
+		Start();
+		string line;
+		while ((line = Console.In.ReadLine()) != null)
+		{
+			if (!Execute(line, Console.Out))
+			{
+				break;
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Starts the player on scene 0, the splash.
+	/// </summary>
+	public static void Start()
+	{
+		Player.SceneBuilder = BuildScene;
+		Application.LoadLevel(0);
+		Player.Run(SETTLE_TIME);
+	}
+
+	#region Scene table
+
+	public static void BuildScene(int scene)
+	{
+		AddCameras();
+		switch (scene)
+		{
+		case 0:
+			AddRoot<MLPSplashManager>("Splash");
+			break;
+		case 1:
+			AddRoot<MLPUIMapHud>("MapHud");
+			break;
+		case 2:
+		case 3:
+			BuildLevelScene(scene == 3);
+			break;
+		}
+	}
+
+	static void BuildLevelScene(bool infinite)
+	{
+		GameObject gameObject = new GameObject("GameManager");
+		gameObject.SetActive(false);
+		MLPGameManager gameManager = infinite ? gameObject.AddComponent<MLPInfiniteGameManager>() : gameObject.AddComponent<MLPGameManager>();
+		gameManager.UICamera = GameObject.Find("UICamera").GetComponent<Camera>();
+		gameManager.GameCamera = Camera.main;
+		gameManager.ScoreNumberManager = AddRoot<MLPScoreNumberManager>("ScoreNumbers");
+		AddRoot<Match3BoardGameLogic>("Board");
+		gameObject.SetActive(true);
+		AddRoot<MLPHudUIManager>("Hud");
+	}
+
+	static void AddCameras()
+	{
+		GameObject mainCamera = new GameObject("Main Camera");
+		mainCamera.tag = "MainCamera";
+		mainCamera.AddComponent<Camera>();
+		GameObject uiCamera = new GameObject("UICamera");
+		uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<MLPUICamera>();
+	}
+
+	static T AddRoot<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	#endregion
+
+	#region Commands
+
+	/// <summary>
+	/// Runs one typed command; false when the command is quit.
+	/// </summary>
+	public static bool Execute(string line, TextWriter output)
+	{
+		string[] words = line.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return true;
+		}
+		switch (words[0])
+		{
+		case "quit":
+			return false;
+		case "wait":
+			float seconds;
+			if (words.Length < 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+			{
+				output.WriteLine("usage: wait SECONDS");
+				return true;
+			}
+			Player.Run(seconds);
+			return true;
+		case "click":
+			Click(JoinName(words), output);
+			break;
+		case "tap":
+			Tap(JoinName(words), output);
+			break;
+		case "swipe":
+			Swipe(words, output);
+			break;
+		case "screen":
+			output.Write(Screen());
+			return true;
+		default:
+			output.WriteLine("unknown command: " + words[0] + " (wait, click, tap, swipe, screen, quit)");
+			return true;
+		}
+		Player.Run(SETTLE_TIME);
+		return true;
+	}
+
+	static string JoinName(string[] words)
+	{
+		return string.Join(" ", words, 1, words.Length - 1);
+	}
+
+	static void Click(string name, TextWriter output)
+	{
+		GameObject target = FindActive(name, typeof(Selectable));
+		if (target == null)
+		{
+			output.WriteLine("no button or toggle named " + name);
+			return;
+		}
+		Toggle toggle = target.GetComponent<Toggle>();
+		if (toggle != null)
+		{
+			toggle.isOn = !toggle.isOn;
+			return;
+		}
+		Button button = target.GetComponent<Button>();
+		if (button != null && button.interactable)
+		{
+			button.onClick.Invoke();
+		}
+	}
+
+	static void Tap(string name, TextWriter output)
+	{
+		GameObject target = FindActive(name, null);
+		if (target == null)
+		{
+			output.WriteLine("nothing named " + name);
+			return;
+		}
+		TapGesture gesture = new TapGesture();
+		gesture.Selection = target;
+		gesture.Position = Camera.main.WorldToScreenPoint(target.transform.position);
+		// The tap recognizer sends OnTap to the scripts that listen for it.
+		foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+		{
+			System.Reflection.MethodInfo method = behaviour.GetType().GetMethod("OnTap", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new Type[] { typeof(TapGesture) }, null);
+			if (method != null && behaviour.isActiveAndEnabled)
+			{
+				method.Invoke(behaviour, new object[] { gesture });
+			}
+		}
+	}
+
+	static void Swipe(string[] words, TextWriter output)
+	{
+		int row, column;
+		if (words.Length < 4 || !int.TryParse(words[1], out row) || !int.TryParse(words[2], out column))
+		{
+			output.WriteLine("usage: swipe ROW COL up|down|left|right");
+			return;
+		}
+		throw new NotImplementedException();
+	}
+
+	/// <summary>
+	/// The active object of that name, holding a component of that type when one is given.
+	/// </summary>
+	static GameObject FindActive(string name, Type component)
+	{
+		foreach (GameObject root in Player.Roots())
+		{
+			GameObject found = FindActive(root.transform, name, component);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	static GameObject FindActive(Transform parent, string name, Type component)
+	{
+		if (!parent.gameObject.activeSelf)
+		{
+			return null;
+		}
+		if (parent.name == name && (component == null || parent.GetComponent(component) != null))
+		{
+			return parent.gameObject;
+		}
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			GameObject found = FindActive(parent.GetChild(i), name, component);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	#endregion
+
+	#region Screen
+
+	/// <summary>
+	/// What the screen shows: the scene, the open popup, the active texts and the board as letters.
+	/// </summary>
+	public static string Screen()
+	{
+		StringBuilder screen = new StringBuilder();
+		screen.AppendLine("scene " + Application.loadedLevel);
+		MLPPopUpManager popUps = UnityEngine.Object.FindObjectOfType<MLPPopUpManager>();
+		if (popUps != null && popUps.ActivePopUp != MLPPopUpType.None)
+		{
+			screen.AppendLine("popup " + popUps.ActivePopUp);
+		}
+		foreach (GameObject root in Player.Roots())
+		{
+			AppendTexts(root.transform, screen);
+		}
+		AppendBoard(screen);
+		return screen.ToString();
+	}
+
+	static void AppendTexts(Transform parent, StringBuilder screen)
+	{
+		if (!parent.gameObject.activeSelf)
+		{
+			return;
+		}
+		Text text = parent.GetComponent<Text>();
+		if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+		{
+			screen.AppendLine("  " + parent.name + ": " + text.text.Replace("\n", " "));
+		}
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			AppendTexts(parent.GetChild(i), screen);
+		}
+	}
+
+	static void AppendBoard(StringBuilder screen)
+	{
+		if (Match3BoardGameLogic.Instance == null || Match3BoardGameLogic.Instance.BoardData == null)
+		{
+			return;
+		}
+		throw new NotImplementedException();
+	}
+
+	#endregion
+}

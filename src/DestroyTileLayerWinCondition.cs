@@ -1,0 +1,6 @@
+/// <summary>
+/// Win condition: destroy the layers of the tiles.
+/// </summary>
+public class DestroyTileLayerWinCondition : AbstractWinCondition
+{
+}

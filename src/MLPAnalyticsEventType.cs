@@ -1,0 +1,9 @@
+namespace MyLittlePony
+{
+	/// <summary>
+	/// Game events the MLPAnalyticsManager can bind to; none is bound yet.
+	/// </summary>
+	public enum MLPAnalyticsEventType
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// The game's island rule creating the tile that destroys a colour (parasprite).
+/// </summary>
+public class MLPMatchRuleIslandDestroyColor : MatchRuleIsland
+{
+	/// <summary>
+	/// Raised when a match of this rule has created a parasprite.
+	/// </summary>
+	public static event Action<MatchRuleBase> OnCreateParasprite;
+}

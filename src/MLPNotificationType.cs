@@ -1,0 +1,6 @@
+/// <summary>
+/// Kind of a local notification (see MLPNotificationData).
+/// </summary>
+public enum MLPNotificationType
+{
+}

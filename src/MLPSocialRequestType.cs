@@ -1,0 +1,8 @@
+/// <summary>
+/// What a social request carries.
+/// </summary>
+public enum MLPSocialRequestType
+{
+	AskForLives,
+	LifeReceived
+}

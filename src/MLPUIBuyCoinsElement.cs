@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One in-app item of the buy coins list: its amount, its price and its buy button.
+/// </summary>
+public class MLPUIBuyCoinsElement : MLPUIScrollElementController<BuyCoinsElementData>
+{
+	public static event Action<string> OnStartPurchaseProcess;
+
+	public Text AmountText;
+	public Text PriceText;
+
+	public override void Init(BuyCoinsElementData data)
+	{
+		base.Init(data);
+
+		if (data != null && data.StoreItem != null)
+		{
+			if (AmountText != null)
+			{
+				AmountText.text = data.StoreItem.Amount.ToString();
+			}
+
+			if (PriceText != null)
+			{
+				PriceText.text = string.IsNullOrEmpty(data.StoreItem.PriceString) ? data.StoreItem.Price : data.StoreItem.PriceString;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Buy button: starts the purchase of the item.
+	/// </summary>
+	public void Buy()
+	{
+		if (Data != null && Data.StoreItem != null)
+		{
+			if (OnStartPurchaseProcess != null)
+			{
+				OnStartPurchaseProcess(Data.StoreItem.Id);
+			}
+
+			Singleton<MLPStoreManager>.Instance.BuyItem(Data.StoreItem.Id);
+		}
+	}
+}

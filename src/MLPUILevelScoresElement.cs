@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One line of a score ranking: position, name, avatar and score of a player.
+/// </summary>
+public class MLPUILevelScoresElement : MLPUIScrollElementController<LevelScoreElementData>
+{
+	public Text PositionText;
+	public Text NameText;
+	public Text ScoreText;
+	public MLPFriendAvatarController Avatar;
+
+	public override void Init(LevelScoreElementData data)
+	{
+		base.Init(data);
+
+		if (data == null || data.Player == null)
+		{
+			return;
+		}
+
+		if (PositionText != null)
+		{
+			PositionText.text = (data.ElementIndex + 1).ToString();
+		}
+
+		if (NameText != null)
+		{
+			NameText.text = data.Player.FirstName;
+		}
+
+		if (ScoreText != null)
+		{
+			ScoreText.text = MLPUIUtils.GetUINumber(data.Score);
+		}
+
+		if (Avatar != null)
+		{
+			Avatar.Init(data.Player);
+		}
+	}
+}

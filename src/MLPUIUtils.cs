@@ -1,0 +1,90 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Helpers shared by the popups and the HUDs.
+/// </summary>
+public static class MLPUIUtils
+{
+	public const string PREF_FIRST_DAY_PRIZE_CLAIMED = "pref_first_day_prize_claimed";
+
+	#region Animators
+
+	/// <summary>
+	/// Waits the delay, then disables the animator (run it as a coroutine).
+	/// </summary>
+	public static IEnumerator DisableAnimator(Animator animator, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+
+		if (animator != null)
+		{
+			animator.enabled = false;
+		}
+	}
+
+	#endregion
+
+	#region Texts
+
+	/// <summary>
+	/// A number as the UI shows it: rounded, with group separators.
+	/// </summary>
+	public static string GetUINumber(float number)
+	{
+		return Mathf.RoundToInt(number).ToString("#,0");
+	}
+
+	/// <summary>
+	/// The font size (or, with min, the smallest size) of the story texts for the current language.
+	/// </summary>
+	public static int GetTextSizeByLanguage(GM3ScreenOrientation orientation, bool min = false)
+	{
+		throw new NotImplementedException();
+	}
+
+	#endregion
+
+	#region First day prize
+
+	/// <summary>
+	/// True on the prize day set by the config (app_config), until the player has claimed the prize.
+	/// </summary>
+	public static bool MustClaimFirstDayPrize()
+	{
+		MLPConfigManager.AppConfigData config = Singleton<MLPConfigManager>.Instance.AppConfig;
+
+		return config != null
+			&& config.UnlockFirstDayPrize
+			&& config.FirstDayPrizeDate.Date == DateTime.Now.Date
+			&& PlayerPrefs.GetInt(PREF_FIRST_DAY_PRIZE_CLAIMED, 0) == 0;
+	}
+
+	public static void ClaimFirstDayPrize()
+	{
+		throw new NotImplementedException();
+	}
+
+	#endregion
+
+	#region Starter pack
+
+	/// <summary>
+	/// The store sells a starter pack.
+	/// </summary>
+	public static bool IsStarterPackAvailable()
+	{
+		return Singleton<MLPStoreManager>.Instance.GetStarterPack() != null;
+	}
+
+	/// <summary>
+	/// The starter pack is sold and the player has not bought it yet.
+	/// </summary>
+	public static bool IsStarterPackEnabled()
+	{
+		return IsStarterPackAvailable() && !Singleton<MLPPlayerManager>.Instance.HasStarterPackUnlocked();
+	}
+
+	#endregion
+}

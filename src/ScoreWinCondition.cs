@@ -1,0 +1,6 @@
+/// <summary>
+/// Win condition: reach a score.
+/// </summary>
+public class ScoreWinCondition : AbstractWinCondition
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Scene build indexes as ints, for MLPLoadingManager.SwitchScene.
+/// </summary>
+public static class eScenes
+{
+	public const int SplashScreens = (int)MLPSceneEnum.SplashScreens;
+}

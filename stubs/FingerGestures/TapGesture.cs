@@ -1,0 +1,4 @@
+// Stand-in for the FingerGestures plugin: a tap on the screen.
+public class TapGesture : Gesture
+{
+}

@@ -1,0 +1,41 @@
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): raises ad events on the main loop, one frame after the call, as the SDK does.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	internal class AdEvents : MonoBehaviour
+	{
+		private static AdEvents executor;
+		private static readonly List<Action> pending = new List<Action>();
+
+		/// <summary>Runs the action at the next frame's Update.</summary>
+		public static void Post(Action action)
+		{
+			if (executor == null)
+			{
+				// what was left for an executor that has been destroyed belongs to a world that is gone
+				pending.Clear();
+				GameObject go = new GameObject("GoogleMobileAdsEvents");
+				DontDestroyOnLoad(go);
+				executor = go.AddComponent<AdEvents>();
+			}
+			pending.Add(action);
+		}
+
+		void Update()
+		{
+			if (pending.Count == 0)
+			{
+				return;
+			}
+			Action[] actions = pending.ToArray();
+			pending.Clear();
+			foreach (Action action in actions)
+			{
+				action();
+			}
+		}
+	}
+}

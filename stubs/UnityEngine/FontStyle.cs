@@ -1,0 +1,8 @@
+// Stand-in for Unity's engine (UnityEngine): the style of a font.
+namespace UnityEngine
+{
+	public enum FontStyle
+	{
+		Normal
+	}
+}

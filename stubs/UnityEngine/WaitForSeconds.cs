@@ -1,0 +1,13 @@
+// Stand-in for Unity's engine (UnityEngine): a coroutine waits this many seconds of game time.
+namespace UnityEngine
+{
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+
+		public WaitForSeconds(float seconds)
+		{
+			this.seconds = seconds;
+		}
+	}
+}
