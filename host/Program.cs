@@ -2,9 +2,11 @@
 // It builds each scene's root objects (the scene table), runs the frames and reads
 // typed commands, one a line, from standard input:
 //   wait SECONDS            advance the game's time
-//   click NAME              press a button or toggle by its object's name (the EventSystem's part)
+//   click NAME              press a button or toggle by its object's name (the EventSystem's part), or the item
+//                           of that name in the phone's list dialog when one is open (the age picker)
 //   tap NAME                tap an object of the map (the touch screen's part)
-//   swipe ROW COL DIRECTION move a tile of the board onto its neighbour (up, down, left, right)
+//   swipe ROW COL DIRECTION put a finger on the tile of the board at ROW COL (the game matches its island;
+//                           the direction is not used)
 //   screen                  print the scene, the open popup, the active texts and the board
 //   quit
 using System;
@@ -53,9 +55,11 @@ public static class Program
 		switch (scene)
 		{
 		case 0:
+			AddRoot<MLPGameConfig>("GameConfig");
 			AddRoot<MLPSplashManager>("Splash");
 			break;
 		case 1:
+			AddRoot<MLPMapUIManager>("MapUIManager");
 			AddRoot<MLPUIMapHud>("MapHud");
 			break;
 		case 2:
@@ -72,8 +76,17 @@ public static class Program
 		MLPGameManager gameManager = infinite ? gameObject.AddComponent<MLPInfiniteGameManager>() : gameObject.AddComponent<MLPGameManager>();
 		gameManager.UICamera = GameObject.Find("UICamera").GetComponent<Camera>();
 		gameManager.GameCamera = Camera.main;
+		// The scene gives no goal object: the tiles do not fly to the goals (EnableGoalToGoal is off).
+		gameManager.GoalGameObjectPrefab = null;
 		gameManager.ScoreNumberManager = AddRoot<MLPScoreNumberManager>("ScoreNumbers");
-		AddRoot<Match3BoardGameLogic>("Board");
+		GameObject board = new GameObject("Board");
+		board.SetActive(false);
+		board.AddComponent<Match3BoardRenderer>();
+		board.AddComponent<ProbabilisticBoardController2>();
+		board.AddComponent<BoardShuffleController>();
+		board.AddComponent<MLPTileTapInput>();
+		board.AddComponent<Match3BoardGameLogic>();
+		board.SetActive(true);
 		gameObject.SetActive(true);
 		AddRoot<MLPHudUIManager>("Hud");
 	}
@@ -150,6 +163,15 @@ public static class Program
 		GameObject target = FindActive(name, typeof(Selectable));
 		if (target == null)
 		{
+			// The phone's own list dialog (an age picker ...) takes the tap when it shows an item of that name.
+			string title;
+			string[] items = Player.DialogItems(out title);
+			int item = items == null ? -1 : Array.IndexOf(items, name);
+			if (item >= 0)
+			{
+				Player.PickDialogItem(item);
+				return;
+			}
 			output.WriteLine("no button or toggle named " + name);
 			return;
 		}
@@ -196,7 +218,23 @@ public static class Program
 			output.WriteLine("usage: swipe ROW COL up|down|left|right");
 			return;
 		}
-		throw new NotImplementedException();
+		Match3BoardPiece boardPiece = Match3BoardGameLogic.Instance == null ? null : Match3BoardGameLogic.Instance.BoardData.GetBoardPiece(row, column);
+		MLPTileTapInput input = AbstractTileInput.Instance as MLPTileTapInput;
+		if (boardPiece == null || input == null)
+		{
+			output.WriteLine("no board piece at " + row + " " + column);
+			return;
+		}
+		// The game's board answers the touch on a tile (its island is matched); which way the finger then goes is not used.
+		try
+		{
+			input.TapTile(boardPiece.Tile);
+		}
+		catch (Exception e)
+		{
+			// As in the player, an exception in a script is logged and the game goes on.
+			Debug.LogException(e);
+		}
 	}
 
 	/// <summary>
@@ -252,6 +290,12 @@ public static class Program
 		{
 			screen.AppendLine("popup " + popUps.ActivePopUp);
 		}
+		string dialogTitle;
+		string[] dialogItems = Player.DialogItems(out dialogTitle);
+		if (dialogItems != null)
+		{
+			screen.AppendLine("dialog " + dialogTitle + ": " + string.Join(" ", dialogItems));
+		}
 		foreach (GameObject root in Player.Roots())
 		{
 			AppendTexts(root.transform, screen);
@@ -283,7 +327,35 @@ public static class Program
 		{
 			return;
 		}
-		throw new NotImplementedException();
+		// One letter per tile colour, a sign per special tile, '.' for a board piece without tile, '#' for no board piece.
+		BoardData board = Match3BoardGameLogic.Instance.BoardData;
+		screen.AppendLine("board");
+		for (int row = 0; row < board.NumRows; row++)
+		{
+			StringBuilder line = new StringBuilder("  ");
+			for (int col = 0; col < board.NumColumns; col++)
+			{
+				Match3BoardPiece boardPiece = board[row, col];
+				line.Append(boardPiece == null ? '#' : boardPiece.Tile == null ? '.' : TileLetter(boardPiece.Tile));
+			}
+			screen.AppendLine(line.ToString());
+		}
+	}
+
+	static char TileLetter(DefaultTile tile)
+	{
+		switch (tile.TileType)
+		{
+		case TileType.SPECIAL_ROW:
+			return '-';
+		case TileType.SPECIAL_COLUMN:
+			return '|';
+		case TileType.SPECIAL_BOX:
+			return '*';
+		case TileType.CHANGE_COLOR:
+			return '@';
+		}
+		return tile.TileColor == TileColorType.None ? '?' : tile.TileColor.ToString()[0];
 	}
 
 	#endregion

@@ -22,6 +22,22 @@ public abstract class AbstractLoseCondition : MonoBehaviour
 	public abstract void Tweak(int value);
 
 	/// <summary>
+	/// Whether the limit of the condition has been reached.
+	/// </summary>
+	public abstract bool IsLost();
+
+	/// <summary>
+	/// The player has made a move.
+	/// </summary>
+	public virtual void NewMove()
+	{
+		if (OnNewMove != null)
+		{
+			OnNewMove();
+		}
+	}
+
+	/// <summary>
 	/// Tells that the level is lost.
 	/// </summary>
 	public void RaiseOnLoseChecked()
@@ -31,5 +47,4 @@ public abstract class AbstractLoseCondition : MonoBehaviour
 			OnLoseChecked(this);
 		}
 	}
-
 }

@@ -20,6 +20,12 @@ public class BoardData : MonoBehaviour
 	public int NumRows;
 	public int NumColumns;
 
+	/// <summary>
+	/// The board's shape, one string a row: each character is the BoardPieceType (as a digit) of the board
+	/// piece at that column, '#' where the board has none. No layout: every board piece is Normal.
+	/// </summary>
+	public string[] Layout = new string[0];
+
 	public BoardDataProvider Provider;
 	public BorderSet BorderSet;
 	public PowerUpSet PowerUpSet;
@@ -48,6 +54,36 @@ public class BoardData : MonoBehaviour
 			}
 			boardPieces[row, col] = value;
 		}
+	}
+
+	/// <summary>
+	/// The board piece at the given row and column; null outside the board or where it has none.
+	/// </summary>
+	public Match3BoardPiece GetBoardPiece(int row, int col)
+	{
+		if (row < 0 || col < 0 || row >= NumRows || col >= NumColumns)
+		{
+			return null;
+		}
+		return this[row, col];
+	}
+
+	/// <summary>
+	/// The type of the board piece the layout gives at the given row and column; false where the board has none.
+	/// </summary>
+	public bool GetLayoutPieceType(int row, int col, out BoardPieceType pieceType)
+	{
+		pieceType = BoardPieceType.Normal;
+		if (Layout == null || row >= Layout.Length)
+		{
+			return Layout == null || Layout.Length == 0;
+		}
+		if (col >= Layout[row].Length || !char.IsDigit(Layout[row][col]))
+		{
+			return false;
+		}
+		pieceType = (BoardPieceType)(Layout[row][col] - '0');
+		return true;
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A special tile that destroys the tiles around it.
@@ -9,4 +10,27 @@ public class BombTile : DefaultTile
 	/// Raised when a bomb goes off.
 	/// </summary>
 	public static event Action<DefaultTile> OnComboRaised;
+
+	public override List<DefaultTile> GetAffectedTiles(int depth)
+	{
+		return GetTilesAround(-1, 1, -1, 1);
+	}
+
+	/// <summary>
+	/// The tile goes off: it is destroyed with the tiles it affects.
+	/// </summary>
+	public override void Destroy()
+	{
+		if (isDestroying || !isDestructible)
+		{
+			return;
+		}
+		List<DefaultTile> affectedTiles = GetAffectedTiles(0);
+		if (OnComboRaised != null)
+		{
+			OnComboRaised(this);
+		}
+		base.Destroy();
+		DestroyAffectedTiles(affectedTiles);
+	}
 }

@@ -1,16 +1,35 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// A normal coloured tile.
 /// </summary>
 public class ColorTile : DefaultTile
 {
+	public const string TRIGGER_TAP_FAIL = "tapFail";
+	public const string TRIGGER_HIGHLIGHT = "highlight";
+	public const string TRIGGER_STOP_HIGHLIGHT = "stopHighlight";
+	public const string INT_INNER_IMAGE = "innerImage";
+
+	/// <summary>
+	/// The kind of special tile a match of this tile would create, shown inside it (NORMAL: none).
+	/// </summary>
+	[HideInInspector]
+	public TileType InnerImage = TileType.NORMAL;
+
+	[HideInInspector]
+	public bool IsHighlighted;
+
 	/// <summary>
 	/// Shows that the tile was tapped without a match.
 	/// </summary>
 	public virtual void TapFail()
 	{
-		throw new NotImplementedException();
+		Animator animator = GetComponentInChildren<Animator>();
+		if (animator != null)
+		{
+			animator.SetTrigger(TRIGGER_TAP_FAIL);
+		}
 	}
 
 	/// <summary>
@@ -18,7 +37,7 @@ public class ColorTile : DefaultTile
 	/// </summary>
 	public virtual void Hightlight()
 	{
-		throw new NotImplementedException();
+		SetHighlight(true);
 	}
 
 	/// <summary>
@@ -26,7 +45,17 @@ public class ColorTile : DefaultTile
 	/// </summary>
 	public virtual void StopHighlight()
 	{
-		throw new NotImplementedException();
+		SetHighlight(false);
+	}
+
+	protected void SetHighlight(bool highlight)
+	{
+		IsHighlighted = highlight;
+		Animator animator = GetComponentInChildren<Animator>();
+		if (animator != null)
+		{
+			animator.SetTrigger(highlight ? TRIGGER_HIGHLIGHT : TRIGGER_STOP_HIGHLIGHT);
+		}
 	}
 
 	/// <summary>
@@ -34,6 +63,11 @@ public class ColorTile : DefaultTile
 	/// </summary>
 	public virtual void ChangeInnerImage(TileType tileType)
 	{
-		throw new NotImplementedException();
+		InnerImage = tileType;
+		Animator animator = GetComponentInChildren<Animator>();
+		if (animator != null)
+		{
+			animator.SetInteger(INT_INNER_IMAGE, (int)tileType);
+		}
 	}
 }

@@ -111,7 +111,8 @@ public class DefaultTile : MonoBehaviour
 	/// </summary>
 	public virtual void InitTile()
 	{
-		throw new NotImplementedException();
+		isDestroying = false;
+		name = string.Format("[{0},{1}] {2} {3}", BoardPiece.BoardPosition.row, BoardPiece.BoardPosition.col, tileColor, tileType);
 	}
 
 	/// <summary>
@@ -119,7 +120,10 @@ public class DefaultTile : MonoBehaviour
 	/// </summary>
 	public virtual void StartDetach()
 	{
-		throw new NotImplementedException();
+		if (BoardPiece != null && BoardPiece.Tile == this)
+		{
+			BoardPiece.Tile = null;
+		}
 	}
 
 	/// <summary>
@@ -127,7 +131,7 @@ public class DefaultTile : MonoBehaviour
 	/// </summary>
 	public virtual void EndDetach()
 	{
-		throw new NotImplementedException();
+		BoardPiece = null;
 	}
 
 	/// <summary>
@@ -135,15 +139,81 @@ public class DefaultTile : MonoBehaviour
 	/// </summary>
 	public virtual void Destroy()
 	{
-		throw new NotImplementedException();
+		if (isDestroying || !isDestructible)
+		{
+			return;
+		}
+		isDestroying = true;
+
+		Match3BoardPiece boardPiece = BoardPiece;
+		if (boardPiece != null && boardPiece.Tile == this)
+		{
+			boardPiece.Tile = null;
+		}
+		if (OnStartTileRemove != null)
+		{
+			OnStartTileRemove(this, true);
+		}
+		if (boardPiece != null)
+		{
+			boardPiece.RaiseOnTileDestroyed(this);
+		}
+
+		if (destroyEffect != null && useDestroyEffect)
+		{
+			destroyEffect.DestroyTile(this, delegate(AbstractDestroyTileEffect effect, DefaultTile tile) {
+				UnityEngine.Object.Destroy(tile.gameObject);
+			});
+		}
+		else
+		{
+			UnityEngine.Object.Destroy(gameObject);
+		}
 	}
 
 	/// <summary>
-	/// The tiles the destruction of this tile affects.
+	/// The tiles the destruction of this tile affects: the tile itself, and what a special tile destroys with it.
 	/// </summary>
 	public virtual List<DefaultTile> GetAffectedTiles(int depth)
 	{
-		throw new NotImplementedException();
+		List<DefaultTile> result = new List<DefaultTile>();
+		result.Add(this);
+		return result;
+	}
+
+	/// <summary>
+	/// The tiles on the board pieces at the given offsets (rows, columns) from this tile's, this tile first.
+	/// </summary>
+	protected List<DefaultTile> GetTilesAround(int fromRow, int toRow, int fromCol, int toCol)
+	{
+		List<DefaultTile> result = new List<DefaultTile>();
+		result.Add(this);
+		for (int row = fromRow; row <= toRow; row++)
+		{
+			for (int col = fromCol; col <= toCol; col++)
+			{
+				Match3BoardPiece boardPiece = Board.GetBoardPiece(BoardPiece.BoardPosition.row + row, BoardPiece.BoardPosition.col + col);
+				if (boardPiece != null && boardPiece.Tile != null && boardPiece.Tile != this && !boardPiece.Tile.IsDestroying)
+				{
+					result.Add(boardPiece.Tile);
+				}
+			}
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Destroys the tiles a special tile affects, but for the special tile itself (special tiles among them go off in turn).
+	/// </summary>
+	protected void DestroyAffectedTiles(List<DefaultTile> affectedTiles)
+	{
+		foreach (DefaultTile tile in affectedTiles)
+		{
+			if (tile != this && tile != null)
+			{
+				tile.Destroy();
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A special tile that destroys every tile of a colour.
@@ -14,4 +15,46 @@ public class DestroyTilesByColor : DefaultTile
 	/// Raised when the tile has been given the colour it destroys.
 	/// </summary>
 	public static event Action<DefaultTile> OnDestroyTilesByColorInitialized;
+
+	/// <summary>
+	/// Gives the tile the colour it destroys.
+	/// </summary>
+	public void SetDestroyColor(TileColorType color)
+	{
+		TileColor = color;
+		if (OnDestroyTilesByColorInitialized != null)
+		{
+			OnDestroyTilesByColorInitialized(this);
+		}
+	}
+
+	public override List<DefaultTile> GetAffectedTiles(int depth)
+	{
+		List<DefaultTile> result = GetTilesAround(0, 0, 0, 0);
+		Board.ApplyActionToAll(delegate(Match3BoardPiece boardPiece) {
+			if (boardPiece.Tile != null && boardPiece.Tile != this && !boardPiece.Tile.IsDestroying && boardPiece.Tile.TileColor == tileColor)
+			{
+				result.Add(boardPiece.Tile);
+			}
+		}, true);
+		return result;
+	}
+
+	/// <summary>
+	/// The tile goes off: it is destroyed with the tiles it affects.
+	/// </summary>
+	public override void Destroy()
+	{
+		if (isDestroying || !isDestructible)
+		{
+			return;
+		}
+		List<DefaultTile> affectedTiles = GetAffectedTiles(0);
+		if (OnComboRaised != null)
+		{
+			OnComboRaised(this);
+		}
+		base.Destroy();
+		DestroyAffectedTiles(affectedTiles);
+	}
 }

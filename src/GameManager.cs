@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -45,6 +46,11 @@ public class GameManager : MonoBehaviour
 	public int currentLevel = -1;
 	public int currentChapter = -1;
 
+	/// <summary>
+	/// The sounds of the level, registered in the sound manager under their clip names.
+	/// </summary>
+	public List<AudioClip> LevelSounds = new List<AudioClip>();
+
 	protected virtual void Awake()
 	{
 	}
@@ -82,7 +88,10 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	protected virtual void RegisterSounds()
 	{
-		throw new NotImplementedException();
+		foreach (AudioClip clip in LevelSounds)
+		{
+			Singleton<SoundManager>.Instance.RegisterSound(new SoundEffect(clip), false);
+		}
 	}
 
 	protected virtual void HandleOnNewMove()

@@ -266,7 +266,7 @@ public class MLPAchievementManager : Singleton<MLPAchievementManager>
 	public bool isAutenticate()
 	{
 		bool isAutenticate = IsLogged;
-		isAutenticate = achievementController.GetComponent<MLPAchievementAndroidController>().IsAutenticate();
+		isAutenticate = achievementController != null ? achievementController.GetComponent<MLPAchievementAndroidController>().IsAutenticate() : isAutenticate;
 		return isAutenticate;
 	}
 	

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// The game's line island rule (creates the rays).
@@ -9,4 +10,14 @@ public class MLPMatchRuleIslandLineCombo : MatchRuleIslandLineCombo
 	/// Raised when a match of this rule has created a ray.
 	/// </summary>
 	public static event Action<MatchRuleBase> OnCreateRay;
+
+	public override void RaiseMatchActions(List<DefaultTile> tiles)
+	{
+		bool createsSpecial = GetSpecialTileType(tiles) != TileType.NORMAL;
+		base.RaiseMatchActions(tiles);
+		if (createsSpecial && OnCreateRay != null)
+		{
+			OnCreateRay(this);
+		}
+	}
 }

@@ -10,6 +10,10 @@ public class MLPRescueTile : RescueTile
 	/// </summary>
 	public virtual void TapFail()
 	{
-		throw new NotImplementedException();
+		UnityEngine.Animator animator = GetComponentInChildren<UnityEngine.Animator>();
+		if (animator != null)
+		{
+			animator.SetTrigger(ColorTile.TRIGGER_TAP_FAIL);
+		}
 	}
 }

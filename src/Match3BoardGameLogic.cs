@@ -60,6 +60,13 @@ public class Match3BoardGameLogic : MonoBehaviour
 
 	protected bool isGameOver;
 
+	protected bool isStarted;
+
+	/// <summary>
+	/// The level's board, as built from its prefab.
+	/// </summary>
+	protected GameObject levelInstance;
+
 	/// <summary>
 	/// False while the board does not answer the player's input.
 	/// </summary>
@@ -85,13 +92,30 @@ public class Match3BoardGameLogic : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// True once the game has started on the board.
+	/// </summary>
+	public bool IsStarted
+	{
+		get
+		{
+			return isStarted;
+		}
+	}
+
 	protected virtual void Awake()
 	{
 		instance = this;
+		if (BoardRenderer == null)
+		{
+			BoardRenderer = GetComponent<Match3BoardRenderer>();
+		}
+		AbstractLoseCondition.OnLoseChecked += HandleOnLoseChecked;
 	}
 
 	protected virtual void OnDestroy()
 	{
+		AbstractLoseCondition.OnLoseChecked -= HandleOnLoseChecked;
 		if (instance == this)
 		{
 			instance = null;
@@ -103,7 +127,24 @@ public class Match3BoardGameLogic : MonoBehaviour
 	/// </summary>
 	public virtual void LoadLevel()
 	{
-		throw new NotImplementedException();
+		if (levelInstance != null)
+		{
+			return;
+		}
+		if (levelManager == null)
+		{
+			levelManager = MLPLevelManager.Instance;
+		}
+		GameObject levelPrefab = levelManager.LoadLevel(levelManager.CurrentChapter, levelManager.CurrentLevel);
+		levelInstance = (GameObject)Instantiate(levelPrefab);
+		levelInstance.name = levelPrefab.name;
+		levelInstance.transform.parent = transform;
+
+		BoardData = levelInstance.GetComponentInChildren<BoardData>();
+		MatchesFinder = levelInstance.GetComponentInChildren<AbstractMatchesFinder>();
+		WinConditions = levelInstance.GetComponentInChildren<AbstractWinCondition>();
+		LoseConditions = levelInstance.GetComponentInChildren<AbstractLoseCondition>();
+		BoardRenderer.SetupBoard(BoardData);
 	}
 
 	/// <summary>
@@ -111,7 +152,20 @@ public class Match3BoardGameLogic : MonoBehaviour
 	/// </summary>
 	public virtual void StartGame()
 	{
-		throw new NotImplementedException();
+		if (isStarted)
+		{
+			return;
+		}
+		BoardRenderer.PopulateBoard();
+		if (!HasMoves())
+		{
+			ShuffleBoard();
+		}
+		isStarted = true;
+		if (OnStartGame != null)
+		{
+			OnStartGame();
+		}
 	}
 
 	/// <summary>
@@ -119,7 +173,15 @@ public class Match3BoardGameLogic : MonoBehaviour
 	/// </summary>
 	public virtual void Restart()
 	{
-		throw new NotImplementedException();
+		isGameOver = false;
+		levelWon = false;
+		isPaused = false;
+		boardEnabled = true;
+		if (OnRestartGame != null)
+		{
+			OnRestartGame();
+		}
+		TryCheckStableBoard();
 	}
 
 	/// <summary>
@@ -143,7 +205,17 @@ public class Match3BoardGameLogic : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateConditions(int moves, int time)
 	{
-		throw new NotImplementedException();
+		MoveLoseCondition moveCondition = LoseConditions as MoveLoseCondition;
+		if (moveCondition != null)
+		{
+			moveCondition.MovesLeft += moves;
+		}
+		TimeLoseCondition timeCondition = LoseConditions as TimeLoseCondition;
+		if (timeCondition != null)
+		{
+			timeCondition.TimeLeft += time;
+		}
+		Restart();
 	}
 
 	/// <summary>
@@ -151,6 +223,101 @@ public class Match3BoardGameLogic : MonoBehaviour
 	/// </summary>
 	public virtual void TryCheckStableBoard()
 	{
-		throw new NotImplementedException();
+		if (!isStarted || !Singleton<StabilityChecker>.Instance.IsStable())
+		{
+			return;
+		}
+		BoardRenderer.DropAndSpawnTiles();
+		if (OnPostStableBoard != null)
+		{
+			OnPostStableBoard();
+		}
+		CheckGameOver();
+		if (!isGameOver && !HasMoves() && !ShuffleBoard())
+		{
+			LoseConditions.RaiseOnLoseChecked();
+		}
+	}
+
+	/// <summary>
+	/// The player has made a move (a tap that destroyed tiles).
+	/// </summary>
+	public virtual void NewMove()
+	{
+		if (LoseConditions != null)
+		{
+			LoseConditions.NewMove();
+		}
+	}
+
+	/// <summary>
+	/// Whether the player may play on the board now.
+	/// </summary>
+	public virtual bool CanPlay()
+	{
+		return isStarted && !isGameOver && !isPaused && boardEnabled && Singleton<StabilityChecker>.Instance.IsStable();
+	}
+
+	/// <summary>
+	/// The level is won when no objective is left, else lost when the lose condition's limit is reached.
+	/// </summary>
+	protected virtual void CheckGameOver()
+	{
+		if (isGameOver)
+		{
+			return;
+		}
+		if (WinConditions != null && WinConditions.GetObjectivesLeft() == 0)
+		{
+			isGameOver = true;
+			levelWon = true;
+			if (OnWinExtraActions != null)
+			{
+				OnWinExtraActions(levelInstance.GetComponentInChildren<WinExtraAction>());
+			}
+			if (OnWinFinished != null)
+			{
+				OnWinFinished();
+			}
+		}
+		else if (LoseConditions != null && LoseConditions.IsLost())
+		{
+			LoseConditions.RaiseOnLoseChecked();
+		}
+	}
+
+	protected virtual void HandleOnLoseChecked(AbstractLoseCondition loseCondition)
+	{
+		if (isGameOver)
+		{
+			return;
+		}
+		isGameOver = true;
+		levelWon = false;
+		if (OnGameOver != null)
+		{
+			OnGameOver();
+		}
+	}
+
+	/// <summary>
+	/// Whether the player has a move: a match or a special tile on the board.
+	/// </summary>
+	public virtual bool HasMoves()
+	{
+		bool result = MatchesFinder.FindMatches();
+		BoardData.ApplyActionToAll(delegate(Match3BoardPiece boardPiece) {
+			result = result || (boardPiece.Tile != null && boardPiece.Tile.TileType != TileType.NORMAL);
+		}, true);
+		return result;
+	}
+
+	/// <summary>
+	/// Shuffles the board when no match is left; false when no shuffle can give one.
+	/// </summary>
+	protected virtual bool ShuffleBoard()
+	{
+		BoardShuffleController shuffleController = GetComponent<BoardShuffleController>();
+		return shuffleController != null && shuffleController.ShuffleBoard(BoardData, MatchesFinder);
 	}
 }

@@ -47,4 +47,20 @@ public class Match3BoardPiece : MonoBehaviour
 	{
 		return !IsEmpty && AllowTileDestroy && Tile != null && Tile.IsDestructible && !Tile.IsDestroying;
 	}
+
+	public void RaiseOnTileDestroyed(DefaultTile tile)
+	{
+		if (OnTileDestroyed != null)
+		{
+			OnTileDestroyed(this, tile);
+		}
+	}
+
+	public void RaiseOnTileRemoved(DefaultTile tile)
+	{
+		if (OnTileRemoved != null)
+		{
+			OnTileRemoved(this, tile);
+		}
+	}
 }

@@ -18,13 +18,17 @@ public class MatchRuleBase : MonoBehaviour
 	public static event Action<MatchRuleBase, List<DefaultTile>> OnMatchRuleRaised;
 
 	/// <summary>
-	/// Does the actions of a match of this rule on the matched tiles.
+	/// Does the actions of a match of this rule on the matched tiles: they are destroyed.
 	/// </summary>
 	public virtual void RaiseMatchActions(List<DefaultTile> tiles)
 	{
 		if (OnPreMatchRuleRaised != null)
 		{
 			OnPreMatchRuleRaised(this, tiles);
+		}
+		foreach (DefaultTile tile in tiles)
+		{
+			tile.Destroy();
 		}
 		if (OnMatchRuleRaised != null)
 		{

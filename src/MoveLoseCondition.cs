@@ -13,6 +13,17 @@ public class MoveLoseCondition : AbstractLoseCondition
 		MovesLeft = MaxMoves;
 	}
 
+	public override bool IsLost()
+	{
+		return MovesLeft <= 0;
+	}
+
+	public override void NewMove()
+	{
+		MovesLeft = UnityEngine.Mathf.Max(0, MovesLeft - 1);
+		base.NewMove();
+	}
+
 	public override void Tweak(int value)
 	{
 		MaxMoves = value;

@@ -18,6 +18,18 @@ public class TileSpawnRule
 	/// <param name="excludedColors">Colours the new tile must not have.</param>
 	public virtual DefaultTile SpawnNewTile(bool isBoardSetup, Match3BoardPiece boardPiece, List<TileColorType> excludedColors)
 	{
-		throw new NotImplementedException();
+		BoardDataProvider provider = Match3BoardGameLogic.Instance.BoardData.Provider;
+		if (TileType != TileType.NORMAL || TileColor != TileColorType.None)
+		{
+			return provider.GetTile<DefaultTile>(TileType, TileColor);
+		}
+
+		int index = ProbabilisticBoardController2.Instance.GetRandomTilePrefab(excludedColors);
+		if (index < 0)
+		{
+			index = ProbabilisticBoardController2.Instance.GetRandomTilePrefab(null);
+		}
+		DefaultTile prefab = provider.GetTilePrebabForIndex<DefaultTile>(index);
+		return provider.GetTile<DefaultTile>(prefab.TileType, prefab.TileColor);
 	}
 }

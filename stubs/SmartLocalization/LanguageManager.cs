@@ -16,7 +16,6 @@ namespace SmartLocalization
 		private static LanguageManager instance;
 
 		private readonly Dictionary<string, string> texts = new Dictionary<string, string>();
-		private string loadedLanguage;
 
 		public event ChangeLanguageEventHandler OnChangeLanguage;
 
@@ -38,19 +37,12 @@ namespace SmartLocalization
 			get { return instance != null; }
 		}
 
-		/// <summary>The language whose texts are loaded.</summary>
-		public string LoadedLanguage
-		{
-			get { return loadedLanguage; }
-		}
-
 		public void ChangeLanguage(string languageCode)
 		{
 			if (string.IsNullOrEmpty(languageCode))
 			{
 				languageCode = DefaultLanguage;
 			}
-			loadedLanguage = languageCode;
 			texts.Clear();
 			LanguageFile.Load(languageCode, texts);
 			if (OnChangeLanguage != null)

@@ -148,6 +148,10 @@ namespace UnityEngine
 			{
 				return null;
 			}
+			if (value is UnityEngine.Events.UnityEventBase)
+			{
+				return ((UnityEngine.Events.UnityEventBase)value).CopyPersistent(map);
+			}
 			if (IsEventType(type))
 			{
 				return Activator.CreateInstance(type, true);

@@ -28,7 +28,25 @@ namespace UnityEngine
 		/// <summary>Destroys everything now (no OnDisable/OnDestroy), sets the clock back to 0 and leaves no scene loaded.</summary>
 		public static void Reset()
 		{
+			AndroidJavaObject.openDialog = null;
 			PlayerLoop.Reset();
+		}
+
+		/// <summary>The title and items of the phone's list dialog on screen; null when none is open.</summary>
+		public static string[] DialogItems(out string title)
+		{
+			AndroidJavaObject dialog = AndroidJavaObject.openDialog;
+			title = dialog != null ? dialog.DialogTitle : null;
+			return dialog != null ? dialog.DialogItems : null;
+		}
+
+		/// <summary>Taps the item of the open list dialog.</summary>
+		public static void PickDialogItem(int which)
+		{
+			if (AndroidJavaObject.openDialog != null)
+			{
+				AndroidJavaObject.openDialog.PickItem(which);
+			}
 		}
 
 		/// <summary>The root objects of the scene (active or not), in order.</summary>

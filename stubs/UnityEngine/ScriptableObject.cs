@@ -1,5 +1,7 @@
 // Stand-in for Unity's engine (UnityEngine): a data object that lives outside scenes (asset sets, configuration).
 using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -19,9 +21,19 @@ namespace UnityEngine
 			return so;
 		}
 
+		/// <summary>As Unity does, a set whose class declares only constructors with parameters is made without running them.</summary>
 		internal static ScriptableObject CreateBlank(Type type)
 		{
-			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+			ScriptableObject so;
+			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
+				so = (ScriptableObject)Activator.CreateInstance(type, true);
+			}
+			else
+			{
+				so = (ScriptableObject)RuntimeHelpers.GetUninitializedObject(type);
+				typeof(Object).GetConstructor(Type.EmptyTypes).Invoke(so, null);
+			}
 			so.objectName = "";
 			return so;
 		}

@@ -11,6 +11,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			InvokePersistent(null, null);
 			foreach (System.Delegate d in Snapshot())
 			{
 				((UnityAction)d)();
@@ -28,6 +29,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			InvokePersistent(arg0, typeof(T0));
 			foreach (System.Delegate d in Snapshot())
 			{
 				((UnityAction<T0>)d)(arg0);

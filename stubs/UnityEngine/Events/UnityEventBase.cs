@@ -1,4 +1,5 @@
-// Stand-in for Unity's engine (UnityEngine.Events): the listener list shared by every UnityEvent.
+// Stand-in for Unity's engine (UnityEngine.Events): the listener list shared by every UnityEvent, and the persistent
+// listeners a scene or prefab saved (m_PersistentCalls, called first, as in Unity).
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -7,6 +8,9 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		private readonly List<System.Delegate> listeners = new List<System.Delegate>();
+
+		[SerializeField]
+		private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
 		protected void AddDelegate(System.Delegate call)
 		{
@@ -20,6 +24,30 @@ namespace UnityEngine.Events
 		protected System.Delegate[] Snapshot()
 		{
 			return listeners.ToArray();
+		}
+
+		protected void InvokePersistent(object argument, System.Type argumentType)
+		{
+			foreach (PersistentCall call in m_PersistentCalls.ToArray())
+			{
+				call.Invoke(argument, argumentType);
+			}
+		}
+
+		/// <summary>Instantiate's copy: the persistent listeners only, their targets mapped onto the copied objects.</summary>
+		internal UnityEventBase CopyPersistent(Dictionary<Object, Object> map)
+		{
+			UnityEventBase copy = (UnityEventBase)System.Activator.CreateInstance(GetType(), true);
+			foreach (PersistentCall call in m_PersistentCalls)
+			{
+				Object target;
+				if (call.m_Target == null || !map.TryGetValue(call.m_Target, out target))
+				{
+					target = call.m_Target;
+				}
+				copy.m_PersistentCalls.Add(call.CopyFor(target));
+			}
+			return copy;
 		}
 	}
 }
