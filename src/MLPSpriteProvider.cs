@@ -17,11 +17,19 @@ public class MLPSpriteProvider : Singleton<MLPSpriteProvider>
 	}
 
 	/// <summary>
-	/// The image of a board text (a combo or power-up text), from the atlas the text names.
+	/// The image of a board text (a combo or power-up text), from the atlas the text names: the last of its images
+	/// for a super combo, one of the others at random for a combo.
 	/// </summary>
 	public Sprite GetAtlasSprite(MLPUIBoardTextsImageData textData, bool isSuperCombo)
 	{
-		throw new NotImplementedException();
+		if (textData == null || textData.ImageIds == null || textData.ImageIds.Length == 0)
+		{
+			return null;
+		}
+		int last = textData.ImageIds.Length - 1;
+		int index = isSuperCombo || last == 0 ? last : UnityEngine.Random.Range(0, last);
+		// Each text image is a sprite of its own in the atlas folder.
+		return Resources.Load<Sprite>(textData.AtlasPath + "/" + textData.ImageIds[index]);
 	}
 
 	protected Sprite GetSprite(string atlasPath, string spriteName)

@@ -41,6 +41,15 @@ public sealed class HostRun : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// The last screen printed in a run's output: from its last "scene" line on.
+	/// </summary>
+	public static string LastScreen(string output)
+	{
+		int start = output.LastIndexOf("\nscene ");
+		return start < 0 ? "" : output.Substring(start + 1);
+	}
+
 	public void Dispose()
 	{
 		Directory.Delete(DataFolder, true);
