@@ -5,6 +5,7 @@
 //   click NAME              press a button or toggle by its object's name (the EventSystem's part), or the item
 //                           of that name in the phone's list dialog when one is open (the age picker)
 //   tap NAME                tap an object of the map (the touch screen's part)
+//                           (a NAME of click or tap may be PARENT/NAME, for one of several objects of that name)
 //   swipe ROW COL DIRECTION put a finger on the tile of the board at ROW COL (the game matches its island;
 //                           the direction is not used)
 //   screen                  print the scene, the open popup, the active texts and the board
@@ -59,14 +60,42 @@ public static class Program
 			AddRoot<MLPSplashManager>("Splash");
 			break;
 		case 1:
+			GameObject.Find("Main Camera").AddComponent<TouchCamera2>();
 			AddRoot<MLPMapUIManager>("MapUIManager");
-			AddRoot<MLPUIMapHud>("MapHud");
+			BuildMapHud();
 			break;
 		case 2:
 		case 3:
 			BuildLevelScene(scene == 3);
 			break;
 		}
+	}
+
+	/// <summary>
+	/// The map's HUD and its buttons, each calling the HUD's handler as the scene wires them.
+	/// </summary>
+	static void BuildMapHud()
+	{
+		GameObject hudObject = new GameObject("MapHud");
+		hudObject.SetActive(false);
+		MLPUIMapHud hud = hudObject.AddComponent<MLPUIMapHud>();
+		AddButton(hudObject, "ProfileButton", hud.ShowProfile);
+		AddButton(hudObject, "SettingsButton", hud.OpenMenu);
+		AddButton(hudObject, "StoreButton", hud.MoreCoins);
+		hud.ButtonMoreLives = AddButton(hudObject, "LivesButton", hud.MoreLives);
+		hud.DailyReward = AddButton(hudObject, "SpinnerButton", hud.ShowDailyReward);
+		hud.DailyChallengeButton = (RectTransform)AddButton(hudObject, "DailyChallengeButton", hud.ShowDailyChallenge).transform;
+		hud.FacebookButton = (RectTransform)AddButton(hudObject, "FacebookButton", hud.ShowFacebook).transform;
+		AddButton(hudObject, "VerticalMapButton", hud.ShowVerticalMap);
+		hud.InfiniteMode = AddButton(hudObject, "InfiniteMode", hud.ShowInfiniteMode);
+		hudObject.SetActive(true);
+	}
+
+	static GameObject AddButton(GameObject parent, string name, UnityEngine.Events.UnityAction action)
+	{
+		GameObject button = AddChild(parent, name);
+		button.AddComponent<Button>().onClick.AddListener(action);
+		return button;
 	}
 
 	static void BuildLevelScene(bool infinite)
@@ -79,6 +108,13 @@ public static class Program
 		// The scene gives no goal object: the tiles do not fly to the goals (EnableGoalToGoal is off).
 		gameManager.GoalGameObjectPrefab = null;
 		gameManager.ScoreNumberManager = AddRoot<MLPScoreNumberManager>("ScoreNumbers");
+		if (infinite)
+		{
+			// What the boss throws at the tiles it changes: the scene holds it hidden, the boss copies it.
+			GameObject bossObstacle = new GameObject("BossObstacle");
+			bossObstacle.SetActive(false);
+			gameManager.BossObstacle = bossObstacle.AddComponent<MLPBossObstacle>();
+		}
 		GameObject board = new GameObject("Board");
 		board.SetActive(false);
 		board.AddComponent<Match3BoardRenderer>();
@@ -88,7 +124,60 @@ public static class Program
 		board.AddComponent<Match3BoardGameLogic>();
 		board.SetActive(true);
 		gameObject.SetActive(true);
-		AddRoot<MLPHudUIManager>("Hud");
+		BuildHud();
+	}
+
+	/// <summary>
+	/// The level's HUD: the goals left, the moves or time left and the score, a bar with three stars in a level
+	/// of the adventure. The counters and their sets are the game's assets.
+	/// </summary>
+	static void BuildHud()
+	{
+		GameObject hud = new GameObject("Hud");
+		hud.SetActive(false);
+		MLPHudUIManager hudManager = hud.AddComponent<MLPHudUIManager>();
+		MLPHudWinConditionsController winConditions = AddChild(hud, "WinConditions").AddComponent<MLPHudWinConditionsController>();
+		winConditions.upLayout = AddLayout(winConditions.gameObject, "Up");
+		winConditions.downLayout = AddLayout(winConditions.gameObject, "Down");
+		winConditions.countersSet = Resources.Load<MLPHudWinConditionCounterSet>("Hud/MLPHudWinConditionCounterSet");
+		hudManager.WinConditionsController = winConditions;
+		MLPHudLoseConditionsController loseConditions = AddChild(hud, "LoseConditions").AddComponent<MLPHudLoseConditionsController>();
+		loseConditions.countersSet = Resources.Load<MLPHudLoseConditionCounterSet>("Hud/MLPHudLoseConditionCounterSet");
+		hudManager.LoseConditionsController = loseConditions;
+		MLPHudScoreController score = AddChild(hud, "Score").AddComponent<MLPHudScoreController>();
+		MLPHudStarBar starBar = AddChild(score.ScoreBarContainer, "StarBar").AddComponent<MLPHudStarBar>();
+		starBar.stars = new Image[3];
+		starBar.starsPanels = new RectTransform[3];
+		starBar.starsFX = new GameObject[3];
+		starBar.indicators = new Image[3];
+		for (int i = 0; i < 3; i++)
+		{
+			starBar.stars[i] = AddChild(starBar.gameObject, "Star" + (i + 1)).AddComponent<Image>();
+			starBar.starsPanels[i] = (RectTransform)starBar.stars[i].transform;
+			starBar.starsFX[i] = AddChild(starBar.stars[i].gameObject, "FX");
+			starBar.indicators[i] = AddChild(starBar.stars[i].gameObject, "Indicator").AddComponent<Image>();
+		}
+		score.HudStarBar = starBar;
+		hudManager.ScoreController = score;
+		hud.SetActive(true);
+	}
+
+	/// <summary>
+	/// A layout of two places for the goal counters, left and right.
+	/// </summary>
+	static RectTransform AddLayout(GameObject parent, string name)
+	{
+		GameObject layout = AddChild(parent, name);
+		AddChild(layout, "Left");
+		AddChild(layout, "Right");
+		return (RectTransform)layout.transform;
+	}
+
+	static GameObject AddChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
 	}
 
 	static void AddCameras()
@@ -199,10 +288,11 @@ public static class Program
 		TapGesture gesture = new TapGesture();
 		gesture.Selection = target;
 		gesture.Position = Camera.main.WorldToScreenPoint(target.transform.position);
-		// The tap recognizer sends OnTap to the scripts that listen for it.
+		// The tap recognizer sends the OnTap message to the scripts that listen for it (a public OnTap is a method
+		// other scripts call: the map's HUD passes the tap on to the map's manager).
 		foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
 		{
-			System.Reflection.MethodInfo method = behaviour.GetType().GetMethod("OnTap", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new Type[] { typeof(TapGesture) }, null);
+			System.Reflection.MethodInfo method = behaviour.GetType().GetMethod("OnTap", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new Type[] { typeof(TapGesture) }, null);
 			if (method != null && behaviour.isActiveAndEnabled)
 			{
 				method.Invoke(behaviour, new object[] { gesture });
@@ -259,6 +349,19 @@ public static class Program
 		{
 			return null;
 		}
+		// PARENT/NAME names the object of that name below the object named PARENT (as when several have the name).
+		int slash = name.IndexOf('/');
+		if (slash > 0 && parent.name == name.Substring(0, slash))
+		{
+			for (int i = 0; i < parent.childCount; i++)
+			{
+				GameObject below = FindActive(parent.GetChild(i), name.Substring(slash + 1), component);
+				if (below != null)
+				{
+					return below;
+				}
+			}
+		}
 		if (parent.name == name && (component == null || parent.GetComponent(component) != null))
 		{
 			return parent.gameObject;
@@ -300,6 +403,8 @@ public static class Program
 		{
 			AppendTexts(root.transform, screen);
 		}
+		AppendStarBar(screen);
+		AppendMap(screen);
 		AppendBoard(screen);
 		return screen.ToString();
 	}
@@ -318,6 +423,61 @@ public static class Program
 		for (int i = 0; i < parent.childCount; i++)
 		{
 			AppendTexts(parent.GetChild(i), screen);
+		}
+	}
+
+	static void AppendStarBar(StringBuilder screen)
+	{
+		// The score bar of a level is images: how far it is filled and how many of its stars are lit.
+		MLPHudStarBar starBar = UnityEngine.Object.FindObjectOfType<MLPHudStarBar>();
+		if (starBar == null || !starBar.gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		int lit = 0;
+		foreach (Image star in starBar.stars)
+		{
+			if (star.overrideSprite == starBar.StarOn)
+			{
+				lit++;
+			}
+		}
+		screen.AppendLine("  " + starBar.name + ": " + (starBar.starsBar.fillAmount * 100f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "% full, " + lit + " of " + starBar.stars.Length + " stars");
+	}
+
+	static void AppendMap(StringBuilder screen)
+	{
+		// The map is art: each base as it shows (open, locked or done, with its stars and chest), where the
+		// player's mark stands and which base the camera is over.
+		MLPMapScroll map = UnityEngine.Object.FindObjectOfType<MLPMapScroll>();
+		if (map == null)
+		{
+			return;
+		}
+		screen.AppendLine("map " + map.name);
+		TouchCamera2 camera = UnityEngine.Object.FindObjectOfType<TouchCamera2>();
+		MLPMapPlayer player = UnityEngine.Object.FindObjectOfType<MLPMapPlayer>();
+		foreach (MLPMapBase mapBase in map.GetComponentsInChildren<MLPMapBase>())
+		{
+			string state = mapBase.CompletedBase.activeSelf ? "done" : mapBase.NormalBase.activeSelf ? "open" : "locked";
+			if (mapBase.CompletedBase.activeSelf)
+			{
+				state += " " + Singleton<MLPPlayerManager>.Instance.GetLevelStars(mapBase.LevelId) + " stars";
+			}
+			if (mapBase.RewardController != null && mapBase.HasMapReward())
+			{
+				state += ", chest";
+			}
+			Vector3 position = mapBase.transform.position;
+			if (player != null && player.transform.position == position)
+			{
+				state += ", mark";
+			}
+			if (camera != null && camera.transform.position.x == position.x && camera.transform.position.y == position.y)
+			{
+				state += ", camera";
+			}
+			screen.AppendLine("  " + mapBase.name + ": " + state);
 		}
 	}
 

@@ -6,9 +6,15 @@ using UnityEngine;
 public class LevelManager : Singleton<LevelManager>
 {
 	/// <summary>
-	/// Id of the level being played.
+	/// Id of the level being played (the first level until one is chosen).
 	/// </summary>
-	public int CurrentLevel { get; set; }
+	public int CurrentLevel
+	{
+		get { return currentLevel; }
+		set { currentLevel = value; }
+	}
+
+	int currentLevel = 1;
 
 	/// <summary>
 	/// Chapter (adventure) of the level being played.

@@ -3,4 +3,7 @@
 /// </summary>
 public enum MLPBossDifficultyLevel
 {
+	Easy,
+	Medium,
+	Hard
 }

@@ -7,7 +7,7 @@ public class MLPFakeNetworkController : MLPSocialNetworkController {
 	public const string YOU_KEY = "UI_BEAT_FRIEND_YOU";
 	protected int MinLevel = 1;
 	protected int MaxLevel;
-	private bool FakeFriendsAvailable;
+	private bool FakeFriendsAvailable = MLPSocialManager.FAKE_FRIENDS_AVAILABLE;
 
 	#region Constructors
 	public MLPFakeNetworkController() {
