@@ -60,8 +60,9 @@ public static class Program
 			AddRoot<MLPSplashManager>("Splash");
 			break;
 		case 1:
+			// The map's manager is no object of the scene: the HUD's first call makes it, and it stays for the
+			// level scene (the loading manager asks it for the map there).
 			GameObject.Find("Main Camera").AddComponent<TouchCamera2>();
-			AddRoot<MLPMapUIManager>("MapUIManager");
 			BuildMapHud();
 			break;
 		case 2:
@@ -108,6 +109,7 @@ public static class Program
 		// The scene gives no goal object: the tiles do not fly to the goals (EnableGoalToGoal is off).
 		gameManager.GoalGameObjectPrefab = null;
 		gameManager.ScoreNumberManager = AddRoot<MLPScoreNumberManager>("ScoreNumbers");
+		gameManager.HudRechargeableParticleTrail = Resources.Load<MLPHudParticleTrail>("Hud/HudParticleTrail");
 		if (infinite)
 		{
 			// What the boss throws at the tiles it changes: the scene holds it hidden, the boss copies it.
@@ -159,6 +161,15 @@ public static class Program
 		}
 		score.HudStarBar = starBar;
 		hudManager.ScoreController = score;
+		// The power ups' buttons with the colour selector, the pony's bust, and the shine of a recharged power up.
+		GameObject powerUps = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Hud/HudPowerUps"));
+		powerUps.name = "PowerUps";
+		powerUps.transform.SetParent(hud.transform, false);
+		hudManager.PowerUpController = powerUps.GetComponent<MLPHudPowerUpController>();
+		AddChild(hud, "Pony").AddComponent<MLPHudPonyController>().DefaultPony = Resources.Load<MLPHudPony>("Hud/HudPony");
+		hudManager.RechargeableParticle = AddChild(hud, "RechargeableParticle");
+		hudManager.RechargeableParticle.AddComponent<ParticleSystem>();
+		hudManager.RechargeableParticle.SetActive(false);
 		hud.SetActive(true);
 	}
 
@@ -404,6 +415,7 @@ public static class Program
 			AppendTexts(root.transform, screen);
 		}
 		AppendStarBar(screen);
+		AppendLevelCompleteStars(screen);
 		AppendMap(screen);
 		AppendBoard(screen);
 		return screen.ToString();
@@ -419,6 +431,12 @@ public static class Program
 		if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
 		{
 			screen.AppendLine("  " + parent.name + ": " + text.text.Replace("\n", " "));
+		}
+		// A toggle shows its check mark when it is on.
+		Toggle toggle = parent.GetComponent<Toggle>();
+		if (toggle != null)
+		{
+			screen.AppendLine("  " + parent.name + ": " + (toggle.isOn ? "on" : "off"));
 		}
 		for (int i = 0; i < parent.childCount; i++)
 		{
@@ -443,6 +461,25 @@ public static class Program
 			}
 		}
 		screen.AppendLine("  " + starBar.name + ": " + (starBar.starsBar.fillAmount * 100f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "% full, " + lit + " of " + starBar.stars.Length + " stars");
+	}
+
+	static void AppendLevelCompleteStars(StringBuilder screen)
+	{
+		// The level complete popup's stars are images: those showing the lit star.
+		MLPUILevelCompletePopUp popUp = UnityEngine.Object.FindObjectOfType<MLPUILevelCompletePopUp>();
+		if (popUp == null || !popUp.gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		int lit = 0;
+		foreach (Image star in new Image[] { popUp.Star1, popUp.Star2, popUp.Star3 })
+		{
+			if (star != null && star.sprite == popUp.StarOn)
+			{
+				lit++;
+			}
+		}
+		screen.AppendLine("  Stars: " + lit + " of 3");
 	}
 
 	static void AppendMap(StringBuilder screen)

@@ -2,33 +2,28 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The continue packs offered when a level is lost, by level tier.
+/// The continue packs offered when a level is lost, by range of levels.
 /// </summary>
 public class MLPContinuesSet : ScriptableObject
 {
-	public MLPContinuePacksTier[] Tiers;
+	public List<MLPContinueData> Continues;
 
 	/// <summary>
-	/// Gets a copy of the continue packs of the highest tier the level has reached.
+	/// Gets a copy of the continue packs of the range the level is in (empty when none is).
 	/// </summary>
 	public List<MLPContinuePack> GetContinuePacks(int level)
 	{
-		MLPContinuePacksTier found = null;
-		if (Tiers != null)
+		List<MLPContinuePack> result = new List<MLPContinuePack>();
+		if (Continues != null)
 		{
-			foreach (MLPContinuePacksTier tier in Tiers)
+			foreach (MLPContinueData data in Continues)
 			{
-				if (tier != null && tier.MinLevel <= level && (found == null || tier.MinLevel > found.MinLevel))
+				if (data != null && data.Packs != null && data.LevelMin <= level && level <= data.LevelMax)
 				{
-					found = tier;
+					result.AddRange(data.Packs);
+					break;
 				}
 			}
-		}
-
-		List<MLPContinuePack> result = new List<MLPContinuePack>();
-		if (found != null && found.Packs != null)
-		{
-			result.AddRange(found.Packs);
 		}
 		return result;
 	}

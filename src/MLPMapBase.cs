@@ -167,9 +167,12 @@ public class MLPMapBase : MonoBehaviour
 		return RewardController != null && RewardController.HasMapReward(LevelId);
 	}
 
+	/// <summary>
+	/// Gives the chest's reward, once: a claimed chest is gone.
+	/// </summary>
 	public void ClaimMapReward()
 	{
-		if (RewardController != null)
+		if (HasMapReward())
 		{
 			RewardController.ClaimMapReward(LevelId);
 		}

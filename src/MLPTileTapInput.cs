@@ -41,6 +41,18 @@ public class MLPTileTapInput : AbstractTileInput
 			return;
 		}
 
+		// A power up selected in the HUD is aimed at the tile instead.
+		PowerUpProvider powerUps = logic.BoardData.PowerUpProvider;
+		if (powerUps != null && powerUps.currentPowerUp != null)
+		{
+			MLPTilePowerUp tilePowerUp = powerUps.currentPowerUp as MLPTilePowerUp;
+			if (tilePowerUp != null)
+			{
+				tilePowerUp.TapTile(tile);
+			}
+			return;
+		}
+
 		if (tile.TileType == TileType.NORMAL)
 		{
 			List<MatchData> matches = logic.MatchesFinder.FindMatchesFromTile(tile);

@@ -202,7 +202,7 @@ public class MLPUISpinnerDailyReward : MLPUIManager
     protected int GetReward()
     {
         int prize = -1;
-        reward = MLPDailyRewardManager.Instance.Reward(out currentRewardId);
+        reward = MLPDailyRewardManager.Instance.Reward(out currentRewardId, false);
         if (reward != null)
         {
             Debug.Log("[MLPUIDailyRewardPopUp] Reward: " + reward.Id);

@@ -135,6 +135,7 @@ public class Match3BoardGameLogic : MonoBehaviour
 		{
 			levelManager = MLPLevelManager.Instance;
 		}
+		levelManager.LevelData = MLPLevelManager.Instance.GetLevelInfo(levelManager.CurrentChapter, levelManager.CurrentLevel);
 		GameObject levelPrefab = levelManager.LoadLevel(levelManager.CurrentChapter, levelManager.CurrentLevel);
 		levelInstance = (GameObject)Instantiate(levelPrefab);
 		levelInstance.name = levelPrefab.name;

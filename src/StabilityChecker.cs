@@ -23,6 +23,11 @@ public class StabilityChecker : Singleton<StabilityChecker>
 	public void UnlockBoard()
 	{
 		boardLocked = false;
+		// What waited for the board goes on now: tiles fall and the game checks its end.
+		if (IsStable() && Match3BoardGameLogic.Instance != null)
+		{
+			Match3BoardGameLogic.Instance.TryCheckStableBoard();
+		}
 	}
 
 	/// <summary>

@@ -17,7 +17,9 @@ public class LevelTests
 		// The same first run again, touching a tile of a group of the board it showed.
 		using (HostRun run = new HostRun())
 		{
-			Assert.Contains("Goal: 20\n  Moves: 20\n  StarBar: 0% full", level);
+			Assert.Contains("Goal: 20\n", level);
+			Assert.Contains("Moves: 20\n", level);
+			Assert.Contains("StarBar: 0% full", level);
 			string[] board = Regex.Match(level, "board\n((  \\S+\n)+)").Groups[1].Value.Replace(" ", "").Trim().Split('\n');
 			Assert.Equal(8, board.Length);
 

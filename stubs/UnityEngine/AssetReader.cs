@@ -92,6 +92,15 @@ namespace UnityEngine
 			foreach (KeyValuePair<Component, JsonElement> p in pending)
 			{
 				SerializedFields.FillPlaceholders(p.Key);
+				// A field written as null is set to None in the prefab: it gets no placeholder.
+				foreach (JsonProperty written in p.Value.EnumerateObject())
+				{
+					FieldInfo f = written.Value.ValueKind == JsonValueKind.Null ? FindField(p.Key.GetType(), written.Name) : null;
+					if (f != null)
+					{
+						f.SetValue(p.Key, null);
+					}
+				}
 			}
 			return root;
 		}

@@ -20,6 +20,12 @@ namespace UnityEngine.Events
 			}
 		}
 
+		/// <summary>Removes the listeners added by scripts (the persistent ones stay, as in Unity).</summary>
+		public void RemoveAllListeners()
+		{
+			listeners.Clear();
+		}
+
 		/// <summary>A copy of the listeners, so a listener may add or remove listeners while the event runs.</summary>
 		protected System.Delegate[] Snapshot()
 		{
