@@ -63,6 +63,7 @@ public static class Program
 			// The map's manager is no object of the scene: the HUD's first call makes it, and it stays for the
 			// level scene (the loading manager asks it for the map there).
 			GameObject.Find("Main Camera").AddComponent<TouchCamera2>();
+			AddRoot<MLPRateAppManager>("RateAppManager");
 			BuildMapHud();
 			break;
 		case 2:
@@ -170,6 +171,7 @@ public static class Program
 		hudManager.RechargeableParticle = AddChild(hud, "RechargeableParticle");
 		hudManager.RechargeableParticle.AddComponent<ParticleSystem>();
 		hudManager.RechargeableParticle.SetActive(false);
+		hudManager.PauseButton = AddButton(hud, "Pause", hudManager.Pause).GetComponent<Button>();
 		hud.SetActive(true);
 	}
 
@@ -415,6 +417,7 @@ public static class Program
 			AppendTexts(root.transform, screen);
 		}
 		AppendStarBar(screen);
+		AppendPowerUpCharge(screen);
 		AppendLevelCompleteStars(screen);
 		AppendMap(screen);
 		AppendBoard(screen);
@@ -480,6 +483,18 @@ public static class Program
 			}
 		}
 		screen.AppendLine("  Stars: " + lit + " of 3");
+	}
+
+	static void AppendPowerUpCharge(StringBuilder screen)
+	{
+		// A rechargeable power up's button fills with water as it charges.
+		foreach (MLPHudPowerUp powerUp in UnityEngine.Object.FindObjectsOfType<MLPHudPowerUp>())
+		{
+			if (powerUp.IsRechargeable && powerUp.RechargeableInProgress.activeInHierarchy)
+			{
+				screen.AppendLine("  " + powerUp.name + " charge: " + (powerUp.FXContainer.anchorMax.y * 100f).ToString("0", System.Globalization.CultureInfo.InvariantCulture) + "%");
+			}
+		}
 	}
 
 	static void AppendMap(StringBuilder screen)

@@ -43,6 +43,27 @@ public class MLPMapBase : MonoBehaviour
 
 	#region Init
 
+	protected void OnEnable()
+	{
+		MLPMapPlayer.OnArriveToMapBase += HandleOnArriveToMapBase;
+	}
+
+	protected void OnDisable()
+	{
+		MLPMapPlayer.OnArriveToMapBase -= HandleOnArriveToMapBase;
+	}
+
+	/// <summary>
+	/// The player's mark has walked to this base: it opens when its level is the next one.
+	/// </summary>
+	protected void HandleOnArriveToMapBase(MLPMapPlayer mapPlayer, MLPMapBase mapBase)
+	{
+		if (mapBase == this)
+		{
+			Init();
+		}
+	}
+
 	/// <summary>
 	/// Shows the base as the player's progress has it: completed, playable (the next level) or locked.
 	/// </summary>

@@ -61,9 +61,12 @@ public class MLPTutorialEvent : MLPAnimatorCallbackReceiver
 		}
 	}
 
+	/// <summary>
+	/// Hides the step without ending it; StartEvent shows it again.
+	/// </summary>
 	public void PauseEvent()
 	{
-		throw new NotImplementedException();
+		gameObject.SetActive(false);
 	}
 
 	public void EndEvent(bool cancelNextSteps)
@@ -103,9 +106,15 @@ public class MLPTutorialEvent : MLPAnimatorCallbackReceiver
 		Destroy(gameObject);
 	}
 
+	/// <summary>
+	/// Sets the step's message key (null keeps the one of its data).
+	/// </summary>
 	public virtual void SetMessage(string messageKey = null)
 	{
-		throw new NotImplementedException();
+		if (messageKey != null)
+		{
+			Data.Message = messageKey;
+		}
 	}
 
 	public virtual void DestroyForOrientationChanged()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Gives the power ups of a level: which ones are available, how many the player has, and the one in use.
 /// </summary>
-public class PowerUpProvider : MonoBehaviour
+public abstract class PowerUpProvider : MonoBehaviour
 {
 	/// <summary>
 	/// The power up selected and in use (null if none).
@@ -58,10 +58,7 @@ public class PowerUpProvider : MonoBehaviour
 	/// <summary>
 	/// How many power ups of this id the player has.
 	/// </summary>
-	protected virtual int GetPowerUpsAvaiables(string id)
-	{
-		throw new System.NotImplementedException();
-	}
+	protected abstract int GetPowerUpsAvaiables(string id);
 
 	/// <summary>
 	/// A power up in use costs one of its kind.

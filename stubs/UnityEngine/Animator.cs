@@ -11,6 +11,7 @@ namespace UnityEngine
 	/// animation events added for that state are then sent to the MonoBehaviours of the animator's object.
 	/// Triggers wait while the animator is disabled, as nothing runs it then.
 	/// A prefab lists the behaviours in its field m_Behaviours ([{"$type": "..."}]); code attaches them with AddBehaviour.
+	/// A prefab lists the animation events of its clips in m_Events (["STATE/FUNCTION", ...]); code adds them with AddEvent.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -18,6 +19,9 @@ namespace UnityEngine
 
 		[SerializeField]
 		private List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
+
+		[SerializeField]
+		private List<string> m_Events = new List<string>();
 
 		private readonly List<string> pending = new List<string>();
 		private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
@@ -199,6 +203,13 @@ namespace UnityEngine
 				foreach (string function in functions.ToArray())
 				{
 					SendEvent(function);
+				}
+			}
+			foreach (string stateEvent in m_Events.ToArray())
+			{
+				if (stateEvent.StartsWith(finished + "/"))
+				{
+					SendEvent(stateEvent.Substring(finished.Length + 1));
 				}
 			}
 		}
