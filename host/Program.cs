@@ -90,6 +90,8 @@ public static class Program
 		hud.FacebookButton = (RectTransform)AddButton(hudObject, "FacebookButton", hud.ShowFacebook).transform;
 		AddButton(hudObject, "VerticalMapButton", hud.ShowVerticalMap);
 		hud.InfiniteMode = AddButton(hudObject, "InfiniteMode", hud.ShowInfiniteMode);
+		// The coins counter follows the player's money.
+		hud.coinsText.gameObject.AddComponent<MLPCoinsController>().text = hud.coinsText;
 		hudObject.SetActive(true);
 	}
 
@@ -418,6 +420,7 @@ public static class Program
 		}
 		AppendStarBar(screen);
 		AppendPowerUpCharge(screen);
+		AppendBossCounter(screen);
 		AppendLevelCompleteStars(screen);
 		AppendMap(screen);
 		AppendBoard(screen);
@@ -497,6 +500,16 @@ public static class Program
 		}
 	}
 
+	static void AppendBossCounter(StringBuilder screen)
+	{
+		// The boss's counter: the matches left before its next attack.
+		MLPBossCounter counter = UnityEngine.Object.FindObjectOfType<MLPBossCounter>();
+		if (counter != null && counter.MaxCounterValue > 0)
+		{
+			screen.AppendLine("  Boss attacks in: " + counter.CurrentCounterValue + " of " + counter.MaxCounterValue + " matches");
+		}
+	}
+
 	static void AppendMap(StringBuilder screen)
 	{
 		// The map is art: each base as it shows (open, locked or done, with its stars and chest), where the
@@ -530,6 +543,11 @@ public static class Program
 				state += ", camera";
 			}
 			screen.AppendLine("  " + mapBase.name + ": " + state);
+		}
+		// A zone not yet reached is hidden under its blocker (clouds).
+		foreach (MLPAdventureZone zone in map.GetComponentsInChildren<MLPAdventureZone>())
+		{
+			screen.AppendLine("  " + zone.name + ": " + (zone.Blocker != null && zone.Blocker.activeSelf ? "blocked" : "open"));
 		}
 	}
 

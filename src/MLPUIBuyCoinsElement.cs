@@ -18,6 +18,9 @@ public class MLPUIBuyCoinsElement : MLPUIScrollElementController<BuyCoinsElement
 
 		if (data != null && data.StoreItem != null)
 		{
+			// The element is named after its store item, so that each pack's button can be told apart.
+			gameObject.name = data.StoreItem.Id;
+
 			if (AmountText != null)
 			{
 				AmountText.text = data.StoreItem.Amount.ToString();

@@ -37,11 +37,18 @@ public static class MLPUIUtils
 	}
 
 	/// <summary>
-	/// The font size (or, with min, the smallest size) of the story texts for the current language.
+	/// The font size (or, with min, the smallest size) of the story texts for the current language: each language
+	/// file gives it per orientation; 0 when it gives none (the text keeps its own size).
 	/// </summary>
 	public static int GetTextSizeByLanguage(GM3ScreenOrientation orientation, bool min = false)
 	{
-		throw new NotImplementedException();
+		string key = "STORY_TEXT_SIZE_" + (orientation == GM3ScreenOrientation.Landscape ? "LANDSCAPE" : "PORTRAIT") + (min ? "_MIN" : string.Empty);
+		int size;
+		if (!int.TryParse(SmartLocalization.LanguageManager.Instance.GetTextValue(key), out size))
+		{
+			size = 0;
+		}
+		return size;
 	}
 
 	#endregion

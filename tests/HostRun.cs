@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 
 /// <summary>
 /// Runs the game from its start, as `dotnet run --project host` does, on a data folder of its own,
@@ -8,7 +9,14 @@ using System.IO;
 /// </summary>
 public sealed class HostRun : IDisposable
 {
+	/// <summary>
+	/// A command the host does not know: its answer marks the end of what the commands before it printed.
+	/// </summary>
+	const string SYNC = "sync";
+
 	public readonly string DataFolder;
+
+	Process process;
 
 	public HostRun()
 	{
@@ -17,9 +25,20 @@ public sealed class HostRun : IDisposable
 	}
 
 	/// <summary>
-	/// One run of the host with these commands on its standard input; online maps the config server.
+	/// One whole run of the host with these commands (';' between them); online maps the config server.
 	/// </summary>
 	public string Play(string commands, bool online = false)
+	{
+		Start(online);
+		string output = Send(commands);
+		Stop();
+		return output;
+	}
+
+	/// <summary>
+	/// Starts a run that goes on command by command (Send) until Stop.
+	/// </summary>
+	public void Start(bool online = false)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"");
 		start.RedirectStandardInput = true;
@@ -29,16 +48,35 @@ public sealed class HostRun : IDisposable
 		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataFolder;
 		start.Environment["UNITY_RANDOM_SEED"] = "1";
 		start.Environment["WWW_MAP"] = online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "";
-		using (Process process = Process.Start(start))
+		process = Process.Start(start);
+		process.ErrorDataReceived += delegate { };
+		process.BeginErrorReadLine();
+	}
+
+	/// <summary>
+	/// Types these commands (';' between them) and gives back what they printed.
+	/// </summary>
+	public string Send(string commands)
+	{
+		process.StandardInput.Write(commands.Replace(";", "\n") + "\n" + SYNC + "\n");
+		process.StandardInput.Flush();
+		StringBuilder output = new StringBuilder();
+		string line;
+		while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("unknown command: " + SYNC))
 		{
-			process.ErrorDataReceived += delegate { };
-			process.BeginErrorReadLine();
-			process.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
-			process.StandardInput.Close();
-			string output = process.StandardOutput.ReadToEnd();
-			process.WaitForExit();
-			return output;
+			output.Append(line).Append('\n');
 		}
+		return output.ToString();
+	}
+
+	public void Stop()
+	{
+		process.StandardInput.Write("quit\n");
+		process.StandardInput.Close();
+		process.StandardOutput.ReadToEnd();
+		process.WaitForExit();
+		process.Dispose();
+		process = null;
 	}
 
 	/// <summary>
@@ -46,12 +84,16 @@ public sealed class HostRun : IDisposable
 	/// </summary>
 	public static string LastScreen(string output)
 	{
-		int start = output.LastIndexOf("\nscene ");
-		return start < 0 ? "" : output.Substring(start + 1);
+		int start = ("\n" + output).LastIndexOf("\nscene ");
+		return start < 0 ? "" : output.Substring(start);
 	}
 
 	public void Dispose()
 	{
+		if (process != null)
+		{
+			Stop();
+		}
 		Directory.Delete(DataFolder, true);
 	}
 }
