@@ -90,6 +90,10 @@ public static class Program
 		hud.FacebookButton = (RectTransform)AddButton(hudObject, "FacebookButton", hud.ShowFacebook).transform;
 		AddButton(hudObject, "VerticalMapButton", hud.ShowVerticalMap);
 		hud.InfiniteMode = AddButton(hudObject, "InfiniteMode", hud.ShowInfiniteMode);
+		// Google Play Games: the sign-in button, and the leaderboards and achievements buttons of a signed-in player.
+		hud.GooglePlayButton = (RectTransform)AddButton(hudObject, "GooglePlayButton", hud.ShowOtherSocialNetwork).transform;
+		hud.LeaderboardButton = (RectTransform)AddButton(hudObject, "LeaderboardButton", hud.ShowLeaderboard).transform;
+		hud.AchievementsButton = (RectTransform)AddButton(hudObject, "AchievementsButton", hud.ShowAchievements).transform;
 		// The coins counter follows the player's money.
 		hud.coinsText.gameObject.AddComponent<MLPCoinsController>().text = hud.coinsText;
 		hudObject.SetActive(true);

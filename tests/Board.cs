@@ -46,9 +46,25 @@ public class Board
 	}
 
 	/// <summary>
-	/// The biggest group (of two tiles or more, or a single tile when lone) whose letter the filter takes; null when none.
+	/// A lone tile of those letters, or null.
 	/// </summary>
-	public int[] Find(string letters, bool lone)
+	public int[] FindLone(string letters)
+	{
+		return Find(letters, 1, 1, true);
+	}
+
+	/// <summary>
+	/// The biggest group (smallest when not biggest) of two tiles or more of those letters, or null.
+	/// </summary>
+	public int[] FindGroup(string letters, bool biggest)
+	{
+		return Find(letters, 2, int.MaxValue, biggest);
+	}
+
+	/// <summary>
+	/// The first of the biggest (or smallest) groups whose size is between min and max, of those letters; null when none.
+	/// </summary>
+	int[] Find(string letters, int min, int max, bool biggest)
 	{
 		int[] best = null;
 		int bestSize = 0;
@@ -61,14 +77,10 @@ public class Board
 					continue;
 				}
 				int size = Group(row, col).Count;
-				if (lone ? size == 1 : size > 1 && size > bestSize)
+				if (size >= min && size <= max && (best == null || (biggest ? size > bestSize : size < bestSize)))
 				{
 					best = new int[] { row, col };
 					bestSize = size;
-					if (lone)
-					{
-						return best;
-					}
 				}
 			}
 		}
@@ -76,11 +88,11 @@ public class Board
 	}
 
 	/// <summary>
-	/// The swipe command that touches the biggest group of those letters, or null.
+	/// The swipe command that touches the biggest (or smallest) group of those letters, or null.
 	/// </summary>
-	public string Touch(string letters)
+	public string Touch(string letters, bool biggest)
 	{
-		int[] cell = Find(letters, false);
+		int[] cell = FindGroup(letters, biggest);
 		return cell == null ? null : "swipe " + cell[0] + " " + cell[1] + " up";
 	}
 }

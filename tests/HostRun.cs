@@ -80,6 +80,22 @@ public sealed class HostRun : IDisposable
 	}
 
 	/// <summary>
+	/// The PlayerPrefs file the runs saved, as text.
+	/// </summary>
+	public string SavedPrefs()
+	{
+		return File.ReadAllText(Path.Combine(DataFolder, "playerprefs.json"));
+	}
+
+	/// <summary>
+	/// Writes the PlayerPrefs file, as the tests move a saved time back.
+	/// </summary>
+	public void SavePrefs(string prefs)
+	{
+		File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), prefs);
+	}
+
+	/// <summary>
 	/// The last screen printed in a run's output: from its last "scene" line on.
 	/// </summary>
 	public static string LastScreen(string output)

@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -6,16 +9,16 @@ using Xunit;
 public class LevelEndTests
 {
 	/// <summary>
-	/// Plays level 1 from its start, touching the biggest group of those letters, until its end popup.
+	/// Plays level 1 on, touching a group of those letters (the biggest to win, the smallest to lose), until its end popup.
 	/// </summary>
-	static string PlayToTheEnd(HostRun run, string letters)
+	static string PlayToTheEnd(HostRun run, string letters, bool win)
 	{
 		string screen = HostRun.LastScreen(run.Send("screen"));
 		for (int move = 0; move < 40 && screen.Contains("\nboard\n") && !screen.Contains("popup GameOver") && !screen.Contains("popup LevelComplete"); move++)
 		{
 			Board board = new Board(screen);
-			string touch = board.Touch(letters);
-			screen = HostRun.LastScreen(run.Send((touch == null ? board.Touch("BPWY") : touch) + ";wait 2;screen"));
+			string touch = board.Touch(letters, win);
+			screen = HostRun.LastScreen(run.Send((touch == null ? board.Touch("BPWY", win) : touch) + ";wait 2;screen"));
 		}
 		return HostRun.LastScreen(run.Send("wait 6;screen"));
 	}
@@ -27,7 +30,7 @@ public class LevelEndTests
 		{
 			run.Start();
 			run.Send("wait 10;click Continue;click Continue");
-			string end = PlayToTheEnd(run, "B");
+			string end = PlayToTheEnd(run, "B", true);
 			Assert.Contains("popup LevelCompletePortrait", end);
 			Assert.Matches("Stars: [1-3] of 3", end);
 			Assert.Matches("Score: [1-9][0-9]*", end);
@@ -40,6 +43,52 @@ public class LevelEndTests
 			map = HostRun.LastScreen(run.Play("wait 30;screen"));
 			Assert.Matches("MapBase_1: done [1-3] stars", map);
 			Assert.Contains("MapBase_2: open", map);
+		}
+	}
+
+	[Fact]
+	public void LosingOffersAFreeContinueThenOneForCoinsBothGivingMoves()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Start();
+			run.Send("wait 10;click Continue;click Continue");
+			string lost = PlayToTheEnd(run, "PWY", false);
+			Assert.Contains("popup GameOver", lost);
+			Assert.Contains("Label: Free", lost);
+			Assert.Contains("Moves: 5\n", HostRun.LastScreen(run.Send("click FreeContinue;wait 3;screen")));
+
+			lost = PlayToTheEnd(run, "PWY", false);
+			Assert.Contains("popup GameOver", lost);
+			Assert.Contains("Price: 9", lost);
+			Assert.Contains("Moves: 5\n", HostRun.LastScreen(run.Send("click Continue;wait 3;screen")));
+			Assert.Contains("money\\u0022:\\u002211\\u0022", run.SavedPrefs());
+		}
+	}
+
+	[Fact]
+	public void DecliningAContinueCostsALifeWithNoneLeftTheLevelWontStartUntilTheNextIsBack()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Start();
+			run.Send("wait 10;click Continue;click Continue");
+			Assert.Contains("popup GameOver", PlayToTheEnd(run, "PWY", false));
+			Assert.Contains("popup RetryLevelPortrait", HostRun.LastScreen(run.Send("click Exit;wait 3;screen")));
+			Assert.Contains("livesText: 4\n", HostRun.LastScreen(run.Send("click Close;wait 10;screen")));
+			run.Stop();
+
+			run.SavePrefs(run.SavedPrefs().Replace("lives\\u0022:\\u00224", "lives\\u0022:\\u00220"));
+			string refused = HostRun.LastScreen(run.Play("wait 10;click SelectAge;click 30;click Accept;wait 10;tap MapBase_1;wait 2;click Play;wait 2;screen"));
+			Assert.Contains("popup LivesPopUp", refused);
+			Assert.Contains("LivesCount: 0", refused);
+			Assert.Matches("NextLifeIn: (29|30):[0-9][0-9]", refused);
+
+			string prefs = run.SavedPrefs();
+			Match next = Regex.Match(prefs, "\"pref_nextlifetimestamp\": \"([^\"]*)\"");
+			DateTime back = DateTime.Parse(next.Groups[1].Value, CultureInfo.InvariantCulture).AddMinutes(-30);
+			run.SavePrefs(prefs.Replace(next.Groups[1].Value, back.ToString(CultureInfo.InvariantCulture)));
+			Assert.Contains("livesText: 1\n", HostRun.LastScreen(run.Play("wait 10;screen")));
 		}
 	}
 }

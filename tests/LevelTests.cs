@@ -19,12 +19,12 @@ public class LevelTests
 			Board board = new Board(level);
 			Assert.Equal(8, board.Rows);
 
-			int[] lone = board.Find("BPWY", true);
+			int[] lone = board.FindLone("BPWY");
 			string after = HostRun.LastScreen(run.Send("swipe " + lone[0] + " " + lone[1] + " up;wait 3;screen"));
 			Assert.Contains("Moves: 20\n", after);
 			Assert.Contains("StarBar: 0% full", after);
 
-			after = HostRun.LastScreen(run.Send(board.Touch("BPWY") + ";wait 3;screen"));
+			after = HostRun.LastScreen(run.Send(board.Touch("BPWY", true) + ";wait 3;screen"));
 			Assert.Contains("Moves: 19\n", after);
 			Assert.DoesNotContain("StarBar: 0% full", after);
 		}
