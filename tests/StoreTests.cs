@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The store: items bought with coins, the coin store, coin packs through the billing stand-in, restore.
+/// </summary>
+public class StoreTests
+{
+	const string TO_THE_MAP = "wait 30;click SelectAge;click 30;click Accept;wait 20";
+
+	[Fact]
+	public void CoinsBuyItemsUntilTooFewLeadToTheCoinStoreWhereAnUnpaidPackChangesNothing()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10");
+			run.Start();
+			run.Send(TO_THE_MAP + ";click ProfileButton");
+			string bought = HostRun.LastScreen(run.Send("click powerup_destroycolor;click Buy;wait 2;screen"));
+			Assert.Contains("powerup_destroycolor count: 4", bought);
+			run.Send("click powerup_destroycolor;click Buy;wait 2;click powerup_destroycolor;click Buy;wait 2");
+
+			string store = HostRun.LastScreen(run.Send("click powerup_destroycolor;wait 2;screen;click Buy;wait 2;screen"));
+			Assert.Contains("popup BuyCoinsPortrait", store);
+			Assert.Contains("Coins: 2\n", store);
+
+			string unpaid = run.Send("click Coins_Pack_02;wait 2;screen");
+			Assert.Contains("not paid", unpaid);
+			Assert.Contains("Coins: 2\n", HostRun.LastScreen(unpaid));
+			run.Stop();
+
+			string saved = HostRun.LastScreen(run.Play("wait 30;click ProfileButton;wait 2;screen"));
+			Assert.Contains("coinsText: 2\n", saved);
+			Assert.Contains("powerup_destroycolor count: 6", saved);
+		}
+	}
+
+	[Fact]
+	public void APaidCoinPackIsCreditedOnceAndRestoreEndsWithItsMessage()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10");
+			// The second run in this process, so that the test's own call can set the billing stand-in to pay.
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", run.DataFolder);
+			Prime31.GoogleIAB.PayForTests = true;
+			StringWriter output = new StringWriter();
+			try
+			{
+				Program.Start();
+				foreach (string command in (TO_THE_MAP + ";click StoreButton;wait 2;click Coins_Pack_02;wait 3;screen").Split(';'))
+				{
+					Program.Execute(command, output);
+				}
+			}
+			finally
+			{
+				Prime31.GoogleIAB.PayForTests = false;
+				UnityEngine.Player.Reset();
+			}
+			Assert.Contains("coinsText: 140\n", HostRun.LastScreen(output.ToString()));
+
+			Assert.Contains("coinsText: 140\n", HostRun.LastScreen(run.Play("wait 30;screen")));
+			string restored = HostRun.LastScreen(run.Play("wait 30;click SettingsButton;wait 2;click Settings;wait 2;click RestorePurchases;wait 2;screen"));
+			Assert.Contains("popup Message", restored);
+			Assert.Contains("Your purchases have been restored.", restored);
+		}
+	}
+}
