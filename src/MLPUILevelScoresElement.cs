@@ -27,7 +27,8 @@ public class MLPUILevelScoresElement : MLPUIScrollElementController<LevelScoreEl
 
 		if (NameText != null)
 		{
-			NameText.text = data.Player.FirstName;
+			// The player's own line reads "You", as the beat friend popup says it; a friend's shows the friend's name.
+			NameText.text = data.IsCurrentPlayer ? SmartLocalization.LanguageManager.Instance.GetTextValue(MLPFakeNetworkController.YOU_KEY) : data.Player.FirstName;
 		}
 
 		if (ScoreText != null)

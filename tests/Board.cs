@@ -45,6 +45,11 @@ public class Board
 		return group;
 	}
 
+	public char Letter(int[] cell)
+	{
+		return rows[cell[0]][cell[1]];
+	}
+
 	/// <summary>
 	/// A lone tile of those letters, or null.
 	/// </summary>

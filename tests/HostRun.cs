@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Runs the game from its start, as `dotnet run --project host` does, on a data folder of its own,
@@ -67,6 +68,32 @@ public sealed class HostRun : IDisposable
 			output.Append(line).Append('\n');
 		}
 		return output.ToString();
+	}
+
+	/// <summary>
+	/// Plays the level on until an end popup. To win, it touches the biggest groups of the letters that may be the goal's
+	/// colour, keeping the one that lowers the goal; to lose, the smallest groups of those letters.
+	/// </summary>
+	public string PlayToTheEnd(string letters, bool win)
+	{
+		string screen = LastScreen(Send("screen"));
+		for (int move = 0; move < 40 && screen.Contains("\nboard\n") && !screen.Contains("popup GameOver") && !screen.Contains("popup LevelComplete"); move++)
+		{
+			Board board = new Board(screen);
+			int[] cell = board.FindGroup(letters, win);
+			if (cell == null)
+			{
+				cell = board.FindGroup("BPWY", win);
+			}
+			string goal = Regex.Match(screen, "Goal: [0-9]+").Value;
+			screen = LastScreen(Send("swipe " + cell[0] + " " + cell[1] + " up;wait 2;screen"));
+			if (win && letters.Length > 1)
+			{
+				string letter = board.Letter(cell).ToString();
+				letters = Regex.Match(screen, "Goal: [0-9]+").Value != goal ? letter : letters.Replace(letter, "");
+			}
+		}
+		return LastScreen(Send("wait 6;screen"));
 	}
 
 	public void Stop()

@@ -8,21 +8,6 @@ using Xunit;
 /// </summary>
 public class LevelEndTests
 {
-	/// <summary>
-	/// Plays level 1 on, touching a group of those letters (the biggest to win, the smallest to lose), until its end popup.
-	/// </summary>
-	static string PlayToTheEnd(HostRun run, string letters, bool win)
-	{
-		string screen = HostRun.LastScreen(run.Send("screen"));
-		for (int move = 0; move < 40 && screen.Contains("\nboard\n") && !screen.Contains("popup GameOver") && !screen.Contains("popup LevelComplete"); move++)
-		{
-			Board board = new Board(screen);
-			string touch = board.Touch(letters, win);
-			screen = HostRun.LastScreen(run.Send((touch == null ? board.Touch("BPWY", win) : touch) + ";wait 2;screen"));
-		}
-		return HostRun.LastScreen(run.Send("wait 6;screen"));
-	}
-
 	[Fact]
 	public void WinningLevelOneShowsItsStarsAndOpensLevelTwoForGood()
 	{
@@ -30,7 +15,7 @@ public class LevelEndTests
 		{
 			run.Start();
 			run.Send("wait 10;click Continue;click Continue");
-			string end = PlayToTheEnd(run, "B", true);
+			string end = run.PlayToTheEnd("B", true);
 			Assert.Contains("popup LevelCompletePortrait", end);
 			Assert.Matches("Stars: [1-3] of 3", end);
 			Assert.Matches("Score: [1-9][0-9]*", end);
@@ -53,12 +38,12 @@ public class LevelEndTests
 		{
 			run.Start();
 			run.Send("wait 10;click Continue;click Continue");
-			string lost = PlayToTheEnd(run, "PWY", false);
+			string lost = run.PlayToTheEnd("PWY", false);
 			Assert.Contains("popup GameOver", lost);
 			Assert.Contains("Label: Free", lost);
 			Assert.Contains("Moves: 5\n", HostRun.LastScreen(run.Send("click FreeContinue;wait 3;screen")));
 
-			lost = PlayToTheEnd(run, "PWY", false);
+			lost = run.PlayToTheEnd("PWY", false);
 			Assert.Contains("popup GameOver", lost);
 			Assert.Contains("Price: 9", lost);
 			Assert.Contains("Moves: 5\n", HostRun.LastScreen(run.Send("click Continue;wait 3;screen")));
@@ -73,7 +58,7 @@ public class LevelEndTests
 		{
 			run.Start();
 			run.Send("wait 10;click Continue;click Continue");
-			Assert.Contains("popup GameOver", PlayToTheEnd(run, "PWY", false));
+			Assert.Contains("popup GameOver", run.PlayToTheEnd("PWY", false));
 			Assert.Contains("popup RetryLevelPortrait", HostRun.LastScreen(run.Send("click Exit;wait 3;screen")));
 			Assert.Contains("livesText: 4\n", HostRun.LastScreen(run.Send("click Close;wait 10;screen")));
 			run.Stop();

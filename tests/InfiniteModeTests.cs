@@ -1,0 +1,33 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Infinite (Discord) mode: started from the map, the boss, boards won one after another with the score kept, the end.
+/// </summary>
+public class InfiniteModeTests
+{
+	[Fact]
+	public void ARunKeepsItsScoreFromBoardToBoardAndSavesTheBestAtTheEnd()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10");
+			run.Start();
+			string board = HostRun.LastScreen(run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20;click InfiniteMode;wait 2;click ChallengeButton;wait 15;screen"));
+			Assert.StartsWith("scene 3", board);
+			Assert.Contains("Boss attacks in: 3 of 3 matches", board);
+
+			string end = run.PlayToTheEnd("BPWY", true);
+			Assert.Contains("popup LevelCompletePortrait", end);
+			string score = Regex.Match(end, "Score: ([0-9]+)").Groups[1].Value;
+			string next = HostRun.LastScreen(run.Send("click Continue;wait 15;screen"));
+			Assert.StartsWith("scene 3", next);
+			Assert.Contains("ScoreText: " + score + "\n", next);
+
+			Assert.Contains("popup GameOverInfiniteMode", run.PlayToTheEnd("BPWY", false));
+			string over = HostRun.LastScreen(run.Send("click Exit;wait 3;screen"));
+			string best = Regex.Match(over, "Score: ([0-9]+)").Groups[1].Value;
+			Assert.Contains("pref_score_infinite_mode\\u0022:\\u0022" + best + "\\u0022", run.SavedPrefs());
+		}
+	}
+}
