@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -120,6 +121,16 @@ public sealed class HostRun : IDisposable
 	public void SavePrefs(string prefs)
 	{
 		File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), prefs);
+	}
+
+	/// <summary>
+	/// Changes one saved string of the PlayerPrefs file.
+	/// </summary>
+	public void EditSavedString(string key, Func<string, string> change)
+	{
+		JsonNode prefs = JsonNode.Parse(SavedPrefs());
+		prefs["strings"][key] = change((string)prefs["strings"][key]);
+		SavePrefs(prefs.ToJsonString());
 	}
 
 	/// <summary>

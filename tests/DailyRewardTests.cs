@@ -1,0 +1,63 @@
+using System;
+using System.Globalization;
+using System.Text.Json.Nodes;
+using Xunit;
+
+/// <summary>
+/// The daily reward spinner: once a day, its prize saved, doubled by a watched video.
+/// </summary>
+public class DailyRewardTests
+{
+	const string SPIN = "click SpinnerButton;wait 2;click ClaimReward;wait 3;screen";
+
+	[Fact]
+	public void TheSpinnerSpinsOnceADayAndAWatchedVideoDoublesThePrize()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10", true);
+			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20", true);
+			// The spinner is offered from level 5 on: the first five levels done, as a player who got there.
+			run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
+			{
+				JsonObject player = JsonNode.Parse(data).AsObject();
+				JsonArray levels = new JsonArray();
+				for (int level = 1; level <= 5; level++)
+				{
+					levels.Add(JsonNode.Parse("{\"id\":\"" + level + "\",\"score\":\"1000\",\"stars\":\"2\",\"times_entered\":\"1\"}"));
+				}
+				player["levels"] = levels;
+				return player.ToJsonString();
+			});
+
+			run.Start(true);
+			string spin = HostRun.LastScreen(run.Send("wait 30;" + SPIN));
+			Assert.Contains("popup SpinnerDailyReward", spin);
+			Assert.Contains("RewardCountText: 10\n", spin);
+			run.Send("click ClaimReward;wait 2");
+			Assert.Contains("money\\u0022:\\u002230\\u0022", run.SavedPrefs());
+			string again = HostRun.LastScreen(run.Send("click SpinnerButton;wait 2;screen"));
+			Assert.Contains("NotAvailableText: Come back tomorrow", again);
+			run.Stop();
+
+			run.EditSavedString("pref_last_reward_time", delegate(string time)
+			{
+				return DateTime.Parse(time, CultureInfo.InvariantCulture).AddDays(-1).ToString(CultureInfo.InvariantCulture);
+			});
+			run.Start(true);
+			Assert.Contains("RewardCountText: 10\n", HostRun.LastScreen(run.Send("wait 30;" + SPIN)));
+			Assert.Contains("RewardCountText: 20\n", HostRun.LastScreen(run.Send("click WatchVideo;wait 2;screen")));
+			run.Send("click ClaimReward;wait 2");
+			Assert.Contains("money\\u0022:\\u002250\\u0022", run.SavedPrefs());
+		}
+	}
+
+	[Fact]
+	public void NoAdIsRequestedBeforeTheAgeGateIsPassed()
+	{
+		using (HostRun run = new HostRun())
+		{
+			Assert.DoesNotContain("LoadAd", run.Play("wait 30", true) + run.Play("wait 30", true));
+		}
+	}
+}
