@@ -68,9 +68,13 @@ public static class MLPUIUtils
 			&& PlayerPrefs.GetInt(PREF_FIRST_DAY_PRIZE_CLAIMED, 0) == 0;
 	}
 
+	/// <summary>
+	/// Gives the prize of the config (its coins) and keeps it claimed.
+	/// </summary>
 	public static void ClaimFirstDayPrize()
 	{
-		throw new NotImplementedException();
+		Singleton<MLPPlayerManager>.Instance.AddMoney(Singleton<MLPConfigManager>.Instance.AppConfig.FirstDayPrize, true);
+		PlayerPrefs.SetInt(PREF_FIRST_DAY_PRIZE_CLAIMED, 1);
 	}
 
 	#endregion

@@ -24,6 +24,25 @@ namespace GoogleMobileAds.Api
 			pending.Add(action);
 		}
 
+		/// <summary>Runs the action at the first frame's Update once the given (unscaled) seconds have gone, as when the player closes an ad.</summary>
+		public static void PostAfter(float seconds, Action action)
+		{
+			float due = Time.unscaledTime + seconds;
+			Action waiting = null;
+			waiting = delegate
+			{
+				if (Time.unscaledTime < due)
+				{
+					pending.Add(waiting);
+				}
+				else
+				{
+					action();
+				}
+			};
+			Post(waiting);
+		}
+
 		void Update()
 		{
 			if (pending.Count == 0)

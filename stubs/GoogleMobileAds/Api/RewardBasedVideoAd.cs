@@ -5,12 +5,15 @@ namespace GoogleMobileAds.Api
 {
 	/// <summary>
 	/// LoadAd loads at once (OnAdLoaded on the next frame); Show plays the whole video
-	/// (OnAdOpening, OnAdStarted, OnAdRewarded, OnAdClosed on the next frame).
+	/// (OnAdOpening, OnAdStarted, OnAdRewarded on the next frame; OnAdClosed once the player closes it, CloseDelay seconds later).
 	/// </summary>
 	public class RewardBasedVideoAd
 	{
 		public const string RewardType = "reward";
 		public const double RewardAmount = 1;
+
+		/// <summary>Seconds from the reward until the player closes the ad.</summary>
+		public const float CloseDelay = 1f;
 
 		private static RewardBasedVideoAd instance;
 
@@ -85,6 +88,9 @@ namespace GoogleMobileAds.Api
 					reward.Amount = RewardAmount;
 					OnAdRewarded(this, reward);
 				}
+			});
+			AdEvents.PostAfter(CloseDelay, delegate
+			{
 				if (OnAdClosed != null)
 				{
 					OnAdClosed(this, EventArgs.Empty);
