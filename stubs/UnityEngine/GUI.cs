@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): immediate-mode debug GUI. Nothing is drawn and nothing is ever pressed (OnGUI is not run by the loop).
+// Stand-in for Unity's engine (UnityEngine): immediate-mode debug GUI. OnGUI runs each frame after LateUpdate; nothing is drawn and nothing is ever pressed.
 namespace UnityEngine
 {
 	public static class GUI

@@ -577,6 +577,7 @@ namespace UnityEngine
 				RunInvokes();
 				RunCoroutines(false);
 				CallAll("LateUpdate");
+				CallAll("OnGUI");
 				inEndOfFrame = true;
 				RunCoroutines(true);
 				inEndOfFrame = false;
