@@ -58,6 +58,7 @@ public static class Program
 		case 0:
 			AddRoot<MLPGameConfig>("GameConfig");
 			AddRoot<MLPSplashManager>("Splash");
+			AddRoot<MLPWakeLockManager>("WakeLockManager");
 			break;
 		case 1:
 			// The map's manager is no object of the scene: the HUD's first call makes it, and it stays for the
@@ -90,12 +91,17 @@ public static class Program
 		hud.FacebookButton = (RectTransform)AddButton(hudObject, "FacebookButton", hud.ShowFacebook).transform;
 		AddButton(hudObject, "VerticalMapButton", hud.ShowVerticalMap);
 		hud.InfiniteMode = AddButton(hudObject, "InfiniteMode", hud.ShowInfiniteMode);
+		hud.StarterPack = AddButton(hudObject, "StarterPack", hud.ShowStarterPack);
+		hud.StarterPackText = AddChild(hud.StarterPack, "StarterPackText").AddComponent<Text>();
 		// Google Play Games: the sign-in button, and the leaderboards and achievements buttons of a signed-in player.
 		hud.GooglePlayButton = (RectTransform)AddButton(hudObject, "GooglePlayButton", hud.ShowOtherSocialNetwork).transform;
 		hud.LeaderboardButton = (RectTransform)AddButton(hudObject, "LeaderboardButton", hud.ShowLeaderboard).transform;
 		hud.AchievementsButton = (RectTransform)AddButton(hudObject, "AchievementsButton", hud.ShowAchievements).transform;
 		// The coins counter follows the player's money.
 		hud.coinsText.gameObject.AddComponent<MLPCoinsController>().text = hud.coinsText;
+		// The privacy policy's link, shown for a few seconds on the first visit of the map.
+		MLPLegalAdviceButton legalLink = AddChild(hudObject, "LegalAdviceLink").AddComponent<MLPLegalAdviceButton>();
+		legalLink.gameObject.AddComponent<Button>().onClick.AddListener(legalLink.GoToLegalAdvice);
 		hudObject.SetActive(true);
 	}
 
@@ -427,6 +433,7 @@ public static class Program
 		AppendBossCounter(screen);
 		AppendLevelCompleteStars(screen);
 		AppendMap(screen);
+		AppendVerticalMap(screen);
 		AppendBoard(screen);
 		return screen.ToString();
 	}
@@ -552,6 +559,39 @@ public static class Program
 		foreach (MLPAdventureZone zone in map.GetComponentsInChildren<MLPAdventureZone>())
 		{
 			screen.AppendLine("  " + zone.name + ": " + (zone.Blocker != null && zone.Blocker.activeSelf ? "blocked" : "open"));
+		}
+	}
+
+	static void AppendVerticalMap(StringBuilder screen)
+	{
+		// The vertical map's roads are art: each zone's road is drawn up to the base of the player's next level
+		// (done before it, open at it, locked after it; all done when the zone is over), with a base's lock and avatar.
+		foreach (MLPVerticalMapRoadController road in UnityEngine.Object.FindObjectsOfType<MLPVerticalMapRoadController>())
+		{
+			MLPVerticalMapBaseController[] bases = road.GetComponentsInChildren<MLPVerticalMapBaseController>();
+			int reached = -1;
+			foreach (MLPVerticalMapBaseController mapBase in bases)
+			{
+				if (road.RoadFillImage.enabled && (road.RoadFillImage.overrideSprite == road.FilledImage || road.RoadFillImage.overrideSprite == mapBase.RoadFillSprite))
+				{
+					reached = road.RoadFillImage.overrideSprite == road.FilledImage ? int.MaxValue : mapBase.BaseNum;
+				}
+			}
+			screen.AppendLine("vertical map " + road.transform.parent.name);
+			foreach (MLPVerticalMapBaseController mapBase in bases)
+			{
+				string state = mapBase.BaseNum < reached ? "done" : mapBase.BaseNum == reached ? "open" : "locked";
+				MLPVerticalMapLockController baseLock = mapBase.GetComponentInChildren<MLPVerticalMapLockController>();
+				if (baseLock != null)
+				{
+					state += ", lock " + baseLock.StarsCounter.text + " stars";
+				}
+				if (mapBase.FriendControllerPivot.gameObject.activeSelf && mapBase.GetComponentInChildren<MLPVerticalMapPlayerAvatar>() != null)
+				{
+					state += ", avatar";
+				}
+				screen.AppendLine("  level " + mapBase.LevelId + ": " + state);
+			}
 		}
 	}
 
