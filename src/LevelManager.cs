@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Base of the level manager: knows the level being played and gives the prefab of a level.
 /// </summary>
-public class LevelManager : Singleton<LevelManager>
+public abstract class LevelManager : Singleton<LevelManager>
 {
 	/// <summary>
 	/// Id of the level being played (the first level until one is chosen).
@@ -29,8 +29,5 @@ public class LevelManager : Singleton<LevelManager>
 	/// <summary>
 	/// Gives the prefab of the level <paramref name="id"/> of the chapter <paramref name="chapter"/>.
 	/// </summary>
-	public virtual GameObject LoadLevel(int chapter, int id)
-	{
-		throw new System.NotImplementedException();
-	}
+	public abstract GameObject LoadLevel(int chapter, int id);
 }
