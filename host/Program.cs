@@ -99,6 +99,11 @@ public static class Program
 		hud.AchievementsButton = (RectTransform)AddButton(hudObject, "AchievementsButton", hud.ShowAchievements).transform;
 		// The coins counter follows the player's money.
 		hud.coinsText.gameObject.AddComponent<MLPCoinsController>().text = hud.coinsText;
+		// The player's avatar: the pony (or the network's picture) in its border.
+		hud.Avatar = AddChild(hudObject, "Avatar").AddComponent<MLPUIAvatarController>();
+		hud.Avatar.Avatar = AddChild(hud.Avatar.gameObject, "Pony").AddComponent<Image>();
+		hud.Avatar.UserAvatar = AddChild(hud.Avatar.gameObject, "Picture").AddComponent<Image>();
+		hud.Avatar.Border = AddChild(hud.Avatar.gameObject, "Border").AddComponent<Image>();
 		// The privacy policy's link, shown for a few seconds on the first visit of the map.
 		MLPLegalAdviceButton legalLink = AddChild(hudObject, "LegalAdviceLink").AddComponent<MLPLegalAdviceButton>();
 		legalLink.gameObject.AddComponent<Button>().onClick.AddListener(legalLink.GoToLegalAdvice);
@@ -449,6 +454,13 @@ public static class Program
 		{
 			screen.AppendLine("  " + parent.name + ": " + text.text.Replace("\n", " "));
 		}
+		// An avatar shows its picture in its border.
+		MLPUIAvatarController avatar = parent.GetComponent<MLPUIAvatarController>();
+		if (avatar != null && avatar.Avatar != null)
+		{
+			Image picture = avatar.Avatar.gameObject.activeSelf ? avatar.Avatar : avatar.UserAvatar;
+			screen.AppendLine("  " + parent.name + ": " + SpriteName(picture) + " in " + SpriteName(avatar.Border));
+		}
 		// A toggle shows its check mark when it is on.
 		Toggle toggle = parent.GetComponent<Toggle>();
 		if (toggle != null)
@@ -459,6 +471,12 @@ public static class Program
 		{
 			AppendTexts(parent.GetChild(i), screen);
 		}
+	}
+
+	static string SpriteName(Image image)
+	{
+		Sprite sprite = image != null ? image.overrideSprite : null;
+		return sprite != null ? sprite.name : "none";
 	}
 
 	static void AppendStarBar(StringBuilder screen)

@@ -20,11 +20,16 @@ public class MLPSocialPlayer
 	public Sprite Avatar;
 
 	/// <summary>
-	/// The picture to show: the network picture, or else the game's own avatar with this player's id.
+	/// The picture to show: the network picture, or else the pony the player chose (its border), or else the game's
+	/// own avatar with this player's id.
 	/// </summary>
 	public virtual Sprite GetAvatarSprite()
 	{
 		Sprite sprite = Avatar;
+		if (sprite == null && PlayerData != null && PlayerData.BaseBorder > MLPAvatarManager.DEFAULT_BORDER_NUM)
+		{
+			sprite = Singleton<MLPAvatarManager>.Instance.GetAvatarSprite(PlayerData.BaseBorder);
+		}
 		if (sprite == null && Id != null)
 		{
 			MLPFakeUserAvatarImageSet avatarSet = MLPSocialManager.Instance.UserAvatarSet;

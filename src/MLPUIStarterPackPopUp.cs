@@ -7,6 +7,11 @@ using UnityEngine.UI;
 /// </summary>
 public class MLPUIStarterPackPopUp : MLPUIManager
 {
+	/// <summary>
+	/// The pony chosen last (its number), as the purchase's analytics read it.
+	/// </summary>
+	public const string PREF_AVATAR_SELECTED = "AvatarSelected";
+
 	public MLPStarterPackAvatarSelector AvatarSelector;
 	public Text PriceText;
 	public GameObject BuyingOverlay;
@@ -62,12 +67,19 @@ public class MLPUIStarterPackPopUp : MLPUIManager
 
 	#region Buy
 	/// <summary>
-	/// Buys the starter pack with the pony chosen.
+	/// Buys the starter pack with the pony chosen; when the pack is the player's already, the pony chosen becomes
+	/// the player's avatar.
 	/// </summary>
 	public void Buy()
 	{
+		PlayerPrefs.SetInt(PREF_AVATAR_SELECTED, AvatarSelector.GetBorderNum());
+
 		MLPStoreItemData starterPack = Singleton<MLPStoreManager>.Instance.GetStarterPack();
-		if (starterPack != null && !Singleton<MLPPlayerManager>.Instance.HasStarterPackUnlocked())
+		if (Singleton<MLPPlayerManager>.Instance.HasStarterPackUnlocked())
+		{
+			SetAvatar();
+		}
+		else if (starterPack != null)
 		{
 			ShowBuyingOverlay(true);
 			Singleton<MLPStoreManager>.Instance.BuyItem(starterPack.Id, false, MLPAnalyticsData.MLPStoreAnalyticsData.StoreSource.None);
@@ -81,10 +93,23 @@ public class MLPUIStarterPackPopUp : MLPUIManager
 		MLPStoreItemData starterPack = Singleton<MLPStoreManager>.Instance.GetStarterPack();
 		if (starterPack != null && itemId == starterPack.Id)
 		{
-			Singleton<MLPPlayerManager>.Instance.PlayerData.BaseBorder = AvatarSelector.GetBorderNum();
 			MLPStarterPackController.SetStarterPackBought(true);
-			ClosePopUp();
+			SetAvatar();
 		}
+	}
+
+	/// <summary>
+	/// Keeps the pony chosen as the player's avatar (its border) and shows it on the map's HUD.
+	/// </summary>
+	protected void SetAvatar()
+	{
+		Singleton<MLPPlayerManager>.Instance.PlayerData.BaseBorder = AvatarSelector.GetBorderNum();
+		Singleton<MLPPlayerManager>.Instance.SaveData(true);
+		if (MLPUIMapHud.instance != null && MLPUIMapHud.instance.Avatar != null)
+		{
+			MLPUIMapHud.instance.Avatar.UpdateAvatar();
+		}
+		ClosePopUp();
 	}
 
 	protected void HandleOnStoreItemBuyEnded(string error)
