@@ -21,16 +21,6 @@ public class BombTile : DefaultTile
 	/// </summary>
 	public override void Destroy()
 	{
-		if (isDestroying || !isDestructible)
-		{
-			return;
-		}
-		List<DefaultTile> affectedTiles = GetAffectedTiles(0);
-		if (OnComboRaised != null)
-		{
-			OnComboRaised(this);
-		}
-		base.Destroy();
-		DestroyAffectedTiles(affectedTiles);
+		GoOff(OnComboRaised);
 	}
 }

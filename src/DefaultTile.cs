@@ -143,6 +143,39 @@ public class DefaultTile : MonoBehaviour
 		{
 			return;
 		}
+		RemoveTile();
+	}
+
+	/// <summary>
+	/// A special tile goes off: it raises its combo, then is destroyed with the tiles it affects
+	/// (special tiles among them go off in turn).
+	/// </summary>
+	protected void GoOff(Action<DefaultTile> onComboRaised)
+	{
+		if (isDestroying || !isDestructible)
+		{
+			return;
+		}
+		List<DefaultTile> affectedTiles = GetAffectedTiles(0);
+		if (onComboRaised != null)
+		{
+			onComboRaised(this);
+		}
+		RemoveTile();
+		foreach (DefaultTile tile in affectedTiles)
+		{
+			if (tile != this && tile != null)
+			{
+				tile.Destroy();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Takes the tile off its board piece and destroys it, with its destroy effect.
+	/// </summary>
+	void RemoveTile()
+	{
 		isDestroying = true;
 
 		Match3BoardPiece boardPiece = BoardPiece;
@@ -200,20 +233,6 @@ public class DefaultTile : MonoBehaviour
 			}
 		}
 		return result;
-	}
-
-	/// <summary>
-	/// Destroys the tiles a special tile affects, but for the special tile itself (special tiles among them go off in turn).
-	/// </summary>
-	protected void DestroyAffectedTiles(List<DefaultTile> affectedTiles)
-	{
-		foreach (DefaultTile tile in affectedTiles)
-		{
-			if (tile != this && tile != null)
-			{
-				tile.Destroy();
-			}
-		}
 	}
 
 	/// <summary>
