@@ -20,6 +20,8 @@ public sealed class HostRun : IDisposable
 
 	Process process;
 
+	string googlePlay = "";
+
 	public HostRun()
 	{
 		DataFolder = Path.Combine(Path.GetTempPath(), "mlp-tests-" + Guid.NewGuid().ToString("N"));
@@ -49,10 +51,25 @@ public sealed class HostRun : IDisposable
 		start.UseShellExecute = false;
 		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataFolder;
 		start.Environment["UNITY_RANDOM_SEED"] = "1";
-		start.Environment["WWW_MAP"] = online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "";
+		start.Environment["WWW_MAP"] = (online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "") + googlePlay;
 		process = Process.Start(start);
 		process.ErrorDataReceived += delegate { };
 		process.BeginErrorReadLine();
+	}
+
+	/// <summary>
+	/// Maps Google Play's server, for the runs started from now on, to a copy of the sample folder in the data folder; gives the copy.
+	/// </summary>
+	public string MapGooglePlay()
+	{
+		string folder = Path.Combine(DataFolder, "googleplay");
+		Directory.CreateDirectory(folder);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "googleplay")))
+		{
+			File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+		}
+		googlePlay = ";googleplay.example=" + folder;
+		return folder;
 	}
 
 	/// <summary>

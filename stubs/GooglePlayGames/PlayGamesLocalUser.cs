@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games services (GooglePlayGames): the signed-in player, never signed in here.
+// Stand-in for Google Play Games services (GooglePlayGames): the signed-in player, signed in by PlayGamesPlatform.Authenticate.
 namespace GooglePlayGames
 {
 	public class PlayGamesLocalUser

@@ -1,5 +1,6 @@
-// Stand-in for Unity's engine (UnityEngine): the social platform (Game Center...). None is available here:
-// sign-in and reports fail through their callbacks, loads answer empty lists, the platform screens are only logged.
+// Stand-in for Unity's engine (UnityEngine): the social platform (Game Center...). Reports and the platform screens go to
+// the active platform (Google Play Games once activated); with none, sign-in and reports fail through their callbacks,
+// loads answer empty lists, the platform screens are only logged.
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -8,6 +9,9 @@ namespace UnityEngine
 	{
 		private static readonly ILocalUser s_LocalUser = new LocalUser();
 
+		/// <summary>The platform that reports and screens go to; none until one activates itself.</summary>
+		internal static ISocialPlatform Active;
+
 		public static ILocalUser localUser
 		{
 			get { return s_LocalUser; }
@@ -15,6 +19,11 @@ namespace UnityEngine
 
 		public static void ReportProgress(string achievementID, double progress, System.Action<bool> callback)
 		{
+			if (Active != null)
+			{
+				Active.ReportProgress(achievementID, progress, callback);
+				return;
+			}
 			Debug.Log("Social: ReportProgress " + achievementID + " " + progress + " fails, not signed in");
 			if (callback != null)
 			{
@@ -24,6 +33,11 @@ namespace UnityEngine
 
 		public static void ReportScore(long score, string board, System.Action<bool> callback)
 		{
+			if (Active != null)
+			{
+				Active.ReportScore(score, board, callback);
+				return;
+			}
 			Debug.Log("Social: ReportScore " + score + " on " + board + " fails, not signed in");
 			if (callback != null)
 			{
@@ -54,11 +68,21 @@ namespace UnityEngine
 
 		public static void ShowAchievementsUI()
 		{
+			if (Active != null)
+			{
+				Active.ShowAchievementsUI();
+				return;
+			}
 			Debug.Log("Social: ShowAchievementsUI");
 		}
 
 		public static void ShowLeaderboardUI()
 		{
+			if (Active != null)
+			{
+				Active.ShowLeaderboardUI();
+				return;
+			}
 			Debug.Log("Social: ShowLeaderboardUI");
 		}
 	}
