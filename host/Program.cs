@@ -82,6 +82,8 @@ public static class Program
 		GameObject hudObject = new GameObject("MapHud");
 		hudObject.SetActive(false);
 		MLPUIMapHud hud = hudObject.AddComponent<MLPUIMapHud>();
+		// After the popup of the friends beaten comes the one of the friend passed.
+		hud.CheckFriendPassedAfterFriendBeaten = true;
 		AddButton(hudObject, "ProfileButton", hud.ShowProfile);
 		AddButton(hudObject, "SettingsButton", hud.OpenMenu);
 		AddButton(hudObject, "StoreButton", hud.MoreCoins);
@@ -583,7 +585,7 @@ public static class Program
 	static void AppendVerticalMap(StringBuilder screen)
 	{
 		// The vertical map's roads are art: each zone's road is drawn up to the base of the player's next level
-		// (done before it, open at it, locked after it; all done when the zone is over), with a base's lock and avatar.
+		// (done before it, open at it, locked after it; all done when the zone is over), with a base's lock, avatar and friend.
 		foreach (MLPVerticalMapRoadController road in UnityEngine.Object.FindObjectsOfType<MLPVerticalMapRoadController>())
 		{
 			MLPVerticalMapBaseController[] bases = road.GetComponentsInChildren<MLPVerticalMapBaseController>();
@@ -607,6 +609,11 @@ public static class Program
 				if (mapBase.FriendControllerPivot.gameObject.activeSelf && mapBase.GetComponentInChildren<MLPVerticalMapPlayerAvatar>() != null)
 				{
 					state += ", avatar";
+				}
+				MLPFriendAvatarController friend = mapBase.GetComponentInChildren<MLPFriendAvatarController>();
+				if (mapBase.FriendControllerPivot.gameObject.activeSelf && friend != null && !(friend is MLPVerticalMapPlayerAvatar) && friend.SocialPlayer != null)
+				{
+					state += ", friend " + friend.SocialPlayer.FirstName;
 				}
 				screen.AppendLine("  level " + mapBase.LevelId + ": " + state);
 			}

@@ -1,13 +1,15 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): the signed-in user's token; there is none here.
+// Stand-in for the Facebook SDK (Facebook.Unity): the signed-in user's token; null while nobody is signed in.
 namespace Facebook.Unity
 {
 	public class AccessToken
 	{
-		/// <summary>Always null: nobody is signed in.</summary>
-		public static AccessToken CurrentAccessToken
+		internal AccessToken(string userId)
 		{
-			get { return null; }
+			UserId = userId;
 		}
+
+		/// <summary>Set by a sign-in, cleared by LogOut.</summary>
+		public static AccessToken CurrentAccessToken { get; internal set; }
 
 		public string UserId { get; private set; }
 	}

@@ -3,6 +3,8 @@ namespace Facebook.Unity
 {
 	public enum HttpMethod
 	{
-		GET
+		GET,
+		POST,
+		DELETE
 	}
 }
