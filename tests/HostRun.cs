@@ -18,6 +18,11 @@ public sealed class HostRun : IDisposable
 
 	public readonly string DataFolder;
 
+	/// <summary>
+	/// The copy of the sample Facebook folder (stubs/facebook) that the runs serve as facebook.example, after MapFacebook.
+	/// </summary>
+	public string FacebookFolder;
+
 	Process process;
 
 	public HostRun()
@@ -49,10 +54,25 @@ public sealed class HostRun : IDisposable
 		start.UseShellExecute = false;
 		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataFolder;
 		start.Environment["UNITY_RANDOM_SEED"] = "1";
-		start.Environment["WWW_MAP"] = online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "";
+		start.Environment["WWW_MAP"] = (online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "") + (FacebookFolder != null ? ";facebook.example=" + FacebookFolder : "");
 		process = Process.Start(start);
 		process.ErrorDataReceived += delegate { };
 		process.BeginErrorReadLine();
+	}
+
+	/// <summary>
+	/// Serves facebook.example from a copy of the sample Facebook folder in the data folder, for the runs started after.
+	/// </summary>
+	public void MapFacebook()
+	{
+		FacebookFolder = Path.Combine(DataFolder, "facebook");
+		string sample = Path.Combine(AppContext.BaseDirectory, "facebook");
+		foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(FacebookFolder, Path.GetRelativePath(sample, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
 	}
 
 	/// <summary>

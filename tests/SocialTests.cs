@@ -1,8 +1,12 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Social: a Facebook connect through the stand-in, which has no account; an achievement reached on the map.
+/// Social: a Facebook connect through the stand-in, without an account and with a copy of the sample one (its friends, their
+/// scores and the requests); an achievement reached on the map.
 /// </summary>
 public class SocialTests
 {
@@ -19,5 +23,77 @@ public class SocialTests
 			string taps = run.Send("click Close;wait 2;tap Map_FX_TrixieCart;wait 3;tap Map_FX_TrixieCart;wait 3");
 			Assert.Equal(1, Regex.Matches(taps, "Unlocking Achievement: trixie_cart").Count);
 		}
+	}
+
+	[Fact]
+	public void AFacebookConnectBringsTheRequestsAndAsksFriendsForLivesUntilTheDisconnect()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.MapFacebook();
+			run.Play("wait 10");
+			run.Start();
+			run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20");
+			Assert.Contains("popup ConnectFacebookSuccess", HostRun.LastScreen(run.Send("click FacebookButton;wait 2;click Connect;wait 3;screen")));
+
+			run.Send("click Continue;wait 10;click LivesButton;wait 2;click Ask;wait 3;click Send;wait 3");
+			Assert.Equal(new[] { "AskForLives" }, RequestTypes(run, "2001"));
+			Assert.Equal(new[] { "AskForLives" }, RequestTypes(run, "2002"));
+
+			string inbox = HostRun.LastScreen(run.Send("click FacebookButton;wait 2;screen"));
+			Assert.Contains("popup Inbox", inbox);
+			Assert.Contains("Name: Anna", inbox);
+			Assert.Contains("Name: Ben", inbox);
+			run.Send("click AcceptAll;wait 3");
+			Assert.Empty(RequestTypes(run, "me"));
+			Assert.Equal(new[] { "AskForLives", "LifeReceived" }, RequestTypes(run, "2002"));
+
+			Assert.Contains("popup DisconnectionSure", HostRun.LastScreen(run.Send("click SettingsButton;wait 2;click Settings;wait 2;click UI_SettingsPopUp(Clone)/FacebookButton;wait 2;screen")));
+			Assert.Contains("popup FacebookDisconnected", HostRun.LastScreen(run.Send("click Disconnect;wait 3;screen")));
+			string map = HostRun.LastScreen(run.Send("click Close;wait 10;click VerticalMapButton;wait 3;screen"));
+			Assert.Contains("livesText: 5\n", map);
+			Assert.Contains("level 3: locked\n", map);
+			Assert.Contains("popup ConnectFacebook\n", HostRun.LastScreen(run.Send("click Close;wait 2;click FacebookButton;wait 2;screen")));
+		}
+	}
+
+	[Fact]
+	public void FriendsScoresShowOnTheRetryPopupBeatenAndPassedFriendsAfterTheWinAndTheFriendsOnTheMap()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.MapFacebook();
+			run.Play("wait 10");
+			run.Start();
+			run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20;click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;tap MapBase_1;wait 2;click Play;wait 15");
+			Assert.Contains("popup GameOver", run.PlayToTheEnd("PWY", false));
+			string retry = HostRun.LastScreen(run.Send("click Exit;wait 3;screen"));
+			Assert.Contains("popup RetryLevelPortrait", retry);
+			Assert.Matches("Name: Ben\n +Score: 50.000\n.*\n +Name: Anna\n +Score: 1.500\n", retry);
+
+			run.Send("click Retry;wait 3;click Play;wait 15");
+			Assert.Contains("popup LevelCompletePortrait", run.PlayToTheEnd("B", true));
+			string beaten = run.Send("click Continue;wait 15;screen");
+			Assert.Contains("popup BeatFriend", HostRun.LastScreen(beaten));
+			Assert.Contains("You beat <Color=#ffff00ff>Anna</Color> in level 1!", beaten);
+			string passed = run.Send("click Close;wait 3;screen");
+			Assert.Contains("popup PassFriend", HostRun.LastScreen(passed));
+			Assert.Contains("FriendShortName: Ben", HostRun.LastScreen(passed));
+
+			string map = run.Send("click Close;wait 3;click VerticalMapButton;wait 3;screen");
+			Assert.Contains("level 1: done, friend Ben\n", map);
+			Assert.Contains("level 3: locked, friend Anna\n", map);
+			Assert.Single(Regex.Matches(beaten + passed + map, "popup BeatFriend"));
+			Assert.Equal("1", (string)JsonNode.Parse(File.ReadAllText(Path.Combine(run.FacebookFolder, "me.json")))["progress"]["levels"][0]["id"]);
+		}
+	}
+
+	/// <summary>
+	/// The types of the requests a user of the Facebook folder has received.
+	/// </summary>
+	static string[] RequestTypes(HostRun run, string user)
+	{
+		JsonNode requests = JsonNode.Parse(File.ReadAllText(Path.Combine(run.FacebookFolder, user, "apprequests.json")));
+		return requests["data"].AsArray().Select(request => (string)request["data"]["type"]).ToArray();
 	}
 }
