@@ -58,7 +58,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void FriendsScoresShowOnTheRetryPopupBeatenAndPassedFriendsAfterTheWinAndTheFriendsOnTheMap()
+	public void FriendsScoresShowOnTheRetryPopupTheWinIsSharedBeatenAndPassedFriendsFollowAndFriendsShowOnTheMap()
 	{
 		using (HostRun run = new HostRun())
 		{
@@ -76,6 +76,7 @@ public class SocialTests
 			string beaten = run.Send("click Continue;wait 15;screen");
 			Assert.Contains("popup BeatFriend", HostRun.LastScreen(beaten));
 			Assert.Contains("You beat <Color=#ffff00ff>Anna</Color> in level 1!", beaten);
+			Assert.Contains("I completed level 1 with", File.ReadAllText(Path.Combine(run.FacebookFolder, "me", "feed.json")));
 			string passed = run.Send("click Close;wait 3;screen");
 			Assert.Contains("popup PassFriend", HostRun.LastScreen(passed));
 			Assert.Contains("FriendShortName: Ben", HostRun.LastScreen(passed));
