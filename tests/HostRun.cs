@@ -20,7 +20,10 @@ public sealed class HostRun : IDisposable
 
 	Process process;
 
-	string googlePlay = "";
+	/// <summary>
+	/// The servers that MapServer added to WWW_MAP.
+	/// </summary>
+	string servers = "";
 
 	public HostRun()
 	{
@@ -51,24 +54,27 @@ public sealed class HostRun : IDisposable
 		start.UseShellExecute = false;
 		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataFolder;
 		start.Environment["UNITY_RANDOM_SEED"] = "1";
-		start.Environment["WWW_MAP"] = (online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "") + googlePlay;
+		start.Environment["WWW_MAP"] = (online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "") + servers;
 		process = Process.Start(start);
 		process.ErrorDataReceived += delegate { };
 		process.BeginErrorReadLine();
 	}
 
 	/// <summary>
-	/// Maps Google Play's server, for the runs started from now on, to a copy of the sample folder in the data folder; gives the copy.
+	/// Serves a host, for the runs started from now on, from a copy of a sample server folder (stubs/SAMPLE) in the data
+	/// folder, as the game writes to it; gives the copy.
 	/// </summary>
-	public string MapGooglePlay()
+	public string MapServer(string host, string sample)
 	{
-		string folder = Path.Combine(DataFolder, "googleplay");
-		Directory.CreateDirectory(folder);
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "googleplay")))
+		string folder = Path.Combine(DataFolder, sample);
+		string source = Path.Combine(AppContext.BaseDirectory, sample);
+		foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
 		{
-			File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			string copy = Path.Combine(folder, Path.GetRelativePath(source, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
 		}
-		googlePlay = ";googleplay.example=" + folder;
+		servers += ";" + host + "=" + folder;
 		return folder;
 	}
 
