@@ -82,8 +82,6 @@ public static class Program
 		GameObject hudObject = new GameObject("MapHud");
 		hudObject.SetActive(false);
 		MLPUIMapHud hud = hudObject.AddComponent<MLPUIMapHud>();
-		// After the popup of the friends beaten comes the one of the friend passed.
-		hud.CheckFriendPassedAfterFriendBeaten = true;
 		AddButton(hudObject, "ProfileButton", hud.ShowProfile);
 		AddButton(hudObject, "SettingsButton", hud.OpenMenu);
 		AddButton(hudObject, "StoreButton", hud.MoreCoins);

@@ -21,7 +21,7 @@ public class SocialTests
 			Assert.Contains("popup ConnectFacebookFailed", HostRun.LastScreen(run.Send("click FacebookButton;wait 2;click Connect;wait 2;screen")));
 
 			string taps = run.Send("click Close;wait 2;tap Map_FX_TrixieCart;wait 3;tap Map_FX_TrixieCart;wait 3");
-			Assert.Equal(1, Regex.Matches(taps, "Unlocking Achievement: trixie_cart").Count);
+			Assert.Single(Regex.Matches(taps, "Unlocking Achievement: trixie_cart"));
 		}
 	}
 
@@ -82,7 +82,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void FriendsScoresShowOnTheRetryPopupTheWinIsSharedBeatenAndPassedFriendsFollowAndFriendsShowOnTheMap()
+	public void FriendsScoresShowOnTheRetryPopupThePassedFriendAndTheBeatenOneFollowAWinOnceAndFriendsShowOnTheMap()
 	{
 		using (HostRun run = new HostRun())
 		{
@@ -93,23 +93,29 @@ public class SocialTests
 			Assert.Contains("popup GameOver", run.PlayToTheEnd("PWY", false));
 			string retry = HostRun.LastScreen(run.Send("click Exit;wait 3;screen"));
 			Assert.Contains("popup RetryLevelPortrait", retry);
-			Assert.Matches("Name: Ben\n +Score: 50.000\n.*\n +Name: Anna\n +Score: 1.500\n", retry);
+			Assert.Matches("Name: Anna\n +Score: 60.000\n.*\n +Name: Ben\n +Score: 50.000\n", retry);
 
 			run.Send("click Retry;wait 3;click Play;wait 15");
 			Assert.Contains("popup LevelCompletePortrait", run.PlayToTheEnd("B", true));
-			string beaten = run.Send("click Continue;wait 15;screen");
-			Assert.Contains("popup BeatFriend", HostRun.LastScreen(beaten));
-			Assert.Contains("You beat <Color=#ffff00ff>Anna</Color> in level 1!", beaten);
+			string passed = HostRun.LastScreen(run.Send("click Continue;wait 15;screen"));
+			Assert.Contains("popup PassFriend", passed);
+			Assert.Contains("FriendShortName: Ben", passed);
 			Assert.Contains("I completed level 1 with", File.ReadAllText(Path.Combine(folder, "me", "feed.json")));
-			string passed = run.Send("click Close;wait 3;screen");
-			Assert.Contains("popup PassFriend", HostRun.LastScreen(passed));
-			Assert.Contains("FriendShortName: Ben", HostRun.LastScreen(passed));
-
-			string map = run.Send("click Close;wait 3;click VerticalMapButton;wait 3;screen");
+			Assert.DoesNotContain("popup", HostRun.LastScreen(run.Send("click Close;wait 3;screen")));
+			string map = run.Send("click VerticalMapButton;wait 3;screen");
 			Assert.Contains("level 1: done, friend Ben\n", map);
 			Assert.Contains("level 3: locked, friend Anna\n", map);
-			Assert.Single(Regex.Matches(beaten + passed + map, "popup BeatFriend"));
 			Assert.Equal("1", (string)JsonNode.Parse(File.ReadAllText(Path.Combine(folder, "me.json")))["progress"]["levels"][0]["id"]);
+			run.Stop();
+
+			string anna = Path.Combine(folder, "2001.json");
+			File.WriteAllText(anna, File.ReadAllText(anna).Replace("\"score\": 60000", "\"score\": 1500"));
+			run.Start();
+			run.Send("wait 30;tap MapBase_1;wait 2;click Play;wait 15");
+			Assert.Contains("popup LevelCompletePortrait", run.PlayToTheEnd("B", true));
+			string beaten = run.Send("click Continue;wait 15;screen;click Close;wait 3;screen");
+			Assert.Contains("You beat <Color=#ffff00ff>Anna</Color> in level 1!", beaten);
+			Assert.Single(Regex.Matches(beaten, "popup BeatFriend"));
 		}
 	}
 
