@@ -99,6 +99,10 @@ public static class Program
 		hud.AchievementsButton = (RectTransform)AddButton(hudObject, "AchievementsButton", hud.ShowAchievements).transform;
 		// The coins counter follows the player's money.
 		hud.coinsText.gameObject.AddComponent<MLPCoinsController>().text = hud.coinsText;
+		// The lives counter follows the lives, with the time to the next life; the lives button shows while one is to come.
+		hud.timerController = hud.livesText.gameObject.AddComponent<MLPLivesTimerController>();
+		hud.timerController.LivesText = hud.livesText;
+		hud.timerController.RefillButton = (RectTransform)hud.ButtonMoreLives.transform;
 		// The player's avatar: the pony (or the network's picture) in its border.
 		hud.Avatar = AddChild(hudObject, "Avatar").AddComponent<MLPUIAvatarController>();
 		hud.Avatar.Avatar = AddChild(hud.Avatar.gameObject, "Pony").AddComponent<Image>();

@@ -71,9 +71,18 @@ public class LevelEndTests
 
 			string prefs = run.SavedPrefs();
 			Match next = Regex.Match(prefs, "\"pref_nextlifetimestamp\": \"([^\"]*)\"");
-			DateTime back = DateTime.Parse(next.Groups[1].Value, CultureInfo.InvariantCulture).AddMinutes(-30);
+			// The next life was due in 30 minutes: now 46 minutes past, that one and the one 30 minutes after it are back.
+			DateTime back = DateTime.Parse(next.Groups[1].Value, CultureInfo.InvariantCulture).AddMinutes(-76);
 			run.SavePrefs(prefs.Replace(next.Groups[1].Value, back.ToString(CultureInfo.InvariantCulture)));
-			Assert.Contains("livesText: 1\n", HostRun.LastScreen(run.Play("wait 10;screen")));
+			run.Start();
+			string map = HostRun.LastScreen(run.Send("wait 10;screen"));
+			Assert.Contains("livesText: 2\n", map);
+			Assert.Matches("TimerText: 1[34]:[0-9][0-9]\n", map);
+
+			// A refill bought with coins shows on the map at once.
+			string refilled = HostRun.LastScreen(run.Send("click LivesButton;wait 2;click Refill;wait 2;screen"));
+			Assert.Contains("livesText: 5\n", refilled);
+			Assert.Contains("TimerText: Full\n", refilled);
 		}
 	}
 }
