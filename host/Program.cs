@@ -588,6 +588,7 @@ public static class Program
 	{
 		// The vertical map's roads are art: each zone's road is drawn up to the base of the player's next level
 		// (done before it, open at it, locked after it; all done when the zone is over), with a base's lock and avatar.
+		// The player's avatar stands on the next level's base, past the road's end where a zone's last level has no road of its own.
 		foreach (MLPVerticalMapRoadController road in UnityEngine.Object.FindObjectsOfType<MLPVerticalMapRoadController>())
 		{
 			MLPVerticalMapBaseController[] bases = road.GetComponentsInChildren<MLPVerticalMapBaseController>();
@@ -597,6 +598,10 @@ public static class Program
 				if (road.RoadFillImage.enabled && (road.RoadFillImage.overrideSprite == road.FilledImage || road.RoadFillImage.overrideSprite == mapBase.RoadFillSprite))
 				{
 					reached = road.RoadFillImage.overrideSprite == road.FilledImage ? int.MaxValue : mapBase.BaseNum;
+				}
+				if (HasPlayerAvatar(mapBase))
+				{
+					reached = Math.Max(reached, mapBase.BaseNum);
 				}
 			}
 			screen.AppendLine("vertical map " + road.transform.parent.name);
@@ -608,13 +613,18 @@ public static class Program
 				{
 					state += ", lock " + baseLock.StarsCounter.text + " stars";
 				}
-				if (mapBase.FriendControllerPivot.gameObject.activeSelf && mapBase.GetComponentInChildren<MLPVerticalMapPlayerAvatar>() != null)
+				if (HasPlayerAvatar(mapBase))
 				{
 					state += ", avatar";
 				}
 				screen.AppendLine("  level " + mapBase.LevelId + ": " + state);
 			}
 		}
+	}
+
+	static bool HasPlayerAvatar(MLPVerticalMapBaseController mapBase)
+	{
+		return mapBase.FriendControllerPivot.gameObject.activeSelf && mapBase.GetComponentInChildren<MLPVerticalMapPlayerAvatar>() != null;
 	}
 
 	static void AppendBoard(StringBuilder screen)

@@ -12,7 +12,8 @@
 // {"$asset": "UI/Foo"} for another asset; {"$ref": "Child/Grandchild"} for an object of the same prefab ("" is its root),
 // with "$component": "Text" for a component on it; null for None (no placeholder). Only fields that differ from a
 // blank object need be written.
-// A Sprite, AudioClip, Texture, Material (any engine asset) with no file loads as a blank one named after the path.
+// A Sprite, Texture, Material (any engine asset but a sound) with no file loads as a blank one named after the path;
+// an AudioClip with no file is null, as in Unity (the game checks for it: a voice line without its file is not played).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,7 +59,7 @@ namespace UnityEngine
 			{
 				return asset;
 			}
-			if (SerializedFields.IsEngineType(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject) && type != typeof(Object))
+			if (SerializedFields.IsEngineType(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject) && type != typeof(Object) && type != typeof(AudioClip))
 			{
 				return Cached(path + "|" + type.Name, delegate { return SerializedFields.BlankEngineObject(type, Path.GetFileName(path), null); });
 			}
