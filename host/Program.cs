@@ -56,7 +56,12 @@ public static class Program
 		switch (scene)
 		{
 		case 0:
-			AddRoot<MLPGameConfig>("GameConfig");
+			// The levels at which the game's offers show: the starter pack's popup on reaching level 7 (Canterlot, the
+			// last zone), the Discord mode's button once level 7 is done and its challenge once level 8 is done.
+			MLPGameConfig config = AddRoot<MLPGameConfig>("GameConfig");
+			config.MaxLevelStarterPack = 7;
+			config.LevelToEnableDiscordMode = 7;
+			config.LevelToActivateDiscordMode = 8;
 			AddRoot<MLPSplashManager>("Splash");
 			AddRoot<MLPWakeLockManager>("WakeLockManager");
 			break;

@@ -45,10 +45,11 @@ public class DailyRewardTests
 				return DateTime.Parse(time, CultureInfo.InvariantCulture).AddDays(-1).ToString(CultureInfo.InvariantCulture);
 			});
 			run.Start(true);
-			Assert.Contains("RewardCountText: 10\n", HostRun.LastScreen(run.Send("wait 30;" + SPIN)));
-			Assert.Contains("RewardCountText: 20\n", HostRun.LastScreen(run.Send("click WatchVideo;wait 2;screen")));
+			// The seed's next prize: one single power up.
+			Assert.Contains("RewardCountText: 1\n", HostRun.LastScreen(run.Send("wait 30;" + SPIN)));
+			Assert.Contains("RewardCountText: 2\n", HostRun.LastScreen(run.Send("click WatchVideo;wait 2;screen")));
 			run.Send("click ClaimReward;wait 2");
-			Assert.Contains("money\\u0022:\\u002250\\u0022", run.SavedPrefs());
+			Assert.Contains("powerup_single\\u0022,\\u0022type\\u0022:\\u00221\\u0022,\\u0022count\\u0022:\\u00225", run.SavedPrefs());
 		}
 	}
 

@@ -17,6 +17,7 @@ public class MapTests
 			Assert.StartsWith("scene 1", map);
 			Assert.Contains("MapBase_3: locked", map);
 			Assert.DoesNotContain("popup", map);
+			Assert.Contains("StarterPackText: ", map);
 
 			string info = HostRun.LastScreen(run.Send("tap MapBase_1;wait 2;screen"));
 			Assert.Contains("popup LevelInfoPortrait", info);
