@@ -56,7 +56,12 @@ public static class Program
 		switch (scene)
 		{
 		case 0:
-			AddRoot<MLPGameConfig>("GameConfig");
+			// The levels at which the game's offers show: the starter pack's popup on reaching level 7 (Canterlot, the
+			// last zone), the Discord mode's button once level 7 is done and its challenge once level 8 is done.
+			MLPGameConfig config = AddRoot<MLPGameConfig>("GameConfig");
+			config.MaxLevelStarterPack = 7;
+			config.LevelToEnableDiscordMode = 7;
+			config.LevelToActivateDiscordMode = 8;
 			AddRoot<MLPSplashManager>("Splash");
 			AddRoot<MLPWakeLockManager>("WakeLockManager");
 			break;
@@ -99,6 +104,10 @@ public static class Program
 		hud.AchievementsButton = (RectTransform)AddButton(hudObject, "AchievementsButton", hud.ShowAchievements).transform;
 		// The coins counter follows the player's money.
 		hud.coinsText.gameObject.AddComponent<MLPCoinsController>().text = hud.coinsText;
+		// The lives counter follows the lives, with the time to the next life; the lives button shows while one is to come.
+		hud.timerController = hud.livesText.gameObject.AddComponent<MLPLivesTimerController>();
+		hud.timerController.LivesText = hud.livesText;
+		hud.timerController.RefillButton = (RectTransform)hud.ButtonMoreLives.transform;
 		// The player's avatar: the pony (or the network's picture) in its border.
 		hud.Avatar = AddChild(hudObject, "Avatar").AddComponent<MLPUIAvatarController>();
 		hud.Avatar.Avatar = AddChild(hud.Avatar.gameObject, "Pony").AddComponent<Image>();
@@ -584,6 +593,7 @@ public static class Program
 	{
 		// The vertical map's roads are art: each zone's road is drawn up to the base of the player's next level
 		// (done before it, open at it, locked after it; all done when the zone is over), with a base's lock, avatar and friend.
+		// The player's avatar stands on the next level's base, past the road's end where a zone's last level has no road of its own.
 		foreach (MLPVerticalMapRoadController road in UnityEngine.Object.FindObjectsOfType<MLPVerticalMapRoadController>())
 		{
 			MLPVerticalMapBaseController[] bases = road.GetComponentsInChildren<MLPVerticalMapBaseController>();
@@ -593,6 +603,10 @@ public static class Program
 				if (road.RoadFillImage.enabled && (road.RoadFillImage.overrideSprite == road.FilledImage || road.RoadFillImage.overrideSprite == mapBase.RoadFillSprite))
 				{
 					reached = road.RoadFillImage.overrideSprite == road.FilledImage ? int.MaxValue : mapBase.BaseNum;
+				}
+				if (HasPlayerAvatar(mapBase))
+				{
+					reached = Math.Max(reached, mapBase.BaseNum);
 				}
 			}
 			screen.AppendLine("vertical map " + road.transform.parent.name);
@@ -604,7 +618,7 @@ public static class Program
 				{
 					state += ", lock " + baseLock.StarsCounter.text + " stars";
 				}
-				if (mapBase.FriendControllerPivot.gameObject.activeSelf && mapBase.GetComponentInChildren<MLPVerticalMapPlayerAvatar>() != null)
+				if (HasPlayerAvatar(mapBase))
 				{
 					state += ", avatar";
 				}
@@ -616,6 +630,11 @@ public static class Program
 				screen.AppendLine("  level " + mapBase.LevelId + ": " + state);
 			}
 		}
+	}
+
+	static bool HasPlayerAvatar(MLPVerticalMapBaseController mapBase)
+	{
+		return mapBase.FriendControllerPivot.gameObject.activeSelf && mapBase.GetComponentInChildren<MLPVerticalMapPlayerAvatar>() != null;
 	}
 
 	static void AppendBoard(StringBuilder screen)
