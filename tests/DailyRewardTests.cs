@@ -34,8 +34,9 @@ public class DailyRewardTests
 			string spin = HostRun.LastScreen(run.Send("wait 30;" + SPIN));
 			Assert.Contains("popup SpinnerDailyReward", spin);
 			Assert.Contains("RewardCountText: 10\n", spin);
+			Assert.Contains("RewardCountText: 20\n", HostRun.LastScreen(run.Send("click WatchVideo;wait 2;screen")));
 			run.Send("click ClaimReward;wait 2");
-			Assert.Contains("money\\u0022:\\u002230\\u0022", run.SavedPrefs());
+			Assert.Contains("money\\u0022:\\u002240\\u0022", run.SavedPrefs());
 			string again = HostRun.LastScreen(run.Send("click SpinnerButton;wait 2;screen"));
 			Assert.Contains("NotAvailableText: Come back tomorrow", again);
 			run.Stop();
@@ -45,10 +46,8 @@ public class DailyRewardTests
 				return DateTime.Parse(time, CultureInfo.InvariantCulture).AddDays(-1).ToString(CultureInfo.InvariantCulture);
 			});
 			run.Start(true);
-			Assert.Contains("RewardCountText: 10\n", HostRun.LastScreen(run.Send("wait 30;" + SPIN)));
-			Assert.Contains("RewardCountText: 20\n", HostRun.LastScreen(run.Send("click WatchVideo;wait 2;screen")));
-			run.Send("click ClaimReward;wait 2");
-			Assert.Contains("money\\u0022:\\u002250\\u0022", run.SavedPrefs());
+			// The next day's prize is drawn at random: any prize is offered again.
+			Assert.Contains("RewardCountText: ", HostRun.LastScreen(run.Send("wait 30;" + SPIN)));
 		}
 	}
 

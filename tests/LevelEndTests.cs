@@ -15,7 +15,7 @@ public class LevelEndTests
 		{
 			run.Start();
 			run.Send("wait 10;click Continue;click Continue");
-			string end = run.PlayToTheEnd("B", true);
+			string end = run.PlayToTheEnd("BY", true);
 			Assert.Contains("popup LevelCompletePortrait", end);
 			Assert.Matches("Stars: [1-3] of 3", end);
 			Assert.Matches("Score: [1-9][0-9]*", end);

@@ -15,6 +15,7 @@ public class MapTests
 			string map = HostRun.LastScreen(run.Send("wait 10;click SelectAge;click 30;click Accept;wait 10;tap MapBase_3;wait 2;screen"));
 			Assert.StartsWith("scene 1", map);
 			Assert.Contains("MapBase_3: locked", map);
+			Assert.Matches("Avatar: (?!none)[A-Z]", map);
 			Assert.DoesNotContain("popup", map);
 
 			string info = HostRun.LastScreen(run.Send("tap MapBase_1;wait 2;screen"));

@@ -11,7 +11,7 @@
 // [Serializable] classes and structs such as Vector3 {"x":1,"y":2,"z":0} (with "$type" to pick a subclass);
 // {"$asset": "UI/Foo"} for another asset; {"$ref": "Child/Grandchild"} for an object of the same prefab ("" is its root),
 // with "$component": "Text" for a component on it; null for None (no placeholder). Only fields that differ from a
-// blank object need be written.
+// blank object need be written, and fields of the game's own [Serializable] classes, which get no blank ({} for one).
 // A Sprite, AudioClip, Texture, Material (any engine asset) with no file loads as a blank one named after the path.
 using System;
 using System.Collections.Generic;

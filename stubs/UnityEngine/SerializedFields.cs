@@ -47,7 +47,8 @@ namespace UnityEngine
 		/// <summary>
 		/// Fills the null serialized fields of a script as a scene would: an engine object field gets a blank one named
 		/// after the field (a GameObject or a component on a new child object, or a blank asset such as a Sprite); strings,
-		/// arrays, lists and [Serializable] data classes get empty values. References to the game's own scripts stay null.
+		/// arrays, lists and the engine's data classes get empty values. Fields of the game's own types (scripts and
+		/// [Serializable] data classes) stay null: the host's scene table or the prefab file sets them.
 		/// </summary>
 		internal static void FillPlaceholders(Object target)
 		{
@@ -62,7 +63,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				object value = Blank(f.FieldType, f.Name, owner, 0);
+				object value = Blank(f.FieldType, f.Name, owner);
 				if (value != null)
 				{
 					f.SetValue(target, value);
@@ -70,7 +71,7 @@ namespace UnityEngine
 			}
 		}
 
-		static object Blank(Type type, string name, Component owner, int depth)
+		static object Blank(Type type, string name, Component owner)
 		{
 			if (type == typeof(string))
 			{
@@ -92,27 +93,7 @@ namespace UnityEngine
 			{
 				return null;
 			}
-			if (IsEngineType(type))
-			{
-				return Activator.CreateInstance(type);
-			}
-			if (!type.IsDefined(typeof(SerializableAttribute), false) || (type.Namespace != null && type.Namespace.StartsWith("System")) || depth > 5)
-			{
-				return null;
-			}
-			object data = Activator.CreateInstance(type);
-			foreach (FieldInfo f in Of(type))
-			{
-				if (f.GetValue(data) == null)
-				{
-					object value = Blank(f.FieldType, f.Name, owner, depth + 1);
-					if (value != null && !(value is Object))
-					{
-						f.SetValue(data, value);
-					}
-				}
-			}
-			return data;
+			return IsEngineType(type) ? Activator.CreateInstance(type) : null;
 		}
 
 		/// <summary>A blank engine object: a child object (or a component on one) of the owner, or a blank asset.</summary>
