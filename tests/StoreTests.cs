@@ -19,11 +19,13 @@ public class StoreTests
 			run.Send(TO_THE_MAP + ";click ProfileButton");
 			string bought = HostRun.LastScreen(run.Send("click powerup_destroycolor;click Buy;wait 2;screen"));
 			Assert.Contains("powerup_destroycolor count: 4", bought);
+			Assert.Contains("MoreLivesPrice: 2.99\n", bought);
 			run.Send("click powerup_destroycolor;click Buy;wait 2;click powerup_destroycolor;click Buy;wait 2");
 
 			string store = HostRun.LastScreen(run.Send("click powerup_destroycolor;wait 2;screen;click Buy;wait 2;screen"));
 			Assert.Contains("popup BuyCoinsPortrait", store);
 			Assert.Contains("Coins: 2\n", store);
+			Assert.Contains("Price: 4.99\n", store);
 
 			string unpaid = run.Send("click Coins_Pack_02;wait 2;screen");
 			Assert.Contains("not paid", unpaid);

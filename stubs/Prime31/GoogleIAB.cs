@@ -12,9 +12,6 @@ namespace Prime31
 		/// <summary>The store's answer when the user backs out of a purchase.</summary>
 		public const int USER_CANCELED = 1;
 
-		/// <summary>The price given for every product queried.</summary>
-		public const string ProductPrice = "0.99";
-
 		/// <summary>
 		/// For tests only: when true, purchases are paid. Default false; never set by the game or the host.
 		/// </summary>
@@ -29,24 +26,14 @@ namespace Prime31
 			GoogleIABManager.RaiseBillingSupported();
 		}
 
-		/// <summary>Answers a product for each sku asked, and the purchases bought here and not consumed.</summary>
+		/// <summary>
+		/// Answers the purchases bought here and not consumed. The products registered for the app, with their prices
+		/// and texts, are not known here: none is answered, so the game keeps its own.
+		/// </summary>
 		public static void queryInventory(string[] skus)
 		{
 			UnityEngine.Debug.Log("[GoogleIAB] queryInventory: " + (skus == null ? 0 : skus.Length) + " skus");
-			List<GoogleSkuInfo> products = new List<GoogleSkuInfo>();
-			if (skus != null)
-			{
-				foreach (string sku in skus)
-				{
-					GoogleSkuInfo info = new GoogleSkuInfo();
-					info.productId = sku;
-					info.title = sku;
-					info.description = sku;
-					info.price = ProductPrice;
-					products.Add(info);
-				}
-			}
-			GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(owned), products);
+			GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(owned), new List<GoogleSkuInfo>());
 		}
 
 		public static void purchaseProduct(string sku, string developerPayload)
