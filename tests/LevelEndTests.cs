@@ -20,9 +20,10 @@ public class LevelEndTests
 			Assert.Matches("Stars: [1-3] of 3", end);
 			Assert.Matches("Score: [1-9][0-9]*", end);
 
-			string map = HostRun.LastScreen(run.Send("click Continue;wait 2;click SelectAge;click 30;click Accept;wait 8;screen"));
+			string map = HostRun.LastScreen(run.Send("click Close;wait 2;click SelectAge;click 30;click Accept;wait 8;screen"));
 			Assert.StartsWith("scene 1", map);
 			Assert.Contains("MapBase_2: open", map);
+			Assert.Contains("popup Profile", HostRun.LastScreen(run.Send("click ProfileButton;wait 2;screen")));
 			run.Stop();
 
 			map = HostRun.LastScreen(run.Play("wait 30;screen"));
