@@ -38,6 +38,12 @@ public class SettingsTests
 			string settings = HostRun.LastScreen(run.Send("click Close;wait 2;click SettingsButton;wait 2;click Music;screen"));
 			Assert.Contains("Music: off", settings);
 			Assert.Contains("ChildMode: on", HostRun.LastScreen(run.Send("click Settings;wait 2;screen")));
+
+			// Child mode off forgets the age: settings' and the map's Facebook buttons and the lives popup's ask show the age gate.
+			Assert.Contains("popup AgeGate", HostRun.LastScreen(run.Send("click ChildMode;click UI_SettingsPopUp(Clone)/FacebookButton;wait 2;screen")));
+			Assert.Contains("popup AgeGate", HostRun.LastScreen(run.Send("click Close;wait 2;click FacebookButton;wait 2;screen")));
+			string adult = HostRun.LastScreen(run.Send("click Close;wait 2;click LivesButton;wait 2;click Ask;wait 2;click SelectAge;click 30;click Accept;wait 2;screen"));
+			Assert.Contains("popup ConnectFacebook", adult);
 			run.Stop();
 
 			Assert.Contains("Music: off", HostRun.LastScreen(run.Play("wait 30;click SettingsButton;wait 2;screen")));
