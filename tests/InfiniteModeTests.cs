@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -42,10 +43,12 @@ public class InfiniteModeTests
 	}
 
 	/// <summary>
-	/// Saves the first levels as done, as a player who got there.
+	/// Saves the first levels as done, as a player who got there (the game's file of the levels, which it reads over
+	/// the saved ones, goes).
 	/// </summary>
 	static void LevelsDone(HostRun run, int count)
 	{
+		File.Delete(Path.Combine(run.DataFolder, "playerData.dat"));
 		run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
 		{
 			JsonObject player = JsonNode.Parse(data).AsObject();
