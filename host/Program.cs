@@ -188,7 +188,10 @@ public static class Program
 		hudManager.RechargeableParticle = AddChild(hud, "RechargeableParticle");
 		hudManager.RechargeableParticle.AddComponent<ParticleSystem>();
 		hudManager.RechargeableParticle.SetActive(false);
+		// The Pause button opens the pause popup and pauses the game (its label reads Resume while paused).
 		hudManager.PauseButton = AddButton(hud, "Pause", hudManager.Pause).GetComponent<Button>();
+		hudManager.PauseButton.onClick.AddListener(delegate { MLPGameManager.Instance.PauseGame(hudManager.PauseButton); });
+		AddChild(hudManager.PauseButton.gameObject, "PauseText").AddComponent<Text>().text = "Pause";
 		hud.SetActive(true);
 	}
 
@@ -460,6 +463,12 @@ public static class Program
 		{
 			Image picture = avatar.Avatar.gameObject.activeSelf ? avatar.Avatar : avatar.UserAvatar;
 			screen.AppendLine("  " + parent.name + ": " + SpriteName(picture) + " in " + SpriteName(avatar.Border));
+		}
+		// A booster's button shows its picture, the selected one when the booster is chosen.
+		MLPBoosterButton booster = parent.GetComponent<MLPBoosterButton>();
+		if (booster != null)
+		{
+			screen.AppendLine("  " + parent.name + ": " + SpriteName(booster.ButtonImage));
 		}
 		// A toggle shows its check mark when it is on.
 		Toggle toggle = parent.GetComponent<Toggle>();

@@ -319,6 +319,12 @@ public class MLPHudUIManager : MLPUIManager
 			isPauseActive = true;
 		}
 
+		if ((uiManager.PopUpType == MLPPopUpType.Pause || uiManager.PopUpType == MLPPopUpType.PauseLandscape) && Match3BoardGameLogic.Instance.isPaused)
+		{
+			// Resume the game the pause button paused
+			MLPGameManager.Instance.PauseGame(PauseButton);
+		}
+
 		if (uiManager != null && uiManager.PopUpType != MLPPopUpType.BoardTexts)
 		{
 			AbstractTileInput.Instance.EnableInput();

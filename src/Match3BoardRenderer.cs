@@ -189,10 +189,15 @@ public class Match3BoardRenderer : MonoBehaviour
 	/// </summary>
 	public virtual DefaultTile SpawnSpecificTileAt(BoardPosition position, TileType tileType, TileColorType tileColor)
 	{
-		DefaultTile tile = Board.Provider.GetTile<DefaultTile>(tileType, tileColor);
+		// The level holds one colourless tile that destroys a colour: it is given the colour asked for.
+		DefaultTile tile = Board.Provider.GetTile<DefaultTile>(tileType, tileType == TileType.CHANGE_COLOR ? TileColorType.None : tileColor);
 		if (tile != null)
 		{
 			AttachTileToBoardAt(Board[position.row, position.col], tile, false, true, true);
+			if (tile is DestroyTilesByColor && tileColor != TileColorType.None)
+			{
+				((DestroyTilesByColor)tile).SetDestroyColor(tileColor);
+			}
 		}
 		return tile;
 	}
