@@ -140,6 +140,12 @@ using System.Runtime.InteropServices;
 
             public void ResetData()
             {
+                this.StartingMoves = -1;
+                this.MovesUsed = 0;
+                this.MovesLeft = -1;
+                this.Continues = 0;
+                this.Score = -1;
+                this.LevelStatus = string.Empty;
                 this.LevelInfo = new MLPLevelData();
             }
         }

@@ -249,6 +249,8 @@ public class Match3BoardGameLogic : MonoBehaviour
 		{
 			LoseConditions.NewMove();
 		}
+		MoveLoseCondition moveCondition = LoseConditions as MoveLoseCondition;
+		Singleton<MLPAnalyticsManager>.Instance.TrackMove(moveCondition != null ? moveCondition.MovesLeft : -1);
 	}
 
 	/// <summary>
