@@ -18,7 +18,9 @@ public class LevelEndTests
 			string end = run.PlayToTheEnd("B", true);
 			Assert.Contains("popup LevelCompletePortrait", end);
 			Assert.Matches("Stars: [1-3] of 3", end);
-			Assert.Matches("Score: [1-9][0-9]*", end);
+			// Level 1's star scores are 2000, 6000 and 12000.
+			int score = int.Parse(Regex.Match(end, "Score: ([0-9]+)").Groups[1].Value);
+			Assert.Contains("Stars: " + ((score > 2000 ? 1 : 0) + (score > 6000 ? 1 : 0) + (score > 12000 ? 1 : 0)) + " of 3", end);
 
 			string map = HostRun.LastScreen(run.Send("click Continue;wait 2;click SelectAge;click 30;click Accept;wait 8;screen"));
 			Assert.StartsWith("scene 1", map);
@@ -59,7 +61,10 @@ public class LevelEndTests
 			run.Start();
 			run.Send("wait 10;click Continue;click Continue");
 			Assert.Contains("popup GameOver", run.PlayToTheEnd("PWY", false));
-			Assert.Contains("popup RetryLevelPortrait", HostRun.LastScreen(run.Send("click Exit;wait 3;screen")));
+			string exit = run.Send("click Exit;wait 3;screen");
+			Assert.Contains("popup RetryLevelPortrait", HostRun.LastScreen(exit));
+			// The level's end is logged with the moves it used and had left.
+			Assert.Contains("End_level - Paramenters: {\"Level\":\"1\",\"Moves_used\":\"20\",\"Starting_moves\":\"20\",\"Moves_left\":\"0\"", exit);
 			Assert.Contains("livesText: 4\n", HostRun.LastScreen(run.Send("click Close;wait 10;screen")));
 			run.Stop();
 

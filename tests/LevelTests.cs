@@ -1,3 +1,5 @@
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -27,6 +29,36 @@ public class LevelTests
 			after = HostRun.LastScreen(run.Send(board.Touch("BPWY", true) + ";wait 3;screen"));
 			Assert.Contains("Moves: 19\n", after);
 			Assert.DoesNotContain("StarBar: 0% full", after);
+		}
+	}
+
+	[Fact]
+	public void PauseStopsTheClockAndTheBoardOfATimedLevelUntilResume()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10");
+			// Level 3 is timed: the first two levels done, as a player who got there.
+			run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
+			{
+				JsonObject player = JsonNode.Parse(data).AsObject();
+				player["levels"] = JsonNode.Parse("[{\"id\":\"1\",\"score\":\"5000\",\"stars\":\"1\",\"times_entered\":\"1\"},{\"id\":\"2\",\"score\":\"5000\",\"stars\":\"1\",\"times_entered\":\"1\"}]");
+				return player.ToJsonString();
+			});
+			run.Start();
+			string level = HostRun.LastScreen(run.Send("wait 10;click SelectAge;click 30;click Accept;wait 10;tap MapBase_3;wait 2;click Play;wait 15;screen"));
+			string time = Regex.Match(level, "Time: [0-9:]+\n").Value;
+			Assert.NotEqual("", time);
+
+			string paused = HostRun.LastScreen(run.Send("click Pause;wait 70;" + new Board(level).Touch("BPWY", true) + ";wait 2;screen"));
+			Assert.Contains("popup Pause\n", paused);
+			Assert.Contains(time, paused);
+			Assert.Equal(level.Substring(level.IndexOf("\nboard\n")), paused.Substring(paused.IndexOf("\nboard\n")));
+
+			string resumed = HostRun.LastScreen(run.Send("click Resume;wait 5;screen"));
+			Assert.DoesNotContain("popup", resumed);
+			Assert.DoesNotContain(time, resumed);
+			Assert.Matches("Time: 00:[0-9][0-9]\n", resumed);
 		}
 	}
 }

@@ -25,15 +25,25 @@ public class PowerUpTests
 	}
 
 	[Fact]
-	public void AChosenBoosterIsOnTheBoardAtTheStartAndLeavesTheInventory()
+	public void ChosenBoostersAreOnTheBoardAtTheStartAndLeaveTheInventory()
 	{
 		using (HostRun run = new HostRun())
 		{
 			run.Play("wait 10");
-			string level = HostRun.LastScreen(run.Play("wait 10;click SelectAge;click 30;click Accept;wait 10;tap MapBase_1;wait 2;click booster_box;click Play;wait 15;screen"));
+			run.Start();
+			string info = HostRun.LastScreen(run.Send("wait 10;click SelectAge;click 30;click Accept;wait 10;tap MapBase_1;wait 2;click booster_box;click booster_changecolor;screen"));
+			Assert.Contains("booster_line: booster_line_normal\n  CountText: 3\n  booster_box: booster_box_selected\n  CountText: 3\n  booster_changecolor: booster_changecolor_selected\n", info);
+			string level = HostRun.LastScreen(run.Send("click Play;wait 15;screen"));
 			Assert.StartsWith("scene 2", level);
 			Assert.Contains("*", level.Substring(level.IndexOf("\nboard\n")));
 			Assert.Contains(SavedCount("booster_box", 2).Replace("type\\u0022:\\u00221", "type\\u0022:\\u00220"), run.SavedPrefs());
+
+			// The change-colour booster (the store gives it blue) clears itself and every blue tile: the goal of level 1.
+			string board = level.Substring(level.IndexOf("\nboard\n"));
+			int blues = board.Split('B').Length - 1;
+			int[] booster = new Board(level).FindLone("@");
+			string after = HostRun.LastScreen(run.Send("swipe " + booster[0] + " " + booster[1] + " up;wait 3;screen"));
+			Assert.Contains("Goal: " + (20 - blues - 1) + "\n", after);
 		}
 	}
 }
