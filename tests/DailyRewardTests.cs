@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>
@@ -18,17 +17,7 @@ public class DailyRewardTests
 			run.Play("wait 10", true);
 			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20", true);
 			// The spinner is offered from level 5 on: the first five levels done, as a player who got there.
-			run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
-			{
-				JsonObject player = JsonNode.Parse(data).AsObject();
-				JsonArray levels = new JsonArray();
-				for (int level = 1; level <= 5; level++)
-				{
-					levels.Add(JsonNode.Parse("{\"id\":\"" + level + "\",\"score\":\"1000\",\"stars\":\"2\",\"times_entered\":\"1\"}"));
-				}
-				player["levels"] = levels;
-				return player.ToJsonString();
-			});
+			run.LevelsDone(5);
 
 			run.Start(true);
 			string spin = HostRun.LastScreen(run.Send("wait 30;" + SPIN));

@@ -157,6 +157,26 @@ public sealed class HostRun : IDisposable
 	}
 
 	/// <summary>
+	/// Saves the first levels as done, as a player who got there. The game's file of the levels, which it reads over the
+	/// saved ones, goes.
+	/// </summary>
+	public void LevelsDone(int count)
+	{
+		File.Delete(Path.Combine(DataFolder, "playerData.dat"));
+		EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
+		{
+			JsonObject player = JsonNode.Parse(data).AsObject();
+			JsonArray levels = new JsonArray();
+			for (int level = 1; level <= count; level++)
+			{
+				levels.Add(JsonNode.Parse("{\"id\":\"" + level + "\",\"score\":\"1000\",\"stars\":\"2\",\"times_entered\":\"1\"}"));
+			}
+			player["levels"] = levels;
+			return player.ToJsonString();
+		});
+	}
+
+	/// <summary>
 	/// The last screen printed in a run's output: from its last "scene" line on.
 	/// </summary>
 	public static string LastScreen(string output)

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -16,13 +14,13 @@ public class InfiniteModeTests
 			run.Play("wait 10");
 			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20");
 			// Discord mode shows once level 7 is done, its challenge once level 8 is done (the starter pack is offered until then).
-			LevelsDone(run, 7);
+			run.LevelsDone(7);
 			string window = HostRun.LastScreen(run.Play("wait 30;click InfiniteMode;wait 2;screen"));
 			Assert.Contains("popup DiscordModePortrait", window);
 			Assert.Contains("ButtonText: Continue", window);
 			Assert.DoesNotContain("StarterPackText", window);
 
-			LevelsDone(run, 8);
+			run.LevelsDone(8);
 			run.Start();
 			string board = HostRun.LastScreen(run.Send("wait 30;click InfiniteMode;wait 2;click ChallengeButton;wait 15;screen"));
 			Assert.StartsWith("scene 3", board);
@@ -40,25 +38,5 @@ public class InfiniteModeTests
 			string best = Regex.Match(over, "Score: ([0-9]+)").Groups[1].Value;
 			Assert.Contains("pref_score_infinite_mode\\u0022:\\u0022" + best + "\\u0022", run.SavedPrefs());
 		}
-	}
-
-	/// <summary>
-	/// Saves the first levels as done, as a player who got there (the game's file of the levels, which it reads over
-	/// the saved ones, goes).
-	/// </summary>
-	static void LevelsDone(HostRun run, int count)
-	{
-		File.Delete(Path.Combine(run.DataFolder, "playerData.dat"));
-		run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
-		{
-			JsonObject player = JsonNode.Parse(data).AsObject();
-			JsonArray levels = new JsonArray();
-			for (int level = 1; level <= count; level++)
-			{
-				levels.Add(JsonNode.Parse("{\"id\":\"" + level + "\",\"score\":\"1000\",\"stars\":\"2\",\"times_entered\":\"1\"}"));
-			}
-			player["levels"] = levels;
-			return player.ToJsonString();
-		});
 	}
 }

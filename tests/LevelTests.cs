@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -39,12 +38,7 @@ public class LevelTests
 		{
 			run.Play("wait 10");
 			// Level 3 is timed: the first two levels done, as a player who got there.
-			run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
-			{
-				JsonObject player = JsonNode.Parse(data).AsObject();
-				player["levels"] = JsonNode.Parse("[{\"id\":\"1\",\"score\":\"5000\",\"stars\":\"1\",\"times_entered\":\"1\"},{\"id\":\"2\",\"score\":\"5000\",\"stars\":\"1\",\"times_entered\":\"1\"}]");
-				return player.ToJsonString();
-			});
+			run.LevelsDone(2);
 			run.Start();
 			string level = HostRun.LastScreen(run.Send("wait 10;click SelectAge;click 30;click Accept;wait 10;tap MapBase_3;wait 2;click Play;wait 15;screen"));
 			string time = Regex.Match(level, "Time: [0-9:]+\n").Value;

@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>
@@ -43,12 +42,7 @@ public class MapTests
 		{
 			run.Play("wait 10");
 			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20");
-			run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
-			{
-				JsonObject player = JsonNode.Parse(data).AsObject();
-				player["levels"] = JsonNode.Parse("[{\"id\":\"1\",\"score\":\"1000\",\"stars\":\"2\",\"times_entered\":\"1\"}]");
-				return player.ToJsonString();
-			});
+			run.LevelsDone(1);
 			run.Start();
 			run.Send("wait 30;tap MapBase_2;wait 2;click Play;wait 15");
 			if (run.PlayToTheEnd("PY", true).Contains("popup GameOver"))
