@@ -119,6 +119,25 @@ public class SocialTests
 		}
 	}
 
+	[Fact]
+	public void SettingsInviteOpensWithAllFriendsChosenAndSendsEachOneRequest()
+	{
+		using (HostRun run = new HostRun())
+		{
+			string folder = run.MapServer("facebook.example", "facebookgraph");
+			run.Play("wait 10");
+			run.Start();
+			string invite = HostRun.LastScreen(run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20;click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;click SettingsButton;wait 2;click InviteFriends;wait 3;screen"));
+			Assert.Contains("popup InviteFriends\n  Selector: on\n  Name: Anna\n  Selector: on\n  Name: Ben\n  SelectAll: on\n", invite);
+			run.Send("click Invite;wait 3");
+			foreach (string friend in new[] { "2001", "2002" })
+			{
+				JsonArray requests = JsonNode.Parse(File.ReadAllText(Path.Combine(folder, friend, "apprequests.json")))["data"].AsArray();
+				Assert.Equal("Come and play My Little Pony with me!", (string)Assert.Single(requests)["message"]);
+			}
+		}
+	}
+
 	/// <summary>
 	/// The types of the requests a user of the Facebook folder has received.
 	/// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -36,6 +37,40 @@ public class StoreTests
 			Assert.Contains("coinsText: 2\n", saved);
 			Assert.Contains("powerup_destroycolor count: 6", saved);
 		}
+	}
+
+	[Fact]
+	public void ABoosterWithNoneLeftIsBoughtFromTheLevelInfoPopupUntilTooFewCoinsLeadToTheCoinStore()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10");
+			SpendChangeColorBoosters(run, "20");
+			run.Start();
+			string offer = HostRun.LastScreen(run.Send(TO_THE_MAP + ";tap MapBase_1;wait 2;click booster_changecolor;wait 2;screen"));
+			Assert.Contains("popup BuyItem\n  Title: Color\n", offer);
+			Assert.Contains("Price: 5\n", offer);
+			string bought = HostRun.LastScreen(run.Send("click Buy;wait 3;screen"));
+			Assert.Contains("popup LevelInfoPortrait", bought);
+			Assert.Contains("booster_changecolor: booster_changecolor_normal\n  CountText: 1\n", bought);
+			Assert.Contains("coinsText: 15\n", bought);
+			run.Stop();
+
+			SpendChangeColorBoosters(run, "2");
+			Assert.Contains("popup BuyCoinsPortrait", HostRun.LastScreen(run.Play("wait 30;tap MapBase_1;wait 2;click booster_changecolor;wait 2;click Buy;wait 2;screen")));
+		}
+	}
+
+	/// <summary>
+	/// Saves no change-colour booster left and these coins.
+	/// </summary>
+	static void SpendChangeColorBoosters(HostRun run, string coins)
+	{
+		run.LevelsDone(0);
+		run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
+		{
+			return Regex.Replace(Regex.Replace(data, "\"money\":\"[0-9]+\"", "\"money\":\"" + coins + "\""), "(booster_changecolor\",\"type\":\"0\",\"count\":\")[0-9]+", "${1}0");
+		});
 	}
 
 	[Fact]
