@@ -15,7 +15,7 @@ public class DailyRewardTests
 		using (HostRun run = new HostRun())
 		{
 			run.Play("wait 10", true);
-			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20", true);
+			run.Play(HostRun.TO_THE_MAP, true);
 			// The spinner is offered from level 5 on: the first five levels done, as a player who got there.
 			run.LevelsDone(5);
 

@@ -16,6 +16,11 @@ public sealed class HostRun : IDisposable
 	/// </summary>
 	const string SYNC = "sync";
 
+	/// <summary>
+	/// A later run's way from the legal advice popup to the map: the age given, then the map's start.
+	/// </summary>
+	public const string TO_THE_MAP = "wait 30;click SelectAge;click 30;click Accept;wait 20";
+
 	public readonly string DataFolder;
 
 	Process process;

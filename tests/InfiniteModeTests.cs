@@ -12,7 +12,7 @@ public class InfiniteModeTests
 		using (HostRun run = new HostRun())
 		{
 			run.Play("wait 10");
-			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20");
+			run.Play(HostRun.TO_THE_MAP);
 			// Discord mode shows once level 7 is done, its challenge once level 8 is done (the starter pack is offered until then).
 			run.LevelsDone(7);
 			string window = HostRun.LastScreen(run.Play("wait 30;click InfiniteMode;wait 2;screen"));

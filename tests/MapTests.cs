@@ -41,7 +41,7 @@ public class MapTests
 		using (HostRun run = new HostRun())
 		{
 			run.Play("wait 10");
-			run.Play("wait 30;click SelectAge;click 30;click Accept;wait 20");
+			run.Play(HostRun.TO_THE_MAP);
 			run.LevelsDone(1);
 			run.Start();
 			run.Send("wait 30;tap MapBase_2;wait 2;click Play;wait 15");

@@ -17,7 +17,7 @@ public class SocialTests
 		{
 			run.Play("wait 10");
 			run.Start();
-			run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20");
+			run.Send(HostRun.TO_THE_MAP);
 			Assert.Contains("popup ConnectFacebookFailed", HostRun.LastScreen(run.Send("click FacebookButton;wait 2;click Connect;wait 2;screen")));
 
 			string taps = run.Send("click Close;wait 2;tap Map_FX_TrixieCart;wait 3;tap Map_FX_TrixieCart;wait 3");
@@ -32,7 +32,7 @@ public class SocialTests
 		{
 			run.Play("wait 10");
 			run.Start(true);
-			string offline = run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20;click LeaderboardButton");
+			string offline = run.Send(HostRun.TO_THE_MAP + ";click LeaderboardButton");
 			Assert.Contains("Sign-in failed", offline);
 			Assert.Contains("no button or toggle named LeaderboardButton", offline);
 			run.Stop();
@@ -57,7 +57,7 @@ public class SocialTests
 			string folder = run.MapServer("facebook.example", "facebookgraph");
 			run.Play("wait 10");
 			run.Start();
-			run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20");
+			run.Send(HostRun.TO_THE_MAP);
 			Assert.Contains("popup ConnectFacebookSuccess", HostRun.LastScreen(run.Send("click FacebookButton;wait 2;click Connect;wait 3;screen")));
 
 			run.Send("click Continue;wait 10;click LivesButton;wait 2;click Ask;wait 3;click Send;wait 3");
@@ -89,7 +89,7 @@ public class SocialTests
 			string folder = run.MapServer("facebook.example", "facebookgraph");
 			run.Play("wait 10");
 			run.Start();
-			run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20;click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;tap MapBase_1;wait 2;click Play;wait 15");
+			run.Send(HostRun.TO_THE_MAP + ";click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;tap MapBase_1;wait 2;click Play;wait 15");
 			Assert.Contains("popup GameOver", run.PlayToTheEnd("PWY", false));
 			string retry = HostRun.LastScreen(run.Send("click Exit;wait 3;screen"));
 			Assert.Contains("popup RetryLevelPortrait", retry);
@@ -127,7 +127,7 @@ public class SocialTests
 			string folder = run.MapServer("facebook.example", "facebookgraph");
 			run.Play("wait 10");
 			run.Start();
-			string invite = HostRun.LastScreen(run.Send("wait 30;click SelectAge;click 30;click Accept;wait 20;click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;click SettingsButton;wait 2;click InviteFriends;wait 3;screen"));
+			string invite = HostRun.LastScreen(run.Send(HostRun.TO_THE_MAP + ";click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;click SettingsButton;wait 2;click InviteFriends;wait 3;screen"));
 			Assert.Contains("popup InviteFriends\n  Selector: on\n  Name: Anna\n  Selector: on\n  Name: Ben\n  SelectAll: on\n", invite);
 			run.Send("click Invite;wait 3");
 			foreach (string friend in new[] { "2001", "2002" })

@@ -8,8 +8,6 @@ using Xunit;
 /// </summary>
 public class StoreTests
 {
-	const string TO_THE_MAP = "wait 30;click SelectAge;click 30;click Accept;wait 20";
-
 	[Fact]
 	public void CoinsBuyItemsUntilTooFewLeadToTheCoinStoreWhereAnUnpaidPackChangesNothing()
 	{
@@ -17,7 +15,7 @@ public class StoreTests
 		{
 			run.Play("wait 10");
 			run.Start();
-			run.Send(TO_THE_MAP + ";click ProfileButton");
+			run.Send(HostRun.TO_THE_MAP + ";click ProfileButton");
 			string bought = HostRun.LastScreen(run.Send("click powerup_destroycolor;click Buy;wait 2;screen"));
 			Assert.Contains("powerup_destroycolor count: 4", bought);
 			Assert.Contains("MoreLivesPrice: 2.99\n", bought);
@@ -47,7 +45,7 @@ public class StoreTests
 			run.Play("wait 10");
 			SpendChangeColorBoosters(run, "20");
 			run.Start();
-			string offer = HostRun.LastScreen(run.Send(TO_THE_MAP + ";tap MapBase_1;wait 2;click booster_changecolor;wait 2;screen"));
+			string offer = HostRun.LastScreen(run.Send(HostRun.TO_THE_MAP + ";tap MapBase_1;wait 2;click booster_changecolor;wait 2;screen"));
 			Assert.Contains("popup BuyItem\n  Title: Color\n", offer);
 			Assert.Contains("Price: 5\n", offer);
 			string bought = HostRun.LastScreen(run.Send("click Buy;wait 3;screen"));
@@ -86,7 +84,7 @@ public class StoreTests
 			try
 			{
 				Program.Start();
-				foreach (string command in (TO_THE_MAP + ";click StoreButton;wait 2;click Coins_Pack_02;wait 3;screen").Split(';'))
+				foreach (string command in (HostRun.TO_THE_MAP + ";click StoreButton;wait 2;click Coins_Pack_02;wait 3;screen").Split(';'))
 				{
 					Program.Execute(command, output);
 				}
