@@ -194,7 +194,7 @@ public class BasicPowerUp : MonoBehaviour
             elapsed += Time.deltaTime;
 
             float percentComplete = elapsed / shakeDuration;
-            float damper = 1.0f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 4.49f, 2.49f);
+            float damper = 1.0f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 0.0f, 1.0f);
 
             // map value to [-1, 1]
             float x = UnityEngine.Random.value * 2.0f - 1.0f;
@@ -202,7 +202,7 @@ public class BasicPowerUp : MonoBehaviour
             x *= shakeMagnitude * damper;
             y *= shakeMagnitude * damper;
 
-            Camera.main.transform.position = new Vector3(x, y, originalCamPos.z);
+            Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 
             yield return null;
         }
