@@ -25,7 +25,8 @@ public class FillTextBubbleLetterWriter: MonoBehaviour
         }
         
         typingIndex = 0;
-        this.InvokeRepeating("Type", this.offsetTimeForTheFirstCharacter, this.timeBetweenCharacter);
+        if (!this.IsInvoking("Type"))
+            this.InvokeRepeating("Type", this.offsetTimeForTheFirstCharacter, this.timeBetweenCharacter);
     }
 
     private void OnDisable()
@@ -53,6 +54,8 @@ public class FillTextBubbleLetterWriter: MonoBehaviour
                 }
 
                 typingIndex = 0;
+                if (!this.IsInvoking("Type"))
+                    this.InvokeRepeating("Type", this.offsetTimeForTheFirstCharacter, this.timeBetweenCharacter);
             }
         }
     }
