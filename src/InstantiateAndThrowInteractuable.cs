@@ -13,7 +13,7 @@ public class InstantiateAndThrowInteractuable : InstantiateAndThrow
 	public void FixedUpdate()
 	{
 		Vector3 positionToMove =  Input.mousePosition;
-		positionToMove = this.transform.InverseTransformPoint(positionToMove);		
+		positionToMove.z = this.transform.position.z - Camera.main.transform.position.z;
 		positionToMove = Camera.main.ScreenToWorldPoint(positionToMove);
 		collider2d.transform.position = new Vector3(positionToMove.x, positionToMove.y, collider2d.transform.localPosition.z);
 	}
