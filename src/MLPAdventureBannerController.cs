@@ -100,7 +100,7 @@ public class MLPAdventureBannerController : MonoBehaviour {
     {
         int nextLevelId = Singleton<MLPPlayerManager>.Instance.GetNextLevelId();
         
-        unlocked = nextLevelId >= Zone.GetMinLevelId();
+        unlocked = Zone != null && nextLevelId >= Zone.GetMinLevelId();
 
         if (NormalBannerContainer !=null)
             NormalBannerContainer.gameObject.SetActive(unlocked);
