@@ -139,7 +139,8 @@ public class MLPAdventureCompletePopUp : MLPUIManager
 
         if (stateEnter)
         {
-            MLPAdventureData adventureInfo = MLPLevelManager.Instance.GetAdventureInfo(ChapterToGo);
+            int chapter = ChapterToGo < 0 ? Singleton<MLPMapUIManager>.Instance.CurrentChapter : ChapterToGo;
+            MLPAdventureData adventureInfo = MLPLevelManager.Instance.GetAdventureInfo(chapter);
             if (adventureInfo != null && !string.IsNullOrEmpty(adventureInfo.GetAdventurePath()))
             {
                 req = Resources.LoadAsync(adventureInfo.GetAdventurePath(), typeof(MLPMapScroll));
