@@ -129,10 +129,13 @@ public class MLPAdventureConfiguration : MonoBehaviour
                         yield return null;
                     }
 
+                    if (req.asset != null)
+                    {
                     GameObject prefabInstance = Instantiate(req.asset) as GameObject;
 
                     prefabInstance.transform.parent = this.transform;
 					prefabInstance.transform.localPosition = Vector3.zero;
+                    }
 				}
 
 				yield return null;
