@@ -9,17 +9,6 @@ public class MLPAdventureZoneBlockerThrowRainbowDashAndClearWhiteClouds : MLPAdv
 	public float offsetToStartOutAnimationList = 1.0f;
 	public float timeToDismissList = 3.0f;
 
-	private int test = 2;
-
-	public void OnEnable()
-	{
-		test--;
-		if (test == 0)
-		{
-			UnlockZone();
-		}
-	}
-
 	public override void Init (bool blocker = false, int zoneNumber = -1)
 	{
 		base.Init (blocker, zoneNumber);
