@@ -262,7 +262,10 @@ public class MLPBeatFriendPopUp : MLPUIManager
     /// </summary>
     public void Share()
     {
-        Singleton<MLPSocialManager>.Instance.ShareFriendBeaten(MLPSocialNetwork.Facebook, friendsBeaten [0].Id, level.Id);
+        if (friendsBeaten != null && friendsBeaten.Count > 0 && level != null)
+        {
+            Singleton<MLPSocialManager>.Instance.ShareFriendBeaten(MLPSocialNetwork.Facebook, friendsBeaten [0].Id, level.Id);
+        }
         ClosePopUp();
     }
 
