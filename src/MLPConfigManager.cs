@@ -146,7 +146,7 @@ public class MLPConfigManager : Singleton<MLPConfigManager>
 		{
 			bool isLatest = false;
 			string parsedAppVer = "1.4.60";
-			if(version == null || parsedAppVer.CompareTo(version) >= 0 )
+			if(version == null || CompareVersions(parsedAppVer, version) >= 0 )
 			{ 
 				isLatest = true;
 			}
@@ -156,6 +156,25 @@ public class MLPConfigManager : Singleton<MLPConfigManager>
 		public override string ToString()
 		{
 			return ("{" + version + "," + forceUpdate + "," + updateMessage + "," + updateDownloadLink + "}");
+		}
+		
+		private static int CompareVersions(string a, string b)
+		{
+			string[] pa = a.Split('.');
+			string[] pb = b.Split('.');
+			for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+			{
+				int na = 0, nb = 0;
+				if ((i < pa.Length && !int.TryParse(pa[i], out na)) || (i < pb.Length && !int.TryParse(pb[i], out nb)))
+				{
+					return a.CompareTo(b);
+				}
+				if (na != nb)
+				{
+					return na.CompareTo(nb);
+				}
+			}
+			return 0;
 		}
 	}
 	
@@ -909,7 +928,7 @@ public class MLPConfigManager : Singleton<MLPConfigManager>
 		{
 			// Get the file already saved in disk.
 
-			if(fileSaved!=null)
+			if(savedObject!=null)
 			{
 				ParseObject(savedObject);
 				NotifyConfigLoaded();
@@ -943,9 +962,9 @@ public class MLPConfigManager : Singleton<MLPConfigManager>
 			if(savedObject != null && savedObject.ContainsKey(VERSION_SECTION))
 			{
 				int versionRemote = 0;
-				int.TryParse((string)responseObject[VERSION_SECTION], out versionRemote);
+				int.TryParse(Convert.ToString(responseObject[VERSION_SECTION], CultureInfo.InvariantCulture), out versionRemote);
 				int versionLocal= 0;
-				int.TryParse((string)savedObject[VERSION_SECTION], out versionLocal);
+				int.TryParse(Convert.ToString(savedObject[VERSION_SECTION], CultureInfo.InvariantCulture), out versionLocal);
 				
 				if(versionRemote > versionLocal)
 				{
@@ -980,6 +999,10 @@ public class MLPConfigManager : Singleton<MLPConfigManager>
 				Debug.Log("[MLPConfigManager] Remote configuration file is empty or doesn't have a version number.");
 				// if there's a file on disk and the remote is empty, parse the one on disk.
 				ParseObject(savedObject);
+			}
+			else
+			{
+				InitDefaultConfig();
 			}
 		}
 		configLoadedFlag = true;
