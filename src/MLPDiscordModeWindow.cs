@@ -48,6 +48,7 @@ public class MLPDiscordModeWindow : MLPUIManager
             // add listener to button
             if (ChallengeButton != null)
             {
+                ChallengeButton.onClick.RemoveAllListeners ();
                 ChallengeButton.onClick.AddListener (delegate() {
                     ChallengeAccepted();
                 });
@@ -81,6 +82,7 @@ public class MLPDiscordModeWindow : MLPUIManager
             // add listener to button
             if (ChallengeButton != null)
             {
+                ChallengeButton.onClick.RemoveAllListeners ();
                 ChallengeButton.onClick.AddListener (delegate() {
                     Dismiss (false, null);
                 });
@@ -198,8 +200,15 @@ public class MLPDiscordModeWindow : MLPUIManager
 
             if (target_player.Avatar != null)
             {
-                UserAvatar.gameObject.SetActive(false);
-                RealUserAvatar.gameObject.SetActive(true);
+                if (UserAvatar != null)
+                {
+                    UserAvatar.gameObject.SetActive(false);
+                }
+
+                if (RealUserAvatar != null)
+                {
+                    RealUserAvatar.gameObject.SetActive(true);
+                }
             }
         }
     }
