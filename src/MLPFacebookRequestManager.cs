@@ -106,7 +106,7 @@ public class MLPFacebookRequestManager : MonoBehaviour
 
 	protected MLPSocialRequest ParseRequest(Dictionary<string, object> node, Func<string, MLPSocialPlayer> findPlayer)
 	{
-		Dictionary<string, object> data = node != null ? GetNode(node, "data") : null;
+		Dictionary<string, object> data = node != null ? (GetNode(node, "data") ?? Json.Deserialize(GetText(node, "data")) as Dictionary<string, object>) : null;
 		MLPSocialRequest request = null;
 		object type = null;
 		if (data != null && data.TryGetValue(NODE_TYPE, out type) && type != null && Enum.IsDefined(typeof(MLPSocialRequestType), type.ToString()))
