@@ -153,8 +153,10 @@ public class MLPFakeNetworkController : MLPSocialNetworkController {
 
         List<MLPSocialRequest> requests = new List<MLPSocialRequest>();
 
-        requests.Add( new MLPSocialRequest( "1", friends[0], MLPSocialRequestType.LifeReceived, "1", System.DateTime.Now.ToFileTime() ) );
-        requests.Add( new MLPSocialRequest( "2", friends[1], MLPSocialRequestType.LifeReceived, "1", System.DateTime.Now.AddMinutes( 2 ).ToFileTime() ) );
+        if ( friends != null && friends.Count > 1 ) {
+            requests.Add( new MLPSocialRequest( "1", friends[0], MLPSocialRequestType.LifeReceived, "1", System.DateTime.Now.ToFileTime() ) );
+            requests.Add( new MLPSocialRequest( "2", friends[1], MLPSocialRequestType.LifeReceived, "1", System.DateTime.Now.AddMinutes( 2 ).ToFileTime() ) );
+        }
 
         Debug.Log( "[MLPFakeNetworkController] Get Requests" );
 
