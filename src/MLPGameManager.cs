@@ -191,6 +191,8 @@ public class MLPGameManager : GameManager {
 		MatchRuleBase.OnMatchRuleRaised 					-= HandleOnMatchRuleRaised;
 		Match3BoardGameLogic.OnPostStableBoard 				-= HandleOnPostStableBoard;
 
+		AbstractLoseCondition.OnNewMove 					-= HandleOnNewMove;
+
 		MLPTutorialEvent.OnTutorialEventStarted 			-= HandleOnTutorialEventStarted;
 		MLPTutorialEvent.OnTutorialEventEnded 				-= HandleOnTutorialEventEnded;
 		MLPTutorialEvent.OnTutorialEventDestroyed 			-= HandleOnTutorialEventDestroyed;
@@ -200,6 +202,7 @@ public class MLPGameManager : GameManager {
 	
 	protected virtual void OnDestroy () {
 		Match3BoardGameLogic.OnStartGame				-= HandleOnStartGame;
+		Match3BoardGameLogic.OnRestartGame 					-= Match3BoardGameLogic_OnRestartGame;
 		Match3BoardGameLogic.OnWinExtraActions				-= HandleOnWinExtraActions;
 
 		MLPLoadingManager.OnSceneLoaded 					-= HandleOnSceneLoaded;
