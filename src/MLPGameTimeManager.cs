@@ -5,6 +5,7 @@ public class MLPGameTimeManager : Singleton<MLPGameTimeManager> {
 	const string GAMEPLAY_TIME_PREF 				= "gameplay_time_pref";
 
 	protected float currentTime;
+	protected float sessionStartTime;
 
 	void OnEnable () {
 		Init();
@@ -20,16 +21,16 @@ public class MLPGameTimeManager : Singleton<MLPGameTimeManager> {
 	
 	public void Init () {
 		currentTime 					= PlayerPrefs.GetFloat(GAMEPLAY_TIME_PREF, 0f);
+		sessionStartTime 				= Time.time;
 	}
 
 	public float GetGameplayTime () {
 		
-		currentTime 					= PlayerPrefs.GetFloat(GAMEPLAY_TIME_PREF, 0f);
-		currentTime 					+= Time.time % 60;
+		float gameplayTime 				= currentTime + (Time.time - sessionStartTime);
 		
-		Debug.Log("[MLPGameTimeManager] gameplay time (minutes) = " + currentTime);
+		Debug.Log("[MLPGameTimeManager] gameplay time (minutes) = " + gameplayTime);
 		
-		return currentTime;
+		return gameplayTime;
 	}
 
 }
