@@ -341,7 +341,7 @@ public class MLPGoogleDFPController : MLPAnalyticsController
         Debug.Log("[MLPGoogleDFPController] MustShowIntestitials: " + Singleton<MLPSmartAdManager>.Instance.MustShowInterstitials());
         if (Singleton<MLPSmartAdManager>.Instance.MustShowInterstitials())
         {
-            if (interstitialGame.IsLoaded() && interstitialShownGame > 0)
+            if (interstitialGame != null && interstitialGame.IsLoaded() && interstitialShownGame > 0)
             {
                 Debug.Log("[MLPGoogleDFPController] showIntersitial");
 
@@ -350,7 +350,7 @@ public class MLPGoogleDFPController : MLPAnalyticsController
             }
             else
             {
-                Debug.Log("[MLPGoogleDFPController] IsLoaded: " + interstitialGame.IsLoaded());
+                Debug.Log("[MLPGoogleDFPController] IsLoaded: " + (interstitialGame != null && interstitialGame.IsLoaded()));
                 Debug.Log("[MLPGoogleDFPController] interstitialShownGame: " + interstitialShownGame.ToString());
             }
         }
@@ -360,7 +360,7 @@ public class MLPGoogleDFPController : MLPAnalyticsController
     {
         if (Singleton<MLPSmartAdManager>.Instance.MustShowInterstitialsOnStart())
         {
-            if (interstitialStartApp.IsLoaded() && interstitialShownStart > 0)
+            if (interstitialStartApp != null && interstitialStartApp.IsLoaded() && interstitialShownStart > 0)
             {
                 Debug.Log("[MLPGoogleDFPController] showIntersitial");
 
@@ -369,7 +369,7 @@ public class MLPGoogleDFPController : MLPAnalyticsController
             }
             else
             {
-                Debug.Log("[MLPGoogleDFPController] IsLoaded: " + interstitialStartApp.IsLoaded());
+                Debug.Log("[MLPGoogleDFPController] IsLoaded: " + (interstitialStartApp != null && interstitialStartApp.IsLoaded()));
                 Debug.Log("[MLPGoogleDFPController] interstitialShownStart: " + interstitialShownStart.ToString());
             }
         }
