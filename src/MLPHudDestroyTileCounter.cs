@@ -83,8 +83,9 @@ public class MLPHudDestroyTileCounter : MLPHudWinConditionCounter
             var lastCounter = counter == 0;
             counter = destroyTileCond.GetObjectivesLeft();
 
-            int lastValue = Int32.Parse(counterText.text);
-            if (oneByOne)
+            int lastValue = 0;
+            bool hasLastValue = counterText != null && Int32.TryParse(counterText.text, out lastValue);
+            if (oneByOne && hasLastValue)
                 counter = lastValue - 1;
 
             if (!lastCounter && counter == 0) {
