@@ -576,7 +576,7 @@ public class MLPHudPowerUp : MonoBehaviour
 					RechargeableInProgress.SetActive(true);
 					DefaultCounter.SetActive(false);
 				
-					UpdateWater(MLPGameManager.Instance.currentRechargeablePU, MLPGameManager.Instance.currentRechargeablePU.Progress());
+					if (MLPGameManager.Instance.currentRechargeablePU != null) UpdateWater(MLPGameManager.Instance.currentRechargeablePU, MLPGameManager.Instance.currentRechargeablePU.Progress());
 				}
 			}
 			else
