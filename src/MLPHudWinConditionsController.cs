@@ -127,12 +127,12 @@ public class MLPHudWinConditionsController : MonoBehaviour
 
 	protected virtual void LoadWinConditions(AbstractWinCondition mainWinCondition)
 	{
+		winConditions = new List<AbstractWinCondition>();
+
+		winConditionCountersParent = new List<GameObject>();
+
 		if (mainWinCondition != null)
 		{
-			winConditions = new List<AbstractWinCondition>();
-
-			winConditionCountersParent = new List<GameObject>();
-
 			if (mainWinCondition is CombinedWinCondition)
 			{
 				var combinedWinCondition = (CombinedWinCondition)mainWinCondition;
@@ -256,7 +256,7 @@ public class MLPHudWinConditionsController : MonoBehaviour
 		{
 			winConditionCounters = new List<MLPHudWinConditionCounter>();
 
-			for (int i = 0, condCountersCount = winConditions.Count; i < condCountersCount; i++)
+			for (int i = 0, condCountersCount = Math.Min(winConditions.Count, winConditionCountersParent.Count); i < condCountersCount; i++)
 			{
 				var condition = winConditions[i];
 				var counterParent = winConditionCountersParent[i];
