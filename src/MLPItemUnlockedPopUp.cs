@@ -112,7 +112,7 @@ public class MLPItemUnlockedPopUp : MLPUIManager
         string prefabPath                       = string.Empty;
         int selectedLevelId = PlayerPrefs.GetInt ("Unlock_Item_Selected_Level_Pref", Singleton<MLPPlayerManager>.Instance.GetLastPlayedLevelId());
         MLPLevelData levelData                  = MLPLevelManager.Instance.GetLevelInfo (selectedLevelId);
-        currentLevelId                          = levelData.Id;
+        currentLevelId                          = levelData != null ? levelData.Id : currentLevelId;
 
         if (MLPUIUtils.MustClaimFirstDayPrize())
         {
@@ -232,7 +232,7 @@ public class MLPItemUnlockedPopUp : MLPUIManager
     /// </summary>
     public void ContinueButton()
     {
-        bool share_after_unlock = Singleton<MLPSocialManager>.Instance.IsLoggedIn (MLPSocialNetwork.Facebook);
+        bool share_after_unlock = Singleton<MLPSocialManager>.Instance.IsLoggedIn (MLPSocialNetwork.Facebook) && MLPGameConfig.Instance.IsAdventureMode();
 
         if (MLPUIUtils.MustClaimFirstDayPrize ())
         {
