@@ -9,6 +9,7 @@ public class MLPMapInteractableElementWrapper : MLPMapInteractableElement {
         if (children != null && children.Length > 0) {
             elements = new List<MLPMapInteractableElement>();
             elements.AddRange(children);
+            elements.Remove(this);
         }
     }
 
