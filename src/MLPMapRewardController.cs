@@ -90,7 +90,10 @@ public class MLPMapRewardController : MonoBehaviour
                         MapChest_GO.transform.localScale = Vector3.one;
                     }
                 }
-                CountdownText = MapChest_GO.GetComponentInChildren<TextMesh>();
+                if (MapChest_GO != null)
+                {
+                    CountdownText = MapChest_GO.GetComponentInChildren<TextMesh>();
+                }
 
                 LoadMapRewardTime();
 
@@ -247,7 +250,7 @@ public class MLPMapRewardController : MonoBehaviour
     {
         bool valid = true;
         string st = PlayerPrefs.GetString(PREF_START_COUNTDOWN_TIMESTAMP, System.DateTime.Now.ToString(COUNTDOWN_TIMESTAMP_FORMAT));
-        startMapRewardTime = System.DateTime.Parse(st);
+        startMapRewardTime = System.DateTime.ParseExact(st, COUNTDOWN_TIMESTAMP_FORMAT, System.Globalization.CultureInfo.CurrentCulture);
 
         DateTime now = System.DateTime.Now;
         int compareValue = System.DateTime.Compare(now, startMapRewardTime);
@@ -266,7 +269,7 @@ public class MLPMapRewardController : MonoBehaviour
             if (st != null && st.Length > 0 && IsValidMapRewardDate() == true)
             {
                 isEnabled = true;
-                simpleTimerEndTimestamp = System.DateTime.Parse(st);
+                simpleTimerEndTimestamp = System.DateTime.ParseExact(st, COUNTDOWN_TIMESTAMP_FORMAT, System.Globalization.CultureInfo.CurrentCulture);
             }
             else
             {
