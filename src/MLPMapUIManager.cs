@@ -157,12 +157,19 @@ public class MLPMapUIManager : Singleton<MLPMapUIManager>
 			}
 			else
 			{
-				MLPMapPlayer.OnArriveToMapBase += (MLPMapPlayer player, MLPMapBase mapBase) =>
-				{
-					MLPMapRewardController.OnMapRewardAdded += MLPMapRewardController_OnMapRewardAdded;
-					mapBase.ClaimMapReward();
-				};
+				MLPMapPlayer.OnArriveToMapBase -= HandleOnArriveToMapBaseClaimReward;
+				MLPMapPlayer.OnArriveToMapBase += HandleOnArriveToMapBaseClaimReward;
 			}
+		}
+	}
+
+	private void HandleOnArriveToMapBaseClaimReward(MLPMapPlayer player, MLPMapBase mapBase)
+	{
+		if (mapBase != null && mapBase.HasMapReward())
+		{
+			MLPMapPlayer.OnArriveToMapBase -= HandleOnArriveToMapBaseClaimReward;
+			MLPMapRewardController.OnMapRewardAdded += MLPMapRewardController_OnMapRewardAdded;
+			mapBase.ClaimMapReward();
 		}
 	}
 	
