@@ -302,6 +302,7 @@ public class MLPPlayerData
 			data.settings = MLPSettingsData.FromJson(setttingsNode);
 
 			// Items
+			data.items = new Dictionary<MLPItemDataType, List<MLPItemData>>();
 			JSONNode itemNode = jsonData[NODE_ITEMS];
 			if (itemNode != null)
 			{
