@@ -256,8 +256,8 @@ public class MLPSocialManager : Singleton<MLPSocialManager>
 		List<MLPSocialPlayer> ranking = GetFriends(network);
 		if(ranking != null)
 		{
-			MLPSocialNetworkController controller = SocialNetworks[network];
-			MLPSocialPlayerScoreComparer comparer = controller.GetMainRankingScoreComparer();
+			MLPSocialNetworkController controller = SocialNetworks.ContainsKey(network) ? SocialNetworks[network] : null;
+			MLPSocialPlayerScoreComparer comparer = controller != null ? controller.GetMainRankingScoreComparer() : null;
 			if(comparer == null)
 			{
 				comparer =  new MLPSocialPlayerScoreComparer();
@@ -285,8 +285,8 @@ public class MLPSocialManager : Singleton<MLPSocialManager>
 			}
 
 			// gets the comparer to sort the friends
-			MLPSocialNetworkController controller = SocialNetworks[network];
-			MLPSocialPlayerLevelScoreComparer comparer = controller.GetLevelRankingScoreComparer(levelId);
+			MLPSocialNetworkController controller = SocialNetworks.ContainsKey(network) ? SocialNetworks[network] : null;
+			MLPSocialPlayerLevelScoreComparer comparer = controller != null ? controller.GetLevelRankingScoreComparer(levelId) : null;
 			if(comparer == null)
 			{
 				comparer = new MLPSocialPlayerLevelScoreComparer(levelId);
@@ -315,8 +315,8 @@ public class MLPSocialManager : Singleton<MLPSocialManager>
 			ranking.AddRange(friends);
 
 			// gets the comparer to sort the friends
-			MLPSocialNetworkController controller = SocialNetworks[network];
-			MLPSocialPlayerInfiniteScoreComparer comparer = controller.GetInfiniteRankingScoreComparer();
+			MLPSocialNetworkController controller = SocialNetworks.ContainsKey(network) ? SocialNetworks[network] : null;
+			MLPSocialPlayerInfiniteScoreComparer comparer = controller != null ? controller.GetInfiniteRankingScoreComparer() : null;
 			if(comparer == null)
 			{
 				comparer =  new MLPSocialPlayerInfiniteScoreComparer();
