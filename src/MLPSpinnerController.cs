@@ -97,6 +97,7 @@ public class MLPSpinnerController : MonoBehaviour
 		{
 			case MLPSpinnerAnimType.Spine:
 				Speed = 0;
+				isStopped = false;
 				isStartingSpin = true;
 				state = MLPSpinnerState.Spinning;
 				animator.SetFloat("speed", Speed);
