@@ -238,7 +238,7 @@ public class MLPStoreItemData : IComparable
 	/// <returns><c>true</c>, if starter pack was ised, <c>false</c> otherwise.</returns>
 	public virtual bool IsStarterPack()
 	{
-		return (Type == MLPStoreItemType.Pack) && CustomData.Contains("starter_pack");
+		return (Type == MLPStoreItemType.Pack) && CustomData != null && CustomData.Contains("starter_pack");
 	}
 
 	/// <summary>
@@ -247,7 +247,7 @@ public class MLPStoreItemData : IComparable
 	/// <returns><c>true</c>, if coins pack, <c>false</c> otherwise.</returns>
 	public virtual bool IsCoinsPack()
 	{
-        return (Type == MLPStoreItemType.Pack) && CustomData.Contains("coins_pack");
+        return (Type == MLPStoreItemType.Pack) && CustomData != null && CustomData.Contains("coins_pack");
 	}
 
 	public virtual string GetItemImageContainerPath()
