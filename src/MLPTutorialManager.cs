@@ -26,6 +26,8 @@ public class MLPTutorialManager : Singleton<MLPTutorialManager> {
 
     private int tutorialMove = 0;
 
+    private int pendingTutorialId = -1;
+
     #endregion
 
     #region Initialization
@@ -66,6 +68,7 @@ public class MLPTutorialManager : Singleton<MLPTutorialManager> {
 
     private void HandleOnStartGame() {
         CurrentIndex = -1;
+        pendingTutorialId = -1;
     }
 
     public void UnbindEvents() {
@@ -162,6 +165,7 @@ public class MLPTutorialManager : Singleton<MLPTutorialManager> {
             if (d.TutorialCondition == MLPTutorialEventCondition.NoConditions) {
                 this.StartTutorialEvent(id);
             } else {
+                pendingTutorialId = id;
                 Match3BoardPiece.OnTileDestroyed += HandleOnTileDestroyed;
                 Match3BoardPiece.OnTileRemoved += HandleOnTileRemoved;
             }
@@ -257,7 +261,7 @@ public class MLPTutorialManager : Singleton<MLPTutorialManager> {
     #region Helpers
 
     private void CheckTutorialContitionsForTile(DefaultTile tile) {
-        MLPTutorialEventData d = GetEventData(CurrentIndex);
+        MLPTutorialEventData d = GetEventData(pendingTutorialId);
 
         if (d != null) {
             bool eventAvailable = false;
@@ -287,7 +291,7 @@ public class MLPTutorialManager : Singleton<MLPTutorialManager> {
             if (eventAvailable) {
                 Match3BoardPiece.OnTileDestroyed -= HandleOnTileDestroyed;
                 Match3BoardPiece.OnTileRemoved -= HandleOnTileRemoved;
-                this.StartTutorialEvent(CurrentIndex);
+                this.StartTutorialEvent(pendingTutorialId);
             }
         }
     }
