@@ -266,7 +266,9 @@ public class MLPTweakManager : Singleton<MLPTweakManager> {
 
                 data.Version = dataNode[TAG_VERSION];
                 data.ValidAppVersion = dataNode[TAG_VALID_APP_VERSION];
-                data.MustUseTweaks = bool.Parse(((string)dataNode[TAG_MUST_USE_TWEAKS]).ToLower());
+                bool mustUseTweaks;
+                bool.TryParse((string)dataNode[TAG_MUST_USE_TWEAKS], out mustUseTweaks);
+                data.MustUseTweaks = mustUseTweaks;
 
                 data.Levels = LoadLevels(dataNode[TAG_LEVELS]);
 
