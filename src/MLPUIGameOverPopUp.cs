@@ -28,6 +28,9 @@ public class MLPUIGameOverPopUp : MLPUIManager
 	protected MLPContinuePack secondPack;
 
 	public RectTransform continuesContainer;
+
+	private bool videoRewarded;
+	private bool videoContinueUsed;
 			
 	public MLPGameOverElement movesTimeElement;
 	
@@ -305,6 +308,8 @@ public class MLPUIGameOverPopUp : MLPUIManager
 
 	public void VideoContinue()
 	{
+		videoRewarded = false;
+		videoContinueUsed = false;
 		Singleton<MLPVideoRewardManager>.Instance.PlayRewardVideo();
 
 	}
@@ -357,12 +362,23 @@ public class MLPUIGameOverPopUp : MLPUIManager
 	
     private void HandheldOnVideoRewarded(string type, double amount)
     {
+		videoRewarded = true;
+		if (videoContinueUsed)
+		{
+			return;
+		}
+		videoContinueUsed = true;
 		PlayerPrefs.SetInt("ContinueByVideo",1);
 		Continue();
 	}
 	
 	private void HandheldOnVideoClosed()
 	{
+		if (!videoRewarded || videoContinueUsed)
+		{
+			return;
+		}
+		videoContinueUsed = true;
 		PlayerPrefs.SetInt("ContinueByVideo",1);
 		Continue();
     }
