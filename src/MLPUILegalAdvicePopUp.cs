@@ -270,7 +270,6 @@ public class MLPUILegalAdvicePopUp : MLPUIManager
             Singleton<MLPAchievementManager>.Instance.Login();
         }
 
-        this.ClosePopUp();
         this.AnimationFinishedCallback = Animator =>
         {
             Dismiss(false);
