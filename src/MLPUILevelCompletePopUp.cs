@@ -69,7 +69,7 @@ public class MLPUILevelCompletePopUp : MLPUIManager
 		yield return new WaitForEndOfFrame();
 		CalculateStars();
 		yield return new WaitForEndOfFrame();
-		if(friendController != null)
+		if(friendController != null && level != null)
 		{
 			friendController.Init(LevelScoreElementPrefab, level.Id);
 		}
@@ -153,7 +153,7 @@ public class MLPUILevelCompletePopUp : MLPUIManager
 	#region ADDED METHODS
 	public void CloseButton()
 	{
-        int levelIndex = MLPLevelManager.Instance.GetLastLevelIndexForAdventure(level.Adventure);
+        int levelIndex = level != null ? MLPLevelManager.Instance.GetLastLevelIndexForAdventure(level.Adventure) : 0;
 
         if (level != null && level.Id != levelIndex)
         {
@@ -171,8 +171,8 @@ public class MLPUILevelCompletePopUp : MLPUIManager
 	
 	public void ContinueButton()
 	{
-		bool isFacebookLogged = Singleton<MLPSocialManager>.Instance.IsLoggedIn(MLPSocialNetwork.Facebook);
-        if (isFacebookLogged)
+		bool isFacebookLogged = Singleton<MLPSocialManager>.Instance.IsLoggedIn(MLPSocialNetwork.Facebook) && MLPGameConfig.Instance.IsAdventureMode();
+        if (isFacebookLogged && level != null)
 		{
             Singleton<MLPSocialManager>.Instance.ShareLevelCompleted(MLPSocialNetwork.Facebook, level.Id, Singleton<MLPScoreManager>.Instance.CurrentStars);
         }
@@ -199,7 +199,7 @@ public class MLPUILevelCompletePopUp : MLPUIManager
 
 	public void QuitLevel()
 	{
-		if(level.Id == 1 && !Singleton<MLPAgeGateManager>.Instance.IsShowed)
+		if(level != null && level.Id == 1 && !Singleton<MLPAgeGateManager>.Instance.IsShowed)
 		{
             MLPUILegalAdvicePopUp.PreconfigPopUp(false);
             ShowPopUp(MLPPopUpType.LegalAdvice, MLPPopUpType.LegalAdviceLandscape, true, false);
