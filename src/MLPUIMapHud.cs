@@ -309,10 +309,10 @@ public class MLPUIMapHud : MLPUIManager
         Debug.Log ("[MLPHUD] is actived: " + isActived);
         Debug.Log ("[MLPHUD] is logged: " + isLogged);
         if (!isActived) {
-            GameCenterButton.gameObject.SetActive(false);
-            GooglePlayButton.gameObject.SetActive (false);
-            LeaderboardButton.gameObject.SetActive (false);
-            AchievementsButton.gameObject.SetActive (false);
+            if (GameCenterButton != null) GameCenterButton.gameObject.SetActive(false);
+            if (GooglePlayButton != null) GooglePlayButton.gameObject.SetActive (false);
+            if (LeaderboardButton != null) LeaderboardButton.gameObject.SetActive (false);
+            if (AchievementsButton != null) AchievementsButton.gameObject.SetActive (false);
         }
 
     }
@@ -542,7 +542,7 @@ public class MLPUIMapHud : MLPUIManager
         {
             ActivateDailyReward(true);
         }
-        else
+        else if (DailyReward != null)
         {
             ActivateDailyReward(false);
         }
