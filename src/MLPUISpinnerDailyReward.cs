@@ -43,6 +43,7 @@ public class MLPUISpinnerDailyReward : MLPUIManager
 
     protected override void OnDisable()
     {
+        MLPVideoRewardManager.OnRewardBasedVideoRewarded -= HandheldOnVideoRewarded;
         base.OnDisable();
     }
 
