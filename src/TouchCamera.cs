@@ -256,6 +256,8 @@ public class TouchCamera : MonoBehaviour
 							}
 							
 							CalculateMapBounds();
+
+							pinchGesture = null;
 						}
 					}
 				}
@@ -287,7 +289,7 @@ public class TouchCamera : MonoBehaviour
 		
 		if(_camera.orthographic)
 		{
-			verticalExtent = cameraSize;
+			verticalExtent = _camera.orthographicSize;
 			horizontalExtent = verticalExtent * _camera.aspect;
 			
 			minX = horizontalExtent - mapWidth / 2.0f;
@@ -302,10 +304,10 @@ public class TouchCamera : MonoBehaviour
 			float aspect = _camera.aspect;
 			
 			float height = 2.0f * Mathf.Tan(halfFOV) * perspectiveDistanceToMap;
-			float width = height / aspect;
+			float width = height * aspect;
 			
-			verticalExtent = width;
-			horizontalExtent = height;
+			verticalExtent = height * 0.5f;
+			horizontalExtent = width * 0.5f;
 			
 			minX = horizontalExtent - mapWidth / 2.0f;
 			maxX = mapWidth / 2.0f - horizontalExtent;
