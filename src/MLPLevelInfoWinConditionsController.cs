@@ -30,7 +30,7 @@ public class MLPLevelInfoWinConditionsController : MLPHudWinConditionsController
         if (UIWinConditions != null && UIWinConditions.Count > 0 && winConditionCountersParent != null && winConditionCountersParent.Count > 0)
         {
             winConditionCounters = new List<MLPHudWinConditionCounter>();
-            for (int index = 0, count = UIWinConditions.Count; index < count; index++)
+            for (int index = 0, count = Mathf.Min(UIWinConditions.Count, winConditionCountersParent.Count); index < count; index++)
             {
                 GameObject parent = winConditionCountersParent[index];
                 MLPHudLevelInfoWinConditionCounter counter = GameObject.Instantiate(WinConditionCounterPrefab);
