@@ -293,7 +293,7 @@ public class MLPStoreManager : Singleton<MLPStoreManager> {
 		if (StoreInAppItems != null && StoreInAppItems.Count > 0) {
 			foreach (MLPInAppStoreItemData data in StoreInAppItems) {
 				string storeId = data.Id;
-				int value = (int)(float.Parse (data.Price, System.Globalization.NumberStyles.Currency));
+				int value = (int)(BuyCoinsElementData.ParsePrice (data.Price));
 				LTVValues.Add (storeId, value);
 			}
 		}
@@ -523,7 +523,7 @@ public class MLPStoreManager : Singleton<MLPStoreManager> {
 	public MLPStoreItemData GetStarterPack() {
 		List<MLPStoreItemData> items = GetItemsByType (MLPStoreItemType.Pack);
 		foreach (MLPStoreItemData item in items) {
-			if(item.CustomData.Contains("starter"))
+			if(item.CustomData != null && item.CustomData.Contains("starter"))
 				return item;
 		}
 		return null;
