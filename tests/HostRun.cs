@@ -23,6 +23,11 @@ public sealed class HostRun : IDisposable
 
 	public readonly string DataFolder;
 
+	/// <summary>
+	/// The phone's language and region (as LC_ALL names them) for the runs started from now on; the machine's own when null.
+	/// </summary>
+	public string Language;
+
 	Process process;
 
 	/// <summary>
@@ -59,6 +64,10 @@ public sealed class HostRun : IDisposable
 		start.UseShellExecute = false;
 		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataFolder;
 		start.Environment["UNITY_RANDOM_SEED"] = "1";
+		if (Language != null)
+		{
+			start.Environment["LC_ALL"] = Language;
+		}
 		start.Environment["WWW_MAP"] = (online ? "config.example=" + Path.Combine(AppContext.BaseDirectory, "server") : "") + servers;
 		process = Process.Start(start);
 		process.ErrorDataReceived += delegate { };

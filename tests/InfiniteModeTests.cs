@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -37,6 +38,23 @@ public class InfiniteModeTests
 			string over = HostRun.LastScreen(run.Send("click Exit;wait 3;screen"));
 			string best = Regex.Match(over, "Score: ([0-9]+)").Groups[1].Value;
 			Assert.Contains("pref_score_infinite_mode\\u0022:\\u0022" + best + "\\u0022", run.SavedPrefs());
+		}
+	}
+
+	[Fact]
+	public void APlayerOnFacebookGoesOnToTheNextBoardWithoutSharing()
+	{
+		using (HostRun run = new HostRun())
+		{
+			string folder = run.MapServer("facebook.example", "facebookgraph");
+			run.Play("wait 10");
+			run.Play(HostRun.TO_THE_MAP);
+			run.LevelsDone(8);
+			run.Start();
+			run.Send("wait 30;click FacebookButton;wait 2;click Connect;wait 3;click Continue;wait 10;click InfiniteMode;wait 2;click ChallengeButton;wait 15");
+			Assert.Contains("Label: Continue", run.PlayToTheEnd("BPWY", true));
+			Assert.StartsWith("scene 3", HostRun.LastScreen(run.Send("click Continue;wait 15;screen")));
+			Assert.False(File.Exists(Path.Combine(folder, "me", "feed.json")));
 		}
 	}
 }

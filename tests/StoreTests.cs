@@ -56,6 +56,28 @@ public class StoreTests
 
 			SpendChangeColorBoosters(run, "2");
 			Assert.Contains("popup BuyCoinsPortrait", HostRun.LastScreen(run.Play("wait 30;tap MapBase_1;wait 2;click booster_changecolor;wait 2;click Buy;wait 2;screen")));
+
+			// A player who has used up every item saves none: the one bought next counts all the same.
+			SpendChangeColorBoosters(run, "20");
+			run.EditSavedString("MLPPLAYER_DATA_PREF", delegate(string data)
+			{
+				return Regex.Replace(data, ",\"items\":\\[[^\\]]*\\]", "");
+			});
+			Assert.Contains("booster_changecolor: booster_changecolor_normal\n  CountText: 1\n", HostRun.LastScreen(run.Play("wait 30;tap MapBase_1;wait 2;click booster_changecolor;wait 2;click Buy;wait 3;screen")));
+		}
+	}
+
+	[Fact]
+	public void TheCoinStoreListsItsPacksOnAPhoneSetToAnotherLanguage()
+	{
+		using (HostRun run = new HostRun())
+		{
+			run.Play("wait 10");
+			run.Language = "fr_FR.UTF-8";
+			string store = HostRun.LastScreen(run.Play(HostRun.TO_THE_MAP + ";click StoreButton;wait 2;screen"));
+			Assert.Contains("popup BuyCoinsPortrait", store);
+			Assert.Contains("Price: 0.99\n", store);
+			Assert.Contains("Price: 4.99\n", store);
 		}
 	}
 
