@@ -28,8 +28,7 @@ public class MLPHudRescueLoseConditionCounter : MLPHudLoseConditionCounter
 
 	public override bool IsCorrectLoseCondition(AbstractLoseCondition loseCondition)
 	{
-		bool flag = base.IsCorrectLoseCondition(loseCondition);
-		return flag && loseCondition != null && loseCondition is RescueLoseCondition;
+		return base.IsCorrectLoseCondition(loseCondition) && loseCondition != null && loseCondition is RescueLoseCondition;
 	}
 
 	public override void UpdateHUD(AbstractLoseCondition loseCondition)

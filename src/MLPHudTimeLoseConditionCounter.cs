@@ -10,8 +10,7 @@ public class MLPHudTimeLoseConditionCounter : MLPHudLoseConditionCounter
 
 	public override bool IsCorrectLoseCondition(AbstractLoseCondition loseCondition)
 	{
-		bool flag = base.IsCorrectLoseCondition(loseCondition);
-		return flag && loseCondition != null && loseCondition is TimeLoseCondition;
+		return base.IsCorrectLoseCondition(loseCondition) && loseCondition != null && loseCondition is TimeLoseCondition;
 	}
 
 	public override void UpdateHUD(AbstractLoseCondition loseCondition)

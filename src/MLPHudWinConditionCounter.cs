@@ -130,14 +130,14 @@ public class MLPHudWinConditionCounter : MonoBehaviour
 			List<AbstractWinCondition> conditions = combCond.Conditions;
 			if (conditions != null)
 			{
-				bool flag = false;
+				bool found = false;
 				for (int i = 0; i < conditions.Count; i++)
 				{
-					if (!flag)
+					if (!found)
 					{
 						AbstractWinCondition abstractWinCondition = conditions[i];
-						flag = (this.CheckConditionByType(abstractWinCondition) != null);
-						if (flag)
+						found = (this.CheckConditionByType(abstractWinCondition) != null);
+						if (found)
 						{
 							result = abstractWinCondition;
 						}
