@@ -115,16 +115,16 @@ public class MLPGoogleDFPController : MLPAnalyticsController
         if(Singleton<MLPConfigManager>.Instance.SmartAds != null && Singleton<MLPAgeGateManager>.Instance.GetIsAdult())
         {
 
-            if (currentScene == 1)
+            if (currentScene == Scenes.MAP_SCENE)
             {    
                 //Register if the current scene is not the startaddemo. Start Ad it is not loaded on startaddemo
-                if (previousScene == 0 && Singleton<MLPConfigManager>.Instance.SmartAds.ActivatedStartAd)
+                if (previousScene == eScenes.SplashScreens && Singleton<MLPConfigManager>.Instance.SmartAds.ActivatedStartAd)
                 {
                     Debug.Log("[MLPGoogleDFPController] Show Start Ad");    
                     ShowInterstitialStart();
                 }
                 //Register if is in the map scene
-                else if (previousScene == 2 && Singleton<MLPConfigManager>.Instance.SmartAds.ActivatedGameAd)
+                else if (previousScene == Scenes.LEVEL && Singleton<MLPConfigManager>.Instance.SmartAds.ActivatedGameAd)
                 {
                     Debug.Log("[MLPGoogleDFPController] Show Game Ad");
                     if (interstitialShownGame > 0)
@@ -134,7 +134,7 @@ public class MLPGoogleDFPController : MLPAnalyticsController
                     ShowInterstitialGame();
                 }
             }
-            else if(currentScene== 2 && Singleton<MLPConfigManager>.Instance.SmartAds.ActivatedGameAd)
+            else if(currentScene== Scenes.LEVEL && Singleton<MLPConfigManager>.Instance.SmartAds.ActivatedGameAd)
             {
                 if(interstitialShownGame > 0)
                     RequestInterstitialGame();

@@ -511,7 +511,7 @@ public class MLPMapUIManager : Singleton<MLPMapUIManager>
 		if(IsPlayable(levelId))
 		{
 			MLPLevelManager.Instance.SetLevel(levelId);
-			Singleton<MLPLoadingManager>.Instance.SwitchScene(2, false);
+			Singleton<MLPLoadingManager>.Instance.SwitchScene(Scenes.LEVEL, false);
 		}
 	}
 	
@@ -926,7 +926,7 @@ public class MLPMapUIManager : Singleton<MLPMapUIManager>
 		int totalLevel = MLPLevelManager.Instance.TotalLevels - 1;
 		bool showedEndGame = PlayerPrefs.GetInt(END_GAME_SHOWED_PREF, 0) == 0 ? false : true;
 		bool mustShowEndGame = PlayerPrefs.GetInt(END_MUST_SHOW_END_GAME_PREF, 0) == 0 ? false : true;
-		mustShowEndGame &= mustShowEndGame && (currentScene == 1);
+		mustShowEndGame &= mustShowEndGame && (currentScene == Scenes.MAP_SCENE);
 		if (currentLevel >= totalLevel && !showedEndGame && mustShowEndGame == true)
 		{
 			ShowPopup(MLPPopUpType.EndGame);

@@ -26,7 +26,7 @@ public class MLPUIAgeGatePopUp : MLPUIManager
 
 		submitted = false;
 
-		bool isNowInGame = (Application.loadedLevel != 0);
+		bool isNowInGame = (Application.loadedLevel != eScenes.SplashScreens);
 
 		if (CloseButton != null)
 		{
@@ -86,7 +86,7 @@ public class MLPUIAgeGatePopUp : MLPUIManager
 
 	public override void Dismiss(bool clearQueue, System.Action<MLPAnimatorCallbackReceiver> DismissCallback = null)
 	{
-		bool isNowInGame = (Application.loadedLevel != 0);
+		bool isNowInGame = (Application.loadedLevel != eScenes.SplashScreens);
 		isNowInGame = isNowInGame || submitted;
 		if (isNowInGame)
 		{
@@ -267,7 +267,7 @@ public class MLPUIAgeGatePopUp : MLPUIManager
 		
 		ClosePopUp();
 		
-		bool isNowInGame = (Application.loadedLevel != 0);
+		bool isNowInGame = (Application.loadedLevel != eScenes.SplashScreens);
 		if (MLPAgeGateManager.Instance.IsAdult && isNowInGame)
 		{
 			AnimationFinishedCallback = delegate(MLPAnimatorCallbackReceiver uimanager){
@@ -292,7 +292,7 @@ public class MLPUIAgeGatePopUp : MLPUIManager
 		
 		MLPAgeGateManager.Instance.Init(); // to check age validation
 		
-		bool isNowInGame = (Application.loadedLevel != 0);
+		bool isNowInGame = (Application.loadedLevel != eScenes.SplashScreens);
 		if (MLPAgeGateManager.Instance.IsAdult && isNowInGame)
 		{
 			AnimationFinishedCallback = delegate(MLPAnimatorCallbackReceiver uimanager){

@@ -183,7 +183,7 @@ public class MLPUIRetryLevelPopUp : MLPUIManager {
 			MLPAnalyticsManager.DiscordModeTracker.TrackScore();
 		}
 
-		Singleton<MLPLoadingManager>.Instance.SwitchScene(1, false);
+		Singleton<MLPLoadingManager>.Instance.SwitchScene(Scenes.MAP_SCENE, false);
     }
     
     public override void OnAnimationFinishedCallback(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
