@@ -29,7 +29,6 @@ public class MLPUIGameOverPopUp : MLPUIManager
 
 	public RectTransform continuesContainer;
 
-	private bool videoRewarded;
 	private bool videoContinueUsed;
 			
 	public MLPGameOverElement movesTimeElement;
@@ -189,7 +188,6 @@ public class MLPUIGameOverPopUp : MLPUIManager
 		}
 
 		MLPVideoRewardManager.OnRewardBasedVideoRewarded += HandheldOnVideoRewarded;
-		MLPVideoRewardManager.OnRewardBasedVideoClosed += HandheldOnVideoClosed;
 		MLPContinueManager.OnContinuePackApplied += HandleOnContinuePackApplied;
 
 		Init();
@@ -200,7 +198,6 @@ public class MLPUIGameOverPopUp : MLPUIManager
 		base.OnDisable();
 		
 		MLPVideoRewardManager.OnRewardBasedVideoRewarded -= HandheldOnVideoRewarded;
-		MLPVideoRewardManager.OnRewardBasedVideoClosed -= HandheldOnVideoClosed;
 		MLPContinueManager.OnContinuePackApplied -= HandleOnContinuePackApplied;
 	}
 
@@ -308,7 +305,6 @@ public class MLPUIGameOverPopUp : MLPUIManager
 
 	public void VideoContinue()
 	{
-		videoRewarded = false;
 		videoContinueUsed = false;
 		Singleton<MLPVideoRewardManager>.Instance.PlayRewardVideo();
 
@@ -362,7 +358,6 @@ public class MLPUIGameOverPopUp : MLPUIManager
 	
     private void HandheldOnVideoRewarded(string type, double amount)
     {
-		videoRewarded = true;
 		if (videoContinueUsed)
 		{
 			return;
@@ -371,17 +366,6 @@ public class MLPUIGameOverPopUp : MLPUIManager
 		PlayerPrefs.SetInt("ContinueByVideo",1);
 		Continue();
 	}
-	
-	private void HandheldOnVideoClosed()
-	{
-		if (!videoRewarded || videoContinueUsed)
-		{
-			return;
-		}
-		videoContinueUsed = true;
-		PlayerPrefs.SetInt("ContinueByVideo",1);
-		Continue();
-    }
 
 	private void HandleOnContinuePackApplied(MLPContinueManager arg1, MLPContinuePack packApplied)
 	{
