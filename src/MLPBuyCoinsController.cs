@@ -24,8 +24,8 @@ public class BuyCoinsElementData : MLPUIScrollElementData
         {
             BuyCoinsElementData otherBuyCoinElementdata = (BuyCoinsElementData)other;
 
-            float value = ParsePrice(this.StoreItem.Price);
-            float otherValue = ParsePrice(otherBuyCoinElementdata.StoreItem.Price);
+            float value = MLPStoreItemData.ParsePrice(this.StoreItem.Price);
+            float otherValue = MLPStoreItemData.ParsePrice(otherBuyCoinElementdata.StoreItem.Price);
 
             result = value.CompareTo(otherValue);
         }
@@ -35,38 +35,6 @@ public class BuyCoinsElementData : MLPUIScrollElementData
         }
 
         return result;
-    }
-
-    public static float ParsePrice(string price)
-    {
-        float value;
-        if (float.TryParse(price, NumberStyles.Currency, CultureInfo.CurrentCulture, out value))
-        {
-            return value;
-        }
-
-        string number = "";
-        foreach (char c in price)
-        {
-            if (char.IsDigit(c))
-            {
-                number += c;
-            }
-            else if ((c == '.' || c == ',') && number.Length > 0)
-            {
-                number += '.';
-            }
-        }
-
-        int last = number.LastIndexOf('.');
-        if (last >= 0 && number.Length - last - 1 == 3)
-        {
-            last = -1;
-        }
-        string integral = (last >= 0 ? number.Substring(0, last) : number).Replace(".", "");
-        string fraction = last >= 0 ? number.Substring(last + 1) : "";
-        float.TryParse(integral + "." + fraction, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-        return value;
     }
 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using SimpleJSON;
 
@@ -249,6 +250,42 @@ public class MLPStoreItemData : IComparable
 	{
         return (Type == MLPStoreItemType.Pack) && CustomData != null && CustomData.Contains("coins_pack");
 	}
+
+	/// <summary>
+	/// A store price as a number: in the device's culture, else from its digits, whatever its symbol and separators.
+	/// </summary>
+	public static float ParsePrice(string price)
+	{
+		float value;
+		if (float.TryParse(price, NumberStyles.Currency, CultureInfo.CurrentCulture, out value))
+		{
+			return value;
+		}
+
+		string number = "";
+		foreach (char c in price)
+		{
+			if (char.IsDigit(c))
+			{
+				number += c;
+			}
+			else if ((c == '.' || c == ',') && number.Length > 0)
+			{
+				number += '.';
+			}
+		}
+
+		int last = number.LastIndexOf('.');
+		if (last >= 0 && number.Length - last - 1 == 3)
+		{
+			last = -1;
+		}
+		string integral = (last >= 0 ? number.Substring(0, last) : number).Replace(".", "");
+		string fraction = last >= 0 ? number.Substring(last + 1) : "";
+		float.TryParse(integral + "." + fraction, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+		return value;
+	}
+
 
 	public virtual string GetItemImageContainerPath()
 	{

@@ -293,7 +293,7 @@ public class MLPStoreManager : Singleton<MLPStoreManager> {
 		if (StoreInAppItems != null && StoreInAppItems.Count > 0) {
 			foreach (MLPInAppStoreItemData data in StoreInAppItems) {
 				string storeId = data.Id;
-				int value = (int)(BuyCoinsElementData.ParsePrice (data.Price));
+				int value = (int)(MLPStoreItemData.ParsePrice (data.Price));
 				LTVValues.Add (storeId, value);
 			}
 		}

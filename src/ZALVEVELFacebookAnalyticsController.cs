@@ -103,7 +103,7 @@ public class MLPFacebookAnalyticsController : MLPAnalyticsController
 				AddDefaultParameters(param);
 
 				Debug.Log("[MLPFacebookAnalyticsManager] Tracking: " + eventString);
-				Facebook.Unity.FB.LogPurchase(BuyCoinsElementData.ParsePrice(storeItem.Price), string.Empty, param);
+				Facebook.Unity.FB.LogPurchase(MLPStoreItemData.ParsePrice(storeItem.Price), string.Empty, param);
 			}
 		}
 
