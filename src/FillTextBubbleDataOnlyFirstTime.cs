@@ -6,10 +6,7 @@ public class FillTextBubbleDataOnlyFirstTime : FillTextBubbleData
 
     public override void OnEnable()
     {
-        if (timeToDissapearSecondTime > -2)
-        {
-            this.timeToDissapear = timeToDissapearSecondTime;
-        }
+        OnlyFirstTime((Singleton<MLPMapUIManager>.Instance.CurrentMapBase != null) ? Singleton<MLPMapUIManager>.Instance.CurrentMapBase.LevelId : Singleton<MLPPlayerManager>.Instance.GetLastPlayedLevelId());
         base.OnEnable();
     }
 

@@ -10,7 +10,6 @@ public abstract class StoryAgent : MonoBehaviour
     private int testLevelNumber = -1;
     public void OnEnable()
     {
-        InvokeAnimations();
         if (FromLevelToLevel)
         {
             specialLevelID = new List<int>(LastLevelIndex - FirstLevelIndex);
@@ -19,6 +18,7 @@ public abstract class StoryAgent : MonoBehaviour
                 specialLevelID.Add(i);
             }
         }
+        InvokeAnimations();
     }
     public void OnDestroy()
     {
